@@ -1,0 +1,37 @@
+namespace BRAVENOR.UniFlow.OKI.OKI.xSP2 {
+    using System.Xml.Serialization;
+    
+    
+     [System.Diagnostics.DebuggerStepThroughAttribute()]
+     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+     [System.ServiceModel.MessageContractAttribute(WrapperName="getUserInfoListRequest", WrapperNamespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", IsWrapped=true)]
+    public class getUserInfoListRequest {
+        
+         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", Order=0)]
+         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sessionId;
+        
+         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", Order=1)]
+         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<uint> fromIndex;
+        
+         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", Order=2)]
+         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<uint> count;
+        
+         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", Order=3)]
+         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public UserInfoFiltersType filters;
+        
+        public getUserInfoListRequest() {
+        }
+        
+        public getUserInfoListRequest(string sessionId, System.Nullable<uint> fromIndex, System.Nullable<uint> count, UserInfoFiltersType filters) {
+            this.sessionId = sessionId;
+            this.fromIndex = fromIndex;
+            this.count = count;
+            this.filters = filters;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+namespace BRAVENOR.UniFlow.OKI.OKI.xSP2 {
+    using System.Xml.Serialization;
+    
+    
+     [System.Diagnostics.DebuggerStepThroughAttribute()]
+     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+     [System.ServiceModel.MessageContractAttribute(WrapperName="getUserInfoResponse", WrapperNamespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", IsWrapped=true)]
+    public class getUserInfoResponse {
+        
+         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", Order=0)]
+        public bool result;
+        
+         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", Order=1)]
+         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public System.Nullable<ErrorReasonType> errorReason;
+        
+         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", Order=2)]
+         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public UserInfoType userInfo;
+        
+        public getUserInfoResponse() {
+        }
+        
+        public getUserInfoResponse(bool result, System.Nullable<ErrorReasonType> errorReason, UserInfoType userInfo) {
+            this.result = result;
+            this.errorReason = errorReason;
+            this.userInfo = userInfo;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+namespace BRAVENOR.UniFlow.OKI.OKI.xSP2 {
+    using System.Xml.Serialization;
+    
+    
+     [System.Diagnostics.DebuggerStepThroughAttribute()]
+     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+     [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+     [System.ServiceModel.MessageContractAttribute(WrapperName="setGroupInfoRequest", WrapperNamespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", IsWrapped=true)]
+    public class setGroupInfoRequest {
+        
+         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", Order=0)]
+         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string sessionId;
+        
+         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", Order=1)]
+         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string groupName;
+        
+         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.okiprintingsolutions.com/sXP2/schemas/v1/OutputManagement", Order=2)]
+         [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)]
+        public string description;
+        
+        public setGroupInfoRequest() {
+        }
+        
+        public setGroupInfoRequest(string sessionId, string groupName, string description) {
+            this.sessionId = sessionId;
+            this.groupName = groupName;
+            this.description = description;
+        }
+    }
+}

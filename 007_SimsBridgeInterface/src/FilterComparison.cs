@@ -1,0 +1,22 @@
+namespace SimsBridgeInterface
+{
+    /// <summary>
+    /// The advanced filter comparison object
+    /// </summary>
+    public enum FilterComparison
+    {
+        /// <summary>
+        /// Equals and NotEquals apply to every filter type; Before, After and Between use the date
+        /// fields of SelectedFilter.
+        /// </summary>
+        Equals,
+        NotEquals,
+        Before,
+        After,
+        Between,
+        /// <summary>
+        /// Offered only when AdvancedFilter.ShowComparisonCurrent is true.
+        /// </summary>
+        Current
+    }
+}

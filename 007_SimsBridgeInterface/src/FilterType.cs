@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+namespace SimsBridgeInterface
+{
+    /// <summary>
+    /// The advanced filter type
+    /// </summary>
+    public enum FilterType
+    {
+        /// <summary>
+        /// Chooses which SelectedFilter fields are read: the dates for Date and Value for the rest.
+        /// </summary>
+        Date,
+        String,
+        Boolean,
+        List
+    }
+}
