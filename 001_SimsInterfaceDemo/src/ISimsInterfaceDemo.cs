@@ -265,9 +265,10 @@ namespace SimsInterfaceDemo
         {
             PupilInformation pupil = new PupilInformation();
 
-            // Matches on the first column of the students table; an unknown id gives an empty
-            // array and indexing [0] throws IndexOutOfRangeException.
-            DataRow row = data[3].Select(data[3].Columns[0].ColumnName + " = '" + pupilID.ToString() + "'")[0];
+            // Matches on the first column of the students table, whatever its name (the grid
+            // service renames the columns "0".."6"); an unknown id gives an empty array and
+            // indexing [0] throws IndexOutOfRangeException.
+            DataRow row = data[3].Select("[" + data[3].Columns[0].ColumnName + "] = '" + pupilID.ToString() + "'")[0];
             // Positions follow the column order in the XML: 1 surname, 2 forename, 3 admission
             // number, 4 registration, 5 year, 6 house.
             pupil.Forename = row.ItemArray[2].ToString();
