@@ -1,0 +1,108 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using DRADANOR.Common;
+using Xunit;
+
+namespace ScanToSims.Tests
+{
+    // Through SqlClient to the SQL Server stand-in (stubs/SqlServer/start, which test.sh runs first).
+    public class DatabaseTests
+    {
+        const string ConnectionString = "Data Source=127.0.0.1,1433;Initial Catalog=BRAVENOR_ScanToSIMS;User ID=sa;Password=ScanToSims1;";
+
+        static object Exec(string sql, params object[] nameValues)
+        {
+            using (var conn = new SqlConnection(ConnectionString))
+            {
+                conn.Open();
+                var cmd = new SqlCommand(sql, conn);
+                for (int i = 0; i < nameValues.Length; i += 2)
+                    cmd.Parameters.AddWithValue((string)nameValues[i], nameValues[i + 1]);
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void SetParam_ThenGetParam_ReadsTheValueBack()
+        {
+            string name = "Test" + Guid.NewGuid().ToString("N");
+            try
+            {
+                Utils.SetParam(name, @"C:\Scans\It's here", ConnectionString);
+
+                Assert.Equal(@"C:\Scans\It's here", Utils.GetParam(name, "missing", ConnectionString));
+            }
+            finally { Exec("DELETE FROM Params WHERE Name = @Name", "@Name", name); }
+        }
+
+        // The upserts of Utils.SetParam and the settings pages, the service's BEGIN ... END form and
+        // the security settings' UPDATE ... IF @@ROWCOUNT=0 INSERT form.
+        [Theory]
+        [InlineData("IF EXISTS (SELECT Name FROM Params WHERE Name=@Name)  UPDATE Params SET Value = @Value WHERE Name = @Name  ELSE INSERT INTO Params (Name,Value,Description) VALUES (@Name,@Value,'') ")]
+        [InlineData("IF EXISTS(SELECT 1 FROM Params WHERE Name = @Name)  BEGIN UPDATE Params SET Value = @Value WHERE Name=@Name END  ELSE BEGIN INSERT INTO Params(Name, Value) VALUES (@Name, @Value) END")]
+        [InlineData("UPDATE Params SET Value=@Value WHERE Name=@Name  IF @@ROWCOUNT=0  INSERT INTO params (Name,Value,Description)  VALUES (@Name,@Value,'' )")]
+        public void Upsert_RunTwice_LeavesOneRowWithTheLastValue(string upsert)
+        {
+            string name = "Test" + Guid.NewGuid().ToString("N");
+            try
+            {
+                Exec(upsert, "@Name", name, "@Value", "first");
+                Exec(upsert, "@Name", name, "@Value", "second");
+
+                Assert.Equal(1, Convert.ToInt32(Exec("SELECT COUNT(*) FROM Params WHERE Name = @Name", "@Name", name)));
+                Assert.Equal("second", Exec("SELECT Value FROM Params WHERE Name = @Name", "@Name", name));
+            }
+            finally { Exec("DELETE FROM Params WHERE Name = @Name", "@Name", name); }
+        }
+
+        [Fact]
+        public void AuditTrail_StoredProcedure_ReturnsTheJobsOfTheUsersBatches()
+        {
+            string batchId = Guid.NewGuid().ToString("N"), user = "user" + batchId;
+            try
+            {
+                Exec("INSERT INTO Batches(BatchID,UserName,Summary,Notes,PersonType,ActionDate,Mode,SIMSDBFriendlyName) VALUES(@BatchID,@UserName,'Reports','Term 1',1,@Now,0,'Main School')",
+                    "@BatchID", batchId, "@UserName", user, "@Now", DateTime.Now);
+                Exec("INSERT INTO DeviceTickets(BatchID,PersonID,Name) VALUES(@BatchID,'1234','Smith, Anna')", "@BatchID", batchId);
+                Exec("INSERT INTO Jobs(JobID,BatchID,ActionDate,Status,Comments,PersonID) VALUES('130125101010123',@BatchID,@Now,'Completed','',1234)",
+                    "@BatchID", batchId, "@Now", DateTime.Now);
+
+                var table = new DataTable();
+                using (var conn = new SqlConnection(ConnectionString))
+                {
+                    var cmd = new SqlCommand { CommandText = "SP_AuditTrail", Connection = conn, CommandType = CommandType.StoredProcedure };
+                    cmd.Parameters.Add("@UserName", SqlDbType.NVarChar).Value = user;
+                    cmd.Parameters.Add("@DBName", SqlDbType.NVarChar).Value = "Main School";
+                    new SqlDataAdapter(cmd).Fill(table);
+                }
+
+                Assert.Equal(1, table.Rows.Count);
+                DataRow row = table.Rows[0];
+                Assert.Equal("130125101010123", row["ID"]);
+                Assert.Equal("Reports", row["Summary"]);
+                Assert.Equal("Completed", row["Status"]);
+                Assert.Equal("Smith, Anna", row["Name"]);
+                Assert.Equal(1, (int)row["PersonType"]);
+                Assert.Equal(0, (int)row["Mode"]);
+                Assert.IsType<DateTime>(row["ActionDate"]);
+            }
+            finally
+            {
+                Exec("DELETE FROM Jobs WHERE BatchID = @BatchID DELETE FROM DeviceTickets WHERE BatchID = @BatchID DELETE FROM Batches WHERE BatchID = @BatchID", "@BatchID", batchId);
+            }
+        }
+
+        [Fact]
+        public void WrongStatement_RaisesSqlException_AndTheConnectionGoesOn()
+        {
+            using (var conn = new SqlConnection(ConnectionString))
+            {
+                conn.Open();
+
+                Assert.Throws<SqlException>(() => new SqlCommand("SELECT Value FROM NoSuchTable", conn).ExecuteScalar());
+                Assert.Equal(1, Convert.ToInt32(new SqlCommand("SELECT 1", conn).ExecuteScalar()));
+            }
+        }
+    }
+}
