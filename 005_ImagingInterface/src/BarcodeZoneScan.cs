@@ -54,6 +54,23 @@ namespace ImagingInterface
             this.barcodeScanDirection = barcodeScanDirection;
         }
 
+        /// <summary>
+        /// A zone as the service names it: every page, every barcode type, read in every direction,
+        /// no clean-up.
+        /// </summary>
+        public BarcodeZoneScan(string zoneName, Rectangle dimensions)
+            : this(zoneName, dimensions, ImageEnhancement.None, PageRange.All, BarcodeType.All, ScanDirection.All)
+        {
+        }
+
+        /// <summary>
+        /// The whole page, read as the two-argument zone is.
+        /// </summary>
+        public BarcodeZoneScan(string zoneName)
+            : this(zoneName, ImageEnhancement.None, PageRange.All, BarcodeType.All, ScanDirection.All)
+        {
+        }
+
         #endregion
 
         #region properties

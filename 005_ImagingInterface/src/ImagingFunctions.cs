@@ -1030,12 +1030,12 @@ namespace ImagingInterface
                             {
                                 if (destination.PixelFormat != PixelFormat.Format1bppIndexed)
                                 {
-                                    BitmapData srcData = destination.Image.LockBravenor(
+                                    BitmapData srcData = destination.Image.LockBits(
                                         new Rectangle(0, 0, destination.Image.Width, destination.Image.Height),
                                         ImageLockMode.ReadOnly, destination.Image.PixelFormat);
                                     localBitmap = new Bitmap(destination.Image.Width, destination.Image.Height, PixelFormat.Format1bppIndexed);
                                     // 1bpp = 2 colors
-                                    BitmapData destData = localBitmap.LockBravenor(new Rectangle(0, 0, localBitmap.Width, localBitmap.Height),
+                                    BitmapData destData = localBitmap.LockBits(new Rectangle(0, 0, localBitmap.Width, localBitmap.Height),
                                         ImageLockMode.ReadWrite, PixelFormat.Format1bppIndexed);
 
                                     for (int y = 0; y < destination.Image.Height; y++)
@@ -1057,8 +1057,8 @@ namespace ImagingInterface
                                         }
                                     }
 
-                                    localBitmap.UnlockBravenor(destData);
-                                    destination.Image.UnlockBravenor(srcData);
+                                    localBitmap.UnlockBits(destData);
+                                    destination.Image.UnlockBits(srcData);
                                     destination.Dispose();
                                     destination = null;
                                     destination = new gmseBitmap(localBitmap, 1);

@@ -103,7 +103,11 @@ namespace ImagingInterface
         [LocalizedDescription("EAN_13")]
         Ean13 = 2,
         [LocalizedDescription("I_2_OF_5")]
-        I2of5 = 1
+        I2of5 = 1,
+        // Names the service uses (ScanDocument.ReturnBarcodesByType); 0x80 is the reader's "any
+        // other type" (ImagingFunctions.gmseBarcodeTypeConvert), which takes in the 2D codes.
+        OneDimensional = All, OneDimensionalUPC = Ean13, OneDimensionalGS1_128 = Code128, CodeEAN = Ean8 | Ean13,
+        Code25 = I2of5, PDF417 = 0x80, QRCode = 0x80, DataMatrix = 0x80
     }
 
     /// <summary>
@@ -151,7 +155,7 @@ namespace ImagingInterface
         Jpeg = 2,
         MultipageTiff = 3
     }
-    public enum ColorModeType { Monochrome, Grayscale, Color };
+    public enum ColorModeType { Monochrome, Grayscale, Color, BlackAndWhite = Monochrome };
     #endregion
 
     /// <summary>
