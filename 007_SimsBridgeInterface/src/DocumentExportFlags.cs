@@ -20,6 +20,10 @@ namespace SimsBridgeInterface
         IncludeMedical = 0x2,
         IncludeSEN = 0x4,
         IncludeSummary = 0x8,
-        IncludeNote = 0x10
+        IncludeNote = 0x10,
+        // Names the export page and the plug-in use for the flags above.
+        Confidential = IncludeConfidential, MedicalEducation = IncludeMedical, SENStatement = IncludeSEN,
+        ExportConfidential = IncludeConfidential, ExportMedical = IncludeMedical, ExportSEN = IncludeSEN,
+        ExportSummary = IncludeSummary, ExportNote = IncludeNote
     }
 }

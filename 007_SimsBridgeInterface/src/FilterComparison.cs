@@ -17,6 +17,10 @@ namespace SimsBridgeInterface
         /// <summary>
         /// Offered only when AdvancedFilter.ShowComparisonCurrent is true.
         /// </summary>
-        Current
+        Current,
+        // Names the pages and the plug-in use for the members above.
+        EqualTo = Equals, IS = Equals, NotEqualTo = NotEquals, IS_NOT = NotEquals,
+        GreaterThan = After, GreaterThen = After, AfterDate = After,
+        LessThan = Before, LessThen = Before, BeforeDate = Before, BetweenDate = Between
     }
 }

@@ -14,6 +14,8 @@ namespace SimsBridgeInterface
         Date,
         String,
         Boolean,
-        List
+        List,
+        // Names the pages and the plug-in use for the members above.
+        DateTime = Date, WholeList = List, Dropdown = List
     }
 }

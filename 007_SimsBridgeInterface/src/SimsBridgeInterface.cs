@@ -10,7 +10,12 @@ namespace SimsBridgeInterface
         Contact,
         Staff,
         Student,
-        Application
+        Application,
+        // Names the callers and the plug-ins use for the members above.
+        Pupil = Student, PreAdmission = Application, Applicant = Application, Applicants = Application, PEAPPLICANT = Application,
+        AGENCY = Agent, CONTACT = Contact, PESTAFF = Staff,
+        // The "multiple people" pseudo ticket of a panel page, which is none of them.
+        Unknown = -1
     }
 
     /// <summary>
@@ -20,7 +25,9 @@ namespace SimsBridgeInterface
     {
         None,
         Before,
-        After
+        After,
+        // Names the callers use for leaving the summary as given.
+        none = None, Default = None, Replace = None, OVERWRITE_EXISTING_WITH_NEW = None
     }
 
     /// <summary>

@@ -6,13 +6,24 @@ namespace ScanToSIMSEnums
     public enum ActionType
     {
         DeleteDocument = 1,
-        DirectUpload = 2
+        DirectUpload = 2,
+        Delete = DeleteDocument, Upload = DirectUpload, UPLOAD = DirectUpload, DocumentUploaded = DirectUpload
+    }
+
+    public enum LogAction
+    {
+        Upload = ActionType.DirectUpload
     }
 
     public enum DeviceSecurityPINMode
     {
         System = 1,
         User = 2
+    }
+
+    public enum DevicePINMode
+    {
+        UserPIN = DeviceSecurityPINMode.User
     }
 
     /// <summary>
@@ -145,7 +156,8 @@ namespace ScanToSIMSEnums
     public enum Theme 
     { 
         BRAVENOR,
-        DMS
+        DMS,
+        Default = BRAVENOR
     }
 
     public enum Mode
@@ -153,7 +165,44 @@ namespace ScanToSIMSEnums
         /// <summary>
         /// Explicit values mean that reordering members does not change their numbers.
         /// </summary>
-        Embedded = 0, CoverSheet = 1, Both = 2, DirectUpload = 3, Barcode = 4
+        Embedded = 0, CoverSheet = 1, Both = 2, DirectUpload = 3, Barcode = 4,
+        Ticket = Embedded, TicketsOnly = Embedded
+    }
+
+    /// <summary>
+    /// How a batch is filed: the value stored in Batches.Mode (tickets 0, cover sheets 1, direct
+    /// upload 3, mail merge barcode 4).
+    /// </summary>
+    public enum FilingMode
+    {
+        Embedded = Mode.Embedded, CoverSheet = Mode.CoverSheet, Direct = Mode.DirectUpload, Barcode = Mode.Barcode
+    }
+
+    /// <summary>
+    /// The applications page's batch kinds. The page saves them in the batch's mode (Batches.Mode):
+    /// applicant tickets, applicant cover sheets, mail merge.
+    /// </summary>
+    public enum PersonType
+    {
+        Applicant = Mode.Embedded, PreAdmission = Mode.CoverSheet, MailMerge = Mode.Barcode
+    }
+
+    /// <summary>
+    /// The person a batch of the applications page files to, saved in Batches.PersonType: the plug-in
+    /// contract's PersonType.Application (4).
+    /// </summary>
+    public enum CoverSheetPhotoMode
+    {
+        Documents = 4, MultipleDocuments = 4
+    }
+
+    /// <summary>
+    /// The person a batch of the students page files to, saved in Batches.PersonType: the plug-in
+    /// contract's PersonType.Student (3).
+    /// </summary>
+    public enum DocumentContext
+    {
+        Person = 3
     }
 
     /// <summary>
@@ -166,6 +215,11 @@ namespace ScanToSIMSEnums
         [Description("Colour")]
         Colour = 2,
     };
+
+    public enum OkiColourMode
+    {
+        Colour = ColourMode.Colour
+    }
 
     /// <summary>
     /// Enum to cater for Sharp's non-standard manufacturer naming

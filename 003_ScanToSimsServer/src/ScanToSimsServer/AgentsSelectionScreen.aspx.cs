@@ -14,11 +14,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using SDKCommonLibrary;
-using SDKSequenceCommonLibrary;
-using SDKSequenceScanLibrary;
-using SDKSequencePanelLibrary;
-using SDKSequenceSetupLibrary;
 using Telerik.Web.UI;
 using System.Management;
 using DRADANOR.Common;
@@ -463,7 +458,7 @@ namespace ScanToSimsServer
                 string docType = this.cmbDocType.SelectedValue;
                 string subCategory = "";
                 int sheetID = -1;
-                SimsBridgeInterface.PersonType personType = SimsBridgeInterface.PersonType.Other;
+                SimsBridgeInterface.PersonType personType = SimsBridgeInterface.PersonType.Agent;
 
                 string fileName = System.IO.Path.GetFileName(e.File.FileName);
                 string filesPath = Server.MapPath("~/temp/");

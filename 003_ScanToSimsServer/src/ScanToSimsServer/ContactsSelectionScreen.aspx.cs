@@ -479,7 +479,7 @@ namespace ScanToSimsServer
                     }
                     ActionLog log = new ActionLog();
                     log.ActionDate = DateTime.Now;
-                    log.ActionType = (int)ActionType.UPLOAD;
+                    log.ActionType = (int)ScanToSIMSEnums.ActionType.UPLOAD;
                     log.DocumentName = filename;
                     log.DocumentStatus = status;
                     log.DocumentType = docType;

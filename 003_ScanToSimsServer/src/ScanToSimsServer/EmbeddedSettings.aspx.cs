@@ -24,7 +24,7 @@ namespace ScanToSimsServer
                     if (!IsPostBack)
                     {
                         ListItem item;
-                        foreach (DRADANOR.Common.ScanToSIMSEnums.ColourMode enumItem in DRADANOR.Common.Utils.EnumToList<DRADANOR.Common.ScanToSIMSEnums.ColourMode>())
+                        foreach (ScanToSIMSEnums.ColourMode enumItem in DRADANOR.Common.Utils.EnumToList<ScanToSIMSEnums.ColourMode>())
                         {
                             item = new System.Web.UI.WebControls.ListItem();
                             item.Text = DRADANOR.Common.Utils.ToDescription(enumItem);
@@ -41,7 +41,7 @@ namespace ScanToSimsServer
                         switch (branding)                            
                         {
                             case ScanToSIMSEnums.Branding.BRAVENOR:
-                                foreach (ScanToSIMSEnums.EmbeddedManufacturers enumItem in DRADANOR.Common.Utils.EnumToList<DRADANOR.Common.ScanToSIMSEnums.EmbeddedManufacturers>().OrderBy(x=>DRADANOR.Common.Utils.ToDescription(x)).ToList())
+                                foreach (ScanToSIMSEnums.EmbeddedManufacturers enumItem in DRADANOR.Common.Utils.EnumToList<ScanToSIMSEnums.EmbeddedManufacturers>().OrderBy(x=>DRADANOR.Common.Utils.ToDescription(x)).ToList())
                                 {
                                     item = new System.Web.UI.WebControls.ListItem();
                                     item.Text = DRADANOR.Common.Utils.ToDescription(enumItem);
@@ -55,7 +55,7 @@ namespace ScanToSimsServer
                                 trFTPPhysical.Visible = false;
                                 break;
                             case ScanToSIMSEnums.Branding.Brother:
-                                foreach (ScanToSIMSEnums.EmbeddedManufacturers enumItem in DRADANOR.Common.Utils.EnumToList<DRADANOR.Common.ScanToSIMSEnums.EmbeddedManufacturers>())
+                                foreach (ScanToSIMSEnums.EmbeddedManufacturers enumItem in DRADANOR.Common.Utils.EnumToList<ScanToSIMSEnums.EmbeddedManufacturers>())
                                 {
                                     if (enumItem == ScanToSIMSEnums.EmbeddedManufacturers.Brother)
                                     {
@@ -70,7 +70,7 @@ namespace ScanToSimsServer
                                 GetSettings();
                                 break;
                             case ScanToSIMSEnums.Branding.Sharp:
-                                foreach (ScanToSIMSEnums.EmbeddedManufacturers enumItem in DRADANOR.Common.Utils.EnumToList<DRADANOR.Common.ScanToSIMSEnums.EmbeddedManufacturers>())
+                                foreach (ScanToSIMSEnums.EmbeddedManufacturers enumItem in DRADANOR.Common.Utils.EnumToList<ScanToSIMSEnums.EmbeddedManufacturers>())
                                 {
                                     if (enumItem == ScanToSIMSEnums.EmbeddedManufacturers.Sharp)
                                     {
@@ -240,7 +240,7 @@ namespace ScanToSimsServer
                         txtEmbedPassword.Text = DRADANOR.Common.Utils.decrypt(DRADANOR.Common.Utils.GetParam("BrotherPassword", "", connStr), "ENCRYPTION_KEY_PLACEHOLDER");
                         cmbColourMode.SelectedValue = DRADANOR.Common.Utils.GetParam("BrotherColourMode", "1", connStr);
                         
-                        foreach (ScanToSIMSEnums.ResolutionsBrother enumItem in DRADANOR.Common.Utils.EnumToList<DRADANOR.Common.ScanToSIMSEnums.ResolutionsBrother>())
+                        foreach (ScanToSIMSEnums.ResolutionsBrother enumItem in DRADANOR.Common.Utils.EnumToList<ScanToSIMSEnums.ResolutionsBrother>())
                         {
                             ListItem item = new ListItem();
                             item.Text = DRADANOR.Common.Utils.ToDescription(enumItem);
@@ -266,7 +266,7 @@ namespace ScanToSimsServer
                         cmbColourMode.SelectedValue = DRADANOR.Common.Utils.GetParam("SharpColourMode", "1", connStr);
                         
                         
-                        foreach (ScanToSIMSEnums.ResolutionsSharp enumItem in DRADANOR.Common.Utils.EnumToList<DRADANOR.Common.ScanToSIMSEnums.ResolutionsSharp>())
+                        foreach (ScanToSIMSEnums.ResolutionsSharp enumItem in DRADANOR.Common.Utils.EnumToList<ScanToSIMSEnums.ResolutionsSharp>())
                         {
                             ListItem item = new ListItem();
                             item.Text = DRADANOR.Common.Utils.ToDescription(enumItem);
@@ -294,7 +294,7 @@ namespace ScanToSimsServer
                         cmbColourMode.SelectedValue = DRADANOR.Common.Utils.GetParam(manufacturer + "ColourMode", "1", connStr);
 
 
-                        foreach (ScanToSIMSEnums.ResolutionsKM enumItem in DRADANOR.Common.Utils.EnumToList<DRADANOR.Common.ScanToSIMSEnums.ResolutionsKM>())
+                        foreach (ScanToSIMSEnums.ResolutionsKM enumItem in DRADANOR.Common.Utils.EnumToList<ScanToSIMSEnums.ResolutionsKM>())
                         {
                             ListItem item = new ListItem();
                             item.Text = DRADANOR.Common.Utils.ToDescription(enumItem);
@@ -318,7 +318,7 @@ namespace ScanToSimsServer
                         txtServer.Text = DRADANOR.Common.Utils.GetParam("KodakFTP", "", connStr);
                         cmbColourMode.SelectedValue = DRADANOR.Common.Utils.GetParam("KodakColourMode", "1", connStr);
 
-                        foreach (ScanToSIMSEnums.ResolutionsKodak enumItem in DRADANOR.Common.Utils.EnumToList<DRADANOR.Common.ScanToSIMSEnums.ResolutionsKodak>())
+                        foreach (ScanToSIMSEnums.ResolutionsKodak enumItem in DRADANOR.Common.Utils.EnumToList<ScanToSIMSEnums.ResolutionsKodak>())
                         {
                             ListItem item = new ListItem();
                             item.Text = DRADANOR.Common.Utils.ToDescription(enumItem);
@@ -339,7 +339,7 @@ namespace ScanToSimsServer
                         cmbColourMode.SelectedValue = DRADANOR.Common.Utils.GetParam("OkiColourMode", "1", connStr);
 
 
-                        foreach (ScanToSIMSEnums.ResolutionsOki enumItem in DRADANOR.Common.Utils.EnumToList<DRADANOR.Common.ScanToSIMSEnums.ResolutionsOki>())
+                        foreach (ScanToSIMSEnums.ResolutionsOki enumItem in DRADANOR.Common.Utils.EnumToList<ScanToSIMSEnums.ResolutionsOki>())
                         {
                             ListItem item = new ListItem();
                             item.Text = DRADANOR.Common.Utils.ToDescription(enumItem);
@@ -362,7 +362,7 @@ namespace ScanToSimsServer
                         txtEmbedPassword.Text = DRADANOR.Common.Utils.decrypt(DRADANOR.Common.Utils.GetParam("HPPassword", "", connStr), "ENCRYPTION_KEY_PLACEHOLDER");
                         cmbColourMode.SelectedValue = DRADANOR.Common.Utils.GetParam("HPColourMode", "1", connStr);
 
-                        foreach (ScanToSIMSEnums.ResolutionsHP enumItem in DRADANOR.Common.Utils.EnumToList<DRADANOR.Common.ScanToSIMSEnums.ResolutionsHP>())
+                        foreach (ScanToSIMSEnums.ResolutionsHP enumItem in DRADANOR.Common.Utils.EnumToList<ScanToSIMSEnums.ResolutionsHP>())
                         {
                             ListItem item = new ListItem();
                             item.Text = DRADANOR.Common.Utils.ToDescription(enumItem);

@@ -469,7 +469,7 @@ namespace ScanToSimsServer
                
                 int groupYear = -1;
 
-                SimsBridgeInterface.PersonType personType = SimsBridgeInterface.PersonType.Other;
+                SimsBridgeInterface.PersonType personType = SimsBridgeInterface.PersonType.Staff;
 
                 string fileName = Path.GetFileName(e.File.FileName);
                 string saveLocation = Server.MapPath("~/temp/");

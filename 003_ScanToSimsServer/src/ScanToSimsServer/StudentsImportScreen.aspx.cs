@@ -13,7 +13,6 @@ using System.Xml;
 using System.IO;
 using Ionic.Zip;
 using System.Data;
-using SDKCommonLibrary;
 
 namespace ScanToSimsServer
 {

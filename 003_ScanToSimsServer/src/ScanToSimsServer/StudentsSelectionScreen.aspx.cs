@@ -13,7 +13,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using static ScanToSimsServer.ScanToSIMSEnums;
+using ScanToSIMSEnums;
 
 
 namespace ScanToSimsServer
@@ -364,7 +364,7 @@ namespace ScanToSimsServer
                     }
                     else if (this.lblMode.Value.Equals("MailMerge", StringComparison.OrdinalIgnoreCase) == true)
                     {
-                        string displayCode = "function f(){DisplayCodeandCopy('Batch Code generated for mail merge: '," + batchID + "); Sys.Application.remove_load(f);}Sys.Application.add_load(f);";
+                        string displayCode = "function f(){DisplayCodeandCopy('Batch Code generated for mail merge: ','" + batchID + "'); Sys.Application.remove_load(f);}Sys.Application.add_load(f);";
 
                         ScriptManager.RegisterStartupScript(Page, this.Page.GetType(), "key", displayCode, true);
                     }
@@ -1143,7 +1143,7 @@ namespace ScanToSimsServer
                     string docType = this.cmbDocType.SelectedValue;
                     string dunno = "PERSON";
                     int dunnotoo = -1;
-                    PersonType pt = PersonType.Student;
+                    SimsBridgeInterface.PersonType pt = SimsBridgeInterface.PersonType.Student;
 
                     string fileName = Path.GetFileName(e.File.FileName);
                     string savePath = Server.MapPath("~/temp/");

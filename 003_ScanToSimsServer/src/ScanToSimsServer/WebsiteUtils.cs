@@ -1,17 +1,5 @@
 using DRADANOR.AccessManager;
 using DRADANOR.Common;
-using ScanToSIMS.BasicDataSet.SIMSScanTableAdapters;
-using ScanToSIMS.BasicDataSetTableAdapters;
-using ScanToSIMS.ByNamesDataSet.NamesSearchScanTableAdapters;
-using ScanToSIMS.DocListDataset.SIMSScanDocListTableAdapters;
-using ScanToSIMS.MSC_DataSet.AssessScanTableAdapters;
-using ScanToSIMS.MSC_DataSet.EstablishmentScanTableAdapters;
-using ScanToSIMS.OtherDetails;
-using ScanToSIMS.ScanSearchResults;
-using ScanToSimsServer.OtherDetails;
-using ScanToSimsServer.ScanToSIMS.ScanToSIMSTooLargeTableAdapters;
-using SIMSBridgeDataSet;
-using SIMSBridgeDataSet.PupilsTableAdapters;
 using SimsBridgeInterface;
 using System;
 using System.Collections.Generic;
@@ -462,7 +450,7 @@ namespace ScanToSimsServer
         {
           sql += @" AND Batches.SIMSDBFriendlyName=@simsDbName ";
 
-          sql3 = @" AND Batches.SIMSDBFriendlyName=@simsDbName ";
+          sql3 += @" AND Batches.SIMSDBFriendlyName=@simsDbName ";
         }
 
         sql += sql2 + sql3;

@@ -34,7 +34,7 @@ namespace DRADANOR.Common
             }
         }
 
-        public static bool SafeStrToBoolean(string value)
+        public static bool SafeStrToBoolean(this string value)
         {
             try
             {

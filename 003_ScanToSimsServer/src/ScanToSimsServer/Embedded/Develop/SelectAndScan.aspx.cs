@@ -28,7 +28,7 @@ namespace ScanToSimsServer.Embedded.Develop
                         if (int.Parse(DRADANOR.Common.Utils.GetParam("DeviceSecurityPINMode", "1", Application["ConnectionString"].ToString())) == 2)
                         {
                             string dbNameTemp = "";
-                            string userTemp = Embedded.WebsiteUtils.ValidateUser(TextPIN, Application["ConnectionString"].ToString(), out dbNameTemp);
+                            string userTemp = WebsiteUtils.ValidateUser(TextPIN, Application["ConnectionString"].ToString(), out dbNameTemp);
 
                             if (string.IsNullOrEmpty(userTemp))
                             {
@@ -127,7 +127,7 @@ namespace ScanToSimsServer.Embedded.Develop
 
                     Session["NumberOfDocs"] = 1;
 
-                    List<Batch> Batches =  Embedded.WebsiteUtils.GetBatches(Session["UserNameInDevelop"].ToString(), Session["SimsDBNameInDevelop"].ToString(), Application["ConnectionString"].ToString());
+                    List<Batch> Batches =  WebsiteUtils.GetBatches(Session["UserNameInDevelop"].ToString(), Session["SimsDBNameInDevelop"].ToString(), Application["ConnectionString"].ToString());
                     Session["Batches"] = Batches;
                     ShowBatchSelection(Batches);
                 }
@@ -176,7 +176,7 @@ namespace ScanToSimsServer.Embedded.Develop
                         }
                         else
                         {
-                            Session["DeviceTickets"] = Embedded.WebsiteUtils.GetDeviceTickets(Session["BatchID"].ToString(), Application["ConnectionString"].ToString());
+                            Session["DeviceTickets"] = WebsiteUtils.GetDeviceTickets(Session["BatchID"].ToString(), Application["ConnectionString"].ToString());
                         }
                     }
                     if (Session["DeviceTickets"] != null)
@@ -242,7 +242,7 @@ namespace ScanToSimsServer.Embedded.Develop
             }
             catch (Exception ex)
             {
-                Embedded.WebsiteUtils.ErrorLog("Develop.SelectAndScan:Page_Load - " + ex.Message);
+                WebsiteUtils.ErrorLog("Develop.SelectAndScan:Page_Load - " + ex.Message);
             }
         }
 
@@ -360,7 +360,7 @@ namespace ScanToSimsServer.Embedded.Develop
             }
             catch (Exception ex)
             {
-                Embedded.WebsiteUtils.ErrorLog("Develop.SelectAndScan:ShowDeviceTicket - " + ex.Message);
+                WebsiteUtils.ErrorLog("Develop.SelectAndScan:ShowDeviceTicket - " + ex.Message);
             }
         }
 
@@ -467,7 +467,7 @@ namespace ScanToSimsServer.Embedded.Develop
             }
             catch (Exception ex)
             {
-                Embedded.WebsiteUtils.ErrorLog("Develop.SelectAndScan:ShowBatchSelection - " + ex.Message);
+                WebsiteUtils.ErrorLog("Develop.SelectAndScan:ShowBatchSelection - " + ex.Message);
             }
         }
 
@@ -511,7 +511,7 @@ namespace ScanToSimsServer.Embedded.Develop
             }
             catch (Exception ex)
             {
-                Embedded.WebsiteUtils.ErrorLog("Develop.SelectAndScan:Scan - " + ex.Message + Environment.NewLine + ex.InnerException?.ToString());
+                WebsiteUtils.ErrorLog("Develop.SelectAndScan:Scan - " + ex.Message + Environment.NewLine + ex.InnerException?.ToString());
                 return ex.Message;
             }
         }
@@ -549,7 +549,7 @@ namespace ScanToSimsServer.Embedded.Develop
                 Response.Write("<div class='DivPIN'><input type='password' class='TxtPIN' id='txtPIN' name='txtPIN' /> </div>");
                 Response.Write("<div class='LoginButton' km_sound='km_input_confirmation_sound'><div class='LoginButtonContent' onclick=\"document.getElementById('sharpForm').submit();\" ><img src='../../../Icons/Embedded/key_32.gif' width='32px' alt=''/><br />Login</div><div class='LoginButtonShadow'></div></div>");
 
-                if (Embedded.WebsiteUtils.GetTheme() == ScanToSIMSEnums.Theme.DMS)
+                if (WebsiteUtils.GetTheme() == ScanToSIMSEnums.Theme.DMS)
                 {
                     Response.Write("<img src='../../../BaseImages/DMS_Logo.png' class='LogoDMS' alt=''/>");
                 }
@@ -564,7 +564,7 @@ namespace ScanToSimsServer.Embedded.Develop
             }
             catch (Exception ex)
             {
-                Embedded.WebsiteUtils.ErrorLog("Develop.SelectAndScan:ShowLoginScreen - " + ex.Message);
+                WebsiteUtils.ErrorLog("Develop.SelectAndScan:ShowLoginScreen - " + ex.Message);
             }
         }
 
@@ -639,7 +639,7 @@ namespace ScanToSimsServer.Embedded.Develop
             }
             catch (Exception ex)
             {
-                Embedded.WebsiteUtils.ErrorLog("Develop.SelectAndScan:ShowDeviceTicket - " + ex.Message);
+                WebsiteUtils.ErrorLog("Develop.SelectAndScan:ShowDeviceTicket - " + ex.Message);
             }
         }
 

@@ -16,7 +16,6 @@ using System.Net.Http.Headers;
 
 using DRADANOR.Common;
 using SimsBridgeInterface;
-using SimsBridgeInterface.SOAP;
 
 namespace ScanToSimsServer.Embedded.HP
 {

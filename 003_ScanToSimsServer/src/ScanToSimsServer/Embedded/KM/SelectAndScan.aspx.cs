@@ -5,15 +5,10 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Net;
-using DRADANOR.Common.DBAccess;
 using DRADANOR.Common;
+using SimsBridgeInterface;
 using System.ServiceModel;
-using DBAccess;
 using System.Data.SqlClient;
-using DRADANOR.Common.Security.Encrypt;
-using DRADANOR.Common.DBAccess.QueryManager;
-using DRADANOR.Common.Multitenant;
-using BasicModule;
 using System.Net.NetworkInformation;
 using System.Security.Policy;
 

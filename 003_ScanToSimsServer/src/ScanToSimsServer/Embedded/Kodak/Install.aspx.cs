@@ -7,6 +7,7 @@ using System.Web.UI.HtmlControls;
 using System.Net;
 using System.Collections.Specialized;
 using Newtonsoft.Json;
+using ScanToSimsServer.Embedded.Oki;
 
 namespace ScanToSimsServer.Embedded.Kodak
 {

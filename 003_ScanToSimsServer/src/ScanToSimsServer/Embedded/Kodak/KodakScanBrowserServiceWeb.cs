@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Text;
 using Newtonsoft.Json;
+using ScanToSimsServer.Embedded.Oki;
 using System.IO;
 using System.Net.Http;
 using System.Collections.Specialized;

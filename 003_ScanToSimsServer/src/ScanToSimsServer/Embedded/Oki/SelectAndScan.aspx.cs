@@ -50,7 +50,7 @@ namespace ScanToSimsServer.Embedded.Oki
                     if (userPIN != null)
                     {
                         //Get user login method mode
-                        if (int.Parse(Utils.GetParam("DeviceSecurityPINMode", "1", Application["ConnectionString"].ToString())) == (int)DRADANOR.Common.ScanToSIMSEnums.DevicePINMode.UserPIN)
+                        if (int.Parse(Utils.GetParam("DeviceSecurityPINMode", "1", Application["ConnectionString"].ToString())) == (int)ScanToSIMSEnums.DevicePINMode.UserPIN)
                         {
                             string strDBName = "";
                             string strUserName = WebsiteUtils.ValidateUser(userPIN, Application["ConnectionString"].ToString(), out strDBName);
@@ -534,7 +534,7 @@ namespace ScanToSimsServer.Embedded.Oki
                 // This is the batch's DoubleSided flag as text, "True" or "False", passed to the
                 // service as it is.
                 string tempDoubleSided = Session["DoubleSided"].ToString();
-                if (int.Parse(Utils.GetParam("OkiColourMode", "1", connectionString)) == (int)DRADANOR.Common.ScanToSIMSEnums.OkiColourMode.Colour)
+                if (int.Parse(Utils.GetParam("OkiColourMode", "1", connectionString)) == (int)ScanToSIMSEnums.OkiColourMode.Colour)
                 {
                     tempColourMode = "Colour";
                     if (IsMailMerge)

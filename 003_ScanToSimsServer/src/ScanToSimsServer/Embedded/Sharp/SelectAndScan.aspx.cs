@@ -1,5 +1,4 @@
 using DRADANOR.Common;
-using SDKSequenceSetupLibrary;
 using SimsBridgeInterface;
 using System;
 using System.Collections.Generic;
