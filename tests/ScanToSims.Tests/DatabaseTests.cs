@@ -1,7 +1,9 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Linq;
 using DRADANOR.Common;
+using ScanToSimsServer;
 using Xunit;
 
 namespace ScanToSims.Tests
@@ -102,6 +104,41 @@ namespace ScanToSims.Tests
 
                 Assert.Throws<SqlException>(() => new SqlCommand("SELECT Value FROM NoSuchTable", conn).ExecuteScalar());
                 Assert.Equal(1, Convert.ToInt32(new SqlCommand("SELECT 1", conn).ExecuteScalar()));
+            }
+        }
+            // As the indexer writes a document (one SubmitChanges, links by association) and the search reads it.
+        [Fact]
+        public void IndexTables_LinqToSqlInsert_ThenSearchQueriesFindTheDocument()
+        {
+            string db = "Test " + Guid.NewGuid().ToString("N"), text = "w" + Guid.NewGuid().ToString("N").Substring(0, 20);
+            try
+            {
+                using (var context = new IndexingClassesDataContext(ConnectionString))
+                {
+                    var doc = new Document { doc_id = 1001, doc_note = "", doc_summary = "Maths report", doc_personType = "Student", DocumentType = "REPORT", DocumentStatus = "OK", LastModifiedDate = DateTime.Now, AttachmentName = "r.pdf", SIMSDBFriendlyName = db };
+                    var person = new People { person_id = 77, person_name = "Smith, Anna", ApplicationID = 0, SIMSDBFriendlyName = db };
+                    var word = new Word { word_text = text };
+                    context.Documents.InsertOnSubmit(doc);
+                    context.Peoples.InsertOnSubmit(person);
+                    context.Words.InsertOnSubmit(word);
+                    context.LinkedDocuments.InsertOnSubmit(new LinkedDocument { Document = doc, People = person, SIMSDBFriendlyName = db });
+                    context.LinkedWords.InsertOnSubmit(new LinkedWord { Word = word, Document = doc, SIMSDBFriendlyName = db });
+                    context.SubmitChanges();
+                }
+                using (var context = new IndexingClassesDataContext(ConnectionString))
+                {
+                    Word w = context.Words.SingleOrDefault(x => x.word_text == text);
+                    Assert.True(context.LinkedDocuments.Any(l => l.doc_id == 1001 && l.SIMSDBFriendlyName == db));
+                    var docs = context.LinkedWords.Where(d => d.Document.doc_personType == "Student" && d.Document.SIMSDBFriendlyName == db)
+                        .Where(d => d.word_id == w.word_id && d.SIMSDBFriendlyName == db).Select(d => d.Document).ToList();
+                    Assert.Equal("Maths report", Assert.Single(docs).doc_summary);
+                    Assert.Equal("Smith, Anna", context.LinkedDocuments.Where(s => s.doc_id == 1001 && s.SIMSDBFriendlyName == db).Select(s => s.People).Single().person_name);
+                    Assert.Equal("REPORT", context.Documents.FirstOrDefault(d => d.doc_id == 1001 && d.SIMSDBFriendlyName == db).DocumentType.Trim());
+                }
+            }
+            finally
+            {
+                Exec("DELETE FROM Documents WHERE SIMSDBFriendlyName = @db DELETE FROM People WHERE SIMSDBFriendlyName = @db DELETE FROM Words WHERE word_text = @text", "@db", db, "@text", text);
             }
         }
     }
