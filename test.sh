@@ -4,6 +4,7 @@ set -uo pipefail
 cd "$(dirname "$0")"
 bash build.sh || exit 1
 bash stubs/SqlServer/start || exit 1
+bash site.sh || exit 1
 export MONO_IOMAP=all
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe
 bin=tests/ScanToSims.Tests/bin/Release

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="SupplyGridData.asmx.cs" Class="ScanToSimsServer.SupplyGridData" %>
