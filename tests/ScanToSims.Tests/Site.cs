@@ -31,6 +31,8 @@ namespace ScanToSims.Tests
         public readonly HttpClient Client;
         /// <summary>The address of the last page got or posted (after redirects).</summary>
         public Uri Url { get; private set; }
+        /// <summary>A file that the next Post sends as multipart/form-data: (file input's name ending, file name, content).</summary>
+        public Tuple<string, string, byte[]> Upload;
 
         public Site()
         {
@@ -83,7 +85,7 @@ namespace ScanToSims.Tests
                 string name = Attr(attrs, "name"), type = (Attr(attrs, "type") ?? "text").ToLowerInvariant();
                 if (name == null || Attr(attrs, "disabled") != null || type == "submit" || type == "image" || type == "button" || type == "file")
                     continue;
-                string value = Attr(attrs, "value") ?? "";
+                string value = Attr(attrs, "value") ?? (type == "checkbox" || type == "radio" ? "on" : ""); // a browser sends "on" when there is no value
                 if (tag == "textarea")
                     value = WebUtility.HtmlDecode(m.Groups[3].Value);
                 else if (tag == "select")
@@ -116,7 +118,17 @@ namespace ScanToSims.Tests
             string action = WebUtility.HtmlDecode(Attr(Regex.Match(html, "<form\\b[^>]*>").Value, "action") ?? "");
             // (FormUrlEncodedContent refuses values longer than 64K, such as a big __VIEWSTATE)
             string body = string.Join("&", fields.Select(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value)));
-            return Read(Client.PostAsync(new Uri(Url, action), new StringContent(body, Encoding.UTF8, "application/x-www-form-urlencoded")).Result);
+            HttpContent content = new StringContent(body, Encoding.UTF8, "application/x-www-form-urlencoded");
+            if (Upload != null)
+            {
+                var multipart = new MultipartFormDataContent();
+                foreach (var f in fields)
+                    multipart.Add(new StringContent(f.Value), f.Key);
+                multipart.Add(new ByteArrayContent(Upload.Item3), NameOf(html, Upload.Item1), Upload.Item2);
+                content = multipart;
+                Upload = null;
+            }
+            return Read(Client.PostAsync(new Uri(Url, action), content).Result);
         }
 
         /// <summary>

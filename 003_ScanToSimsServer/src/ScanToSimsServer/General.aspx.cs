@@ -334,7 +334,7 @@ namespace ScanToSimsServer
                 string simsFolder = Server.MapPath("/");
 
                 //load the sims installation dir if we are on dev server
-                if (simsFolder.EndsWith("WebSite\\", StringComparison.OrdinalIgnoreCase))
+                if (simsFolder.EndsWith("WebSite" + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
                 {
                     simsFolder = simsFolder.Remove(simsFolder.IndexOf("WebSite", StringComparison.OrdinalIgnoreCase));
                 }
@@ -492,7 +492,7 @@ namespace ScanToSimsServer
                     string simsWebFolder = Server.MapPath("/");
 
                     //load the sims installation dir if we are on dev server
-                    if (simsWebFolder.EndsWith("WebSite\\", StringComparison.OrdinalIgnoreCase))
+                    if (simsWebFolder.EndsWith("WebSite" + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
                     {
                         simsWebFolder = simsWebFolder.Remove(simsWebFolder.IndexOf("WebSite", StringComparison.OrdinalIgnoreCase));
                     }
