@@ -17,3 +17,9 @@ cp -r $src/bin/Release/. $site/bin/
 cp 001_SimsInterfaceDemo/src/bin/Release/DradanorDemoData.dll $site/Dlls/
 
 # --- the service ---
+# out/Service: the program and its assemblies, Dlls/ with the plug-ins, the FTP site's folder ftpdmsa/ (FTPPath).
+svc=out/Service
+mkdir -p $svc/Dlls
+cp -r 002_FileProcessService/src/FileProcessService/bin/Release/. $svc/
+cp 001_SimsInterfaceDemo/src/bin/Release/DradanorDemoData.dll $svc/Dlls/
+sed -i "s|key=\"FTPPath\" value=\"[^\"]*\"|key=\"FTPPath\" value=\"$PWD/$svc/ftpdmsa\"|" $svc/FileProcessService.exe.config

@@ -13,7 +13,7 @@ namespace Microsoft.Web.Administration
 {
     public class ServerManager : IDisposable
     {
-        private static readonly string configPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "applicationHost.config");
+        private static readonly string configPath = Path.Combine(Path.GetDirectoryName(typeof(ServerManager).Assembly.Location), "applicationHost.config");
         private readonly XDocument document;
 
         public ServerManager()

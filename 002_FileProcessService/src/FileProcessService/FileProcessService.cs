@@ -159,6 +159,7 @@ namespace FileProcessService
                         // Runs on its own thread because it may loop for a long time waiting for
                         // the hot folder.
                         Thread MonitorHotFolder = new Thread(this.MonitorHotFolder);
+                        MonitorHotFolder.IsBackground = true;
                         MonitorHotFolder.Start();
                     }
                     catch (Exception ex)

@@ -8,9 +8,9 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using SCANLib;
 using System.Collections;
 using ScanToSimsServer;
+using Document = iTextSharp.text.Document;
 using ImagingInterface;
 
 
@@ -998,7 +998,7 @@ namespace FileProcessService
                     BaseFont bf = BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.CP1252, BaseFont.EMBEDDED);
 
                     cb.BeginText();
-                    cb.SetColorFill(iTextSharp.text.Color.BLUE);
+                    cb.SetColorFill(iTextSharp.text.BaseColor.Blue);
                     cb.SetFontAndSize(bf, fontsize);
                     cb.ShowTextAligned(Element.ALIGN_CENTER, watermarkText, xposition, yposition, angle);
                     cb.EndText();

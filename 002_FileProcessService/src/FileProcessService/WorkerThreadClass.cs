@@ -1109,7 +1109,7 @@ namespace FileProcessService
             PdfGState OverGs = new PdfGState();
             OverGs.FillOpacity = 0.9f;
             overpcontent.SetGState(OverGs);
-            overpcontent.SetColorFill(iTextSharp.text.Color.RED);
+            overpcontent.SetColorFill(iTextSharp.text.BaseColor.Red);
             overpcontent.BeginText();
             overpcontent.ShowTextAligned(1, "TRIAL MODE", (prect.Width / 2), (prect.Height / 2), 45);
             overpcontent.EndText();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DRADANOR.Common;
 using SimsBridgeInterface;
+using ScanToSimsServer;
 
 namespace FileProcessService.AppCode
 {
@@ -216,7 +217,7 @@ namespace FileProcessService.AppCode
                             // values such as DateTime.MinValue are raised to that floor to avoid a
                             // failure on submit.
                             if (document.LastModificationDate < System.Data.SqlTypes.SqlDateTime.MinValue) //WB-282                            
-                                document.LastModificationDate = System.Data.SqlTypes.SqlDateTime.MinValue;
+                                document.LastModificationDate = System.Data.SqlTypes.SqlDateTime.MinValue.Value;
 
                             // The document is handled before the person, and both only queue
                             // inserts. The document row, its words, the person and the link are
