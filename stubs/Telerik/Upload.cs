@@ -57,29 +57,9 @@ namespace Telerik.Web.UI
             get { return Path.GetFileName(file.FileName.Replace('\\', '/')); }
         }
 
-        public string ContentType
-        {
-            get { return file.ContentType; }
-        }
-
         public long ContentLength
         {
             get { return file.ContentLength; }
-        }
-
-        public Stream InputStream
-        {
-            get { return file.InputStream; }
-        }
-
-        public string GetName()
-        {
-            return FileName;
-        }
-
-        public string GetNameWithoutExtension()
-        {
-            return Path.GetFileNameWithoutExtension(FileName);
         }
 
         public string GetExtension()
@@ -89,13 +69,6 @@ namespace Telerik.Web.UI
 
         public void SaveAs(string fileName)
         {
-            SaveAs(fileName, true);
-        }
-
-        public void SaveAs(string fileName, bool overwrite)
-        {
-            if (!overwrite && File.Exists(fileName))
-                throw new IOException("The file '" + fileName + "' already exists.");
             file.SaveAs(fileName);
         }
     }

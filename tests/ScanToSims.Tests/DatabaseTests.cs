@@ -11,19 +11,7 @@ namespace ScanToSims.Tests
     // Through SqlClient to the SQL Server stand-in (stubs/SqlServer/start, which test.sh runs first).
     public class DatabaseTests
     {
-        const string ConnectionString = "Data Source=127.0.0.1,1433;Initial Catalog=BRAVENOR_ScanToSIMS;User ID=sa;Password=ScanToSims1;";
-
-        static object Exec(string sql, params object[] nameValues)
-        {
-            using (var conn = new SqlConnection(ConnectionString))
-            {
-                conn.Open();
-                var cmd = new SqlCommand(sql, conn);
-                for (int i = 0; i < nameValues.Length; i += 2)
-                    cmd.Parameters.AddWithValue((string)nameValues[i], nameValues[i + 1]);
-                return cmd.ExecuteScalar();
-            }
-        }
+        const string ConnectionString = Site.ConnectionString;
 
         [Fact]
         public void SetParam_ThenGetParam_ReadsTheValueBack()
@@ -35,7 +23,7 @@ namespace ScanToSims.Tests
 
                 Assert.Equal(@"C:\Scans\It's here", Utils.GetParam(name, "missing", ConnectionString));
             }
-            finally { Exec("DELETE FROM Params WHERE Name = @Name", "@Name", name); }
+            finally { Site.Sql("DELETE FROM Params WHERE Name = @Name", "@Name", name); }
         }
 
         // The upserts of Utils.SetParam and the settings pages, the service's BEGIN ... END form and
@@ -49,13 +37,13 @@ namespace ScanToSims.Tests
             string name = "Test" + Guid.NewGuid().ToString("N");
             try
             {
-                Exec(upsert, "@Name", name, "@Value", "first");
-                Exec(upsert, "@Name", name, "@Value", "second");
+                Site.Sql(upsert, "@Name", name, "@Value", "first");
+                Site.Sql(upsert, "@Name", name, "@Value", "second");
 
-                Assert.Equal(1, Convert.ToInt32(Exec("SELECT COUNT(*) FROM Params WHERE Name = @Name", "@Name", name)));
-                Assert.Equal("second", Exec("SELECT Value FROM Params WHERE Name = @Name", "@Name", name));
+                Assert.Equal(1, Convert.ToInt32(Site.Sql("SELECT COUNT(*) FROM Params WHERE Name = @Name", "@Name", name)));
+                Assert.Equal("second", Site.Sql("SELECT Value FROM Params WHERE Name = @Name", "@Name", name));
             }
-            finally { Exec("DELETE FROM Params WHERE Name = @Name", "@Name", name); }
+            finally { Site.Sql("DELETE FROM Params WHERE Name = @Name", "@Name", name); }
         }
 
         [Fact]
@@ -64,10 +52,10 @@ namespace ScanToSims.Tests
             string batchId = Guid.NewGuid().ToString("N"), user = "user" + batchId;
             try
             {
-                Exec("INSERT INTO Batches(BatchID,UserName,Summary,Notes,PersonType,ActionDate,Mode,SIMSDBFriendlyName) VALUES(@BatchID,@UserName,'Reports','Term 1',1,@Now,0,'Main School')",
+                Site.Sql("INSERT INTO Batches(BatchID,UserName,Summary,Notes,PersonType,ActionDate,Mode,SIMSDBFriendlyName) VALUES(@BatchID,@UserName,'Reports','Term 1',1,@Now,0,'Main School')",
                     "@BatchID", batchId, "@UserName", user, "@Now", DateTime.Now);
-                Exec("INSERT INTO DeviceTickets(BatchID,PersonID,Name) VALUES(@BatchID,'1234','Smith, Anna')", "@BatchID", batchId);
-                Exec("INSERT INTO Jobs(JobID,BatchID,ActionDate,Status,Comments,PersonID) VALUES('130125101010123',@BatchID,@Now,'Completed','',1234)",
+                Site.Sql("INSERT INTO DeviceTickets(BatchID,PersonID,Name) VALUES(@BatchID,'1234','Smith, Anna')", "@BatchID", batchId);
+                Site.Sql("INSERT INTO Jobs(JobID,BatchID,ActionDate,Status,Comments,PersonID) VALUES('130125101010123',@BatchID,@Now,'Completed','',1234)",
                     "@BatchID", batchId, "@Now", DateTime.Now);
 
                 var table = new DataTable();
@@ -91,7 +79,7 @@ namespace ScanToSims.Tests
             }
             finally
             {
-                Exec("DELETE FROM Jobs WHERE BatchID = @BatchID DELETE FROM DeviceTickets WHERE BatchID = @BatchID DELETE FROM Batches WHERE BatchID = @BatchID", "@BatchID", batchId);
+                Site.Sql("DELETE FROM Jobs WHERE BatchID = @BatchID DELETE FROM DeviceTickets WHERE BatchID = @BatchID DELETE FROM Batches WHERE BatchID = @BatchID", "@BatchID", batchId);
             }
         }
 
@@ -138,7 +126,7 @@ namespace ScanToSims.Tests
             }
             finally
             {
-                Exec("DELETE FROM Documents WHERE SIMSDBFriendlyName = @db DELETE FROM People WHERE SIMSDBFriendlyName = @db DELETE FROM Words WHERE word_text = @text", "@db", db, "@text", text);
+                Site.Sql("DELETE FROM Documents WHERE SIMSDBFriendlyName = @db DELETE FROM People WHERE SIMSDBFriendlyName = @db DELETE FROM Words WHERE word_text = @text", "@db", db, "@text", text);
             }
         }
     }

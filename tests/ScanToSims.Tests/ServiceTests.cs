@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -20,7 +19,7 @@ namespace ScanToSims.Tests
     // are moved to a temp folder and a free port.
     public class ServiceTests
     {
-        const string ConnectionString = "Data Source=127.0.0.1,1433;Initial Catalog=BRAVENOR_ScanToSIMS;User ID=sa;Password=ScanToSims1;";
+        const string ConnectionString = Site.ConnectionString;
         const string Source = "DRADANOR for SIMS Process Service";
 
         // Lives in the service's domain.
@@ -188,13 +187,7 @@ namespace ScanToSims.Tests
                     if (saved[i] != null)
                         Utils.SetParam(names[i], saved[i], ConnectionString);
                     else
-                        using (var conn = new SqlConnection(ConnectionString))
-                        {
-                            conn.Open();
-                            var cmd = new SqlCommand("DELETE FROM Params WHERE Name = @Name", conn);
-                            cmd.Parameters.AddWithValue("@Name", names[i]);
-                            cmd.ExecuteNonQuery();
-                        }
+                        Site.Sql("DELETE FROM Params WHERE Name = @Name", "@Name", names[i]);
                 }
             }
         }
