@@ -153,7 +153,7 @@ namespace ScanToSims.Tests
             string folder = NewFolder();
             string[] names = { "ServiceRestartHour", "ServiceRestartMinute", "LastServiceRestart" };
             string[] saved = names.Select(name => Utils.GetParam(name, null, ConnectionString)).ToArray();
-            string copy = RuntimeEnvironment.GetRuntimeDirectory() + "connect.ini";
+            string copy = Path.Combine(RuntimeEnvironment.GetRuntimeDirectory(), "connect.ini");
             try
             {
                 using (var service = new Service(folder))

@@ -24,8 +24,8 @@ namespace ScanToSims.Tests
     /// </summary>
     public class Site
     {
-        public const string Root = "http://127.0.0.1:8080/";
-        public const string ConnectionString = "Data Source=127.0.0.1,1433;Initial Catalog=BRAVENOR_ScanToSIMS;User ID=sa;Password=ScanToSims1;";
+        public static readonly string Root = Environment.GetEnvironmentVariable("SCANTOSIMS_SITE") ?? "http://127.0.0.1:8080/";
+        public static readonly string ConnectionString = "Data Source=127.0.0.1,1433;Initial Catalog=" + (Environment.GetEnvironmentVariable("SCANTOSIMS_DB") ?? "BRAVENOR_ScanToSIMS") + ";User ID=sa;Password=ScanToSims1;";
         static bool started;
 
         public readonly HttpClient Client;

@@ -119,7 +119,7 @@ namespace ScanToSims.Tests
             {
                 HttpResponseMessage pdf = site.Send("OpenFile.aspx?batch=0101");
                 Assert.Equal("application/pdf", pdf.Content.Headers.ContentType.MediaType);
-                Assert.StartsWith("%PDF-1.4 cover sheet", Site.Text(pdf));
+                Assert.Equal("%PDF-1.4 cover sheet\n%%EOF\n", Site.Text(pdf)); // the file alone
 
                 foreach (string outside in new[] { "..%5Cprivate", "../private", Uri.EscapeDataString(Path.Combine(folder, "private")) })
                 {

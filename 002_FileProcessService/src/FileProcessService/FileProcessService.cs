@@ -127,7 +127,7 @@ namespace FileProcessService
                             string RuntimeDir = RuntimeEnvironment.GetRuntimeDirectory();
                             // Overwrites any copy already in the runtime folder so it always
                             // matches the one beside the executable.
-                            File.Copy(executionPath + "connect.ini", RuntimeDir + "connect.ini", true);
+                            File.Copy(executionPath + "connect.ini", Path.Combine(RuntimeDir, "connect.ini"), true);
 
                             // A failed SIMS logon is ignored so the watchers and timers below
                             // still start.
@@ -489,7 +489,7 @@ namespace FileProcessService
             {
                 //Copy updated connect.ini file to runtime dir
                 string RuntimeDir = RuntimeEnvironment.GetRuntimeDirectory();
-                File.Copy(e.FullPath, RuntimeDir + "connect.ini", true);
+                File.Copy(e.FullPath, Path.Combine(RuntimeDir, "connect.ini"), true);
             }
             catch (Exception)
             { }
