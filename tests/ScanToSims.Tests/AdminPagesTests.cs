@@ -34,7 +34,7 @@ namespace ScanToSims.Tests
         }
 
         // Keeps the Params rows of these names; returns what puts them back as they were.
-        static Action KeepParams(params string[] names)
+        internal static Action KeepParams(params string[] names)
         {
             var old = names.ToDictionary(n => n, Param);
             return () =>
@@ -209,7 +209,7 @@ namespace ScanToSims.Tests
         }
 
         // Takes one mail over SMTP and keeps what the client sent.
-        static void Sink(TcpListener listener, StringBuilder received)
+        internal static void Sink(TcpListener listener, StringBuilder received)
         {
             try
             {
@@ -252,6 +252,7 @@ namespace ScanToSims.Tests
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { } // stopped before a client came
         }
 
         [Fact]

@@ -4,8 +4,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Net.Http;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml.Linq;
 using DRADANOR.Common;
@@ -14,9 +17,10 @@ using Xunit;
 namespace ScanToSims.Tests
 {
     // The service's set-up jobs through its own methods, as OnStart and its timers call them: S1 start-up,
-    // S8 FTP site set-up, S9 connect.ini copy and timed restart. Each run has an application domain that reads
+    // S6 Konica Minolta scan-browser server, S7 licence check, S8 FTP site set-up, S9 connect.ini copy and timed restart. Each run has an application domain that reads
     // the service's FileProcessService.exe.config, as mono-service gives it one; the FTP folder and the KM port
     // are moved to a temp folder and a free port.
+    [Collection("Site")]
     public class ServiceTests
     {
         static readonly string ConnectionString = Site.ConnectionString;
@@ -53,6 +57,7 @@ namespace ScanToSims.Tests
             readonly AppDomain domain;
             public readonly ServiceDomain Run;
             public readonly string Ftp;
+            public readonly string Port;
 
             public Service(string folder, string connectionString = null)
             {
@@ -61,13 +66,13 @@ namespace ScanToSims.Tests
                 Ftp = Path.Combine(folder, "ftp");
                 var listener = new TcpListener(IPAddress.Loopback, 0);
                 listener.Start();
-                string port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+                Port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
                 listener.Stop();
                 foreach (XElement add in config.Descendants("add"))
                 {
                     if ((string)add.Attribute("key") == "FTPPath") add.SetAttributeValue("value", Ftp);
-                    if ((string)add.Attribute("key") == "KMPort") add.SetAttributeValue("value", port);
-                    if ((string)add.Attribute("name") == "ScanToSIMSConnectionString" && connectionString != null) add.SetAttributeValue("connectionString", connectionString);
+                    if ((string)add.Attribute("key") == "KMPort") add.SetAttributeValue("value", Port);
+                    if ((string)add.Attribute("name") == "ScanToSIMSConnectionString") add.SetAttributeValue("connectionString", connectionString ?? ConnectionString);
                 }
                 string file = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".config");
                 config.Save(file);
@@ -123,6 +128,75 @@ namespace ScanToSims.Tests
             }
             // ActivateTrial found no first-run value and changed no licence value.
             Assert.Equal(licence, LicenceParams());
+        }
+
+        [Fact]
+        public void S6_KMDevice_BeginsASession_AndItsCompletedJobIsRenamedIntoProcess()
+        {
+            using (var service = new Service(NewFolder()))
+            using (var device = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:" + service.Port + "/") })
+            {
+                Assert.True(service.Run.WaitForStartUp(60000));
+                Assert.Equal("SessionID=S1&Result=True", device.GetStringAsync("SessionBegin?SessionID=S1").Result);
+
+                // The device has sent the scan and its control files by FTP to FTPPath\KM.
+                string km = Path.Combine(service.Ftp, "KM"), name = "B1_1001_" + Guid.NewGuid().ToString("N");
+                File.WriteAllText(Path.Combine(km, "7.pdf"), "%PDF-1.4");
+                File.WriteAllText(Path.Combine(km, "7_1.kmcf"), "<ControlFile/>");
+                File.WriteAllText(Path.Combine(km, "7_2.kmcf"), "<ControlFile><DMSAFILENAME>" + name + "</DMSAFILENAME></ControlFile>");
+                File.WriteAllText(Path.Combine(km, "7.end"), "");
+                Assert.Equal("OK", device.GetStringAsync("JobStatusNotify?JobID=7&Status=JOBSTATUS_COMPLETE&MfpNode=KM").Result);
+
+                // The control files are deleted and the scan, renamed, is taken from KM\Process by its watcher.
+                Assert.True(SpinWait.SpinUntil(() => Directory.GetFileSystemEntries(km).Length == 1 && EventLog.Exists("DRADANOR for SIMS Debug Log")
+                    && new EventLog("DRADANOR for SIMS Debug Log").Entries.Cast<EventLogEntry>()
+                    .Any(e => e.Message.StartsWith("Start processing: ") && e.Message.EndsWith("\\" + name + ".pdf")), 10000));
+            }
+        }
+
+        [Fact]
+        public void S7_LicenceCheck_WithNoLicence_MailsEachWarningOnce()
+        {
+            Action restore = AdminPagesTests.KeepParams("MailServer", "MailServerPort", "MailUser", "FromAddress", "NotificationEmail",
+                "DRADANORLicenseNotificationSent", "SIMSLicenseNotificationSent");
+            var smtp = new TcpListener(IPAddress.Loopback, 0);
+            smtp.Start();
+            var received = new StringBuilder();
+            var sink = new Thread(() => { AdminPagesTests.Sink(smtp, received); AdminPagesTests.Sink(smtp, received); });
+            sink.Start();
+            try
+            {
+                Utils.SetParam("MailServer", "127.0.0.1", ConnectionString);
+                Utils.SetParam("MailServerPort", ((IPEndPoint)smtp.LocalEndpoint).Port.ToString(), ConnectionString);
+                Utils.SetParam("MailUser", "", ConnectionString);
+                Utils.SetParam("FromAddress", "scanner@school.example", ConnectionString);
+                Utils.SetParam("NotificationEmail", "office@school.example;head@school.example", ConnectionString);
+                Site.Sql("DELETE FROM Params WHERE Name LIKE '%LicenseNotificationSent'");
+
+                // No licence: CheckLicense answers not licensed with 0 days left, so the check at start-up
+                // sends the server's and then the SIMS warning, and sets each one's sent flag.
+                using (var service = new Service(NewFolder()))
+                {
+                    Assert.True(sink.Join(60000));
+                    smtp.Stop();
+                    Assert.True(SpinWait.SpinUntil(() => Utils.GetParam("DRADANORLicenseNotificationSent", "", ConnectionString) == "True"
+                        && Utils.GetParam("SIMSLicenseNotificationSent", "", ConnectionString) == "True", 10000));
+
+                    // The next day's check sends nothing (no failed send is logged with the sink gone).
+                    DateTime since = DateTime.Now.AddSeconds(-1);
+                    service.Run.Call("TimerTickLicenseCheck", new object[] { null });
+                    Assert.DoesNotContain(ErrorsSince(since), m => m.StartsWith("Email send failure"));
+                }
+                string mails = received.ToString();
+                Assert.Equal(2, Regex.Matches(mails, "RCPT TO:<head@school.example>").Count);
+                Assert.Contains("DRADANOR Server license will expire in 30 days.", mails);
+                Assert.Contains("SIMS Server license will expire in 30 days.", mails);
+            }
+            finally
+            {
+                smtp.Stop();
+                restore();
+            }
         }
 
         [Fact]
