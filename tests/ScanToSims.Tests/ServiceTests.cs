@@ -16,10 +16,10 @@ using Xunit;
 
 namespace ScanToSims.Tests
 {
-    // The service's set-up jobs through its own methods, as OnStart and its timers call them: S1 start-up,
-    // S6 Konica Minolta scan-browser server, S7 licence check, S8 FTP site set-up, S9 connect.ini copy and timed restart. Each run has an application domain that reads
-    // the service's FileProcessService.exe.config, as mono-service gives it one; the FTP folder and the KM port
-    // are moved to a temp folder and a free port.
+    // The service's jobs through its own methods, as OnStart and its timers call them: S1 start-up, S6 Konica
+    // Minolta scan-browser server, S7 licence check, S8 FTP site set-up, S9 connect.ini copy and timed restart.
+    // Each run has an application domain that reads the service's FileProcessService.exe.config, as mono-service
+    // gives it one; the FTP folder and the KM port are moved to a temp folder and a free port, the database is the tests'.
     [Collection("Site")]
     public class ServiceTests
     {
