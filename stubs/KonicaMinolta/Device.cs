@@ -1,31 +1,39 @@
-// Stands in for the transport of the Konica Minolta OpenAPI SDK (KONICAMINOLTA.OpenAPISDK): the requests the
-// web site sends to a device. Plain stand-in: no device is rebuilt. Each request is sent to the device's address
-// as an HTTP POST naming the operation; where no device answers, the connection's WebException goes to the
-// caller as from the real SDK; a device that does answer is refused, as the stand-in does not read its protocol.
-using System.Net;
+// Stands in for a Konica Minolta (or Develop) device that the OpenAPI SDK talks to. Plain stand-in: the device at
+// each address is played here, in the host's process. It accepts every request, keeps the scan browser
+// applications registered on it (in memory) and writes each request it takes, one line a request, to
+// App_Data/Devices/KM <address>.txt under the host's folder, where the scan jobs can be read back.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.IF.ApplicationInfoNS;
 
 namespace KONICAMINOLTA.OpenAPISDK
 {
     internal static class Device
     {
-        // The OpenAPI port and SSL that the web site's MFPConfig takes when the device tells it nothing else.
-        internal static string OpenApiUrl(string address)
+        private static readonly Dictionary<string, ApplicationInfoCollection> applications = new Dictionary<string, ApplicationInfoCollection>();
+
+        // The applications registered on the device at this address.
+        internal static ApplicationInfoCollection Applications(string address)
         {
-            return "https://" + address + ":50003/";
+            lock (applications)
+            {
+                if (!applications.ContainsKey(address))
+                {
+                    applications[address] = new ApplicationInfoCollection();
+                }
+                return applications[address];
+            }
         }
 
-        internal static T Send<T>(string url, string operation, int timeout = 100000)
+        internal static void Keep(string address, string request)
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-            request.Method = "POST";
-            request.ContentType = "text/xml; charset=utf-8";
-            request.Headers["SOAPAction"] = operation;
-            request.ContentLength = 0;
-            request.Timeout = timeout;
-            using (request.GetResponse())
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", "Devices");
+            Directory.CreateDirectory(folder);
+            lock (applications)
             {
+                File.AppendAllText(Path.Combine(folder, "KM " + address + ".txt"), DateTime.Now.ToString("s") + " " + request + Environment.NewLine);
             }
-            throw new WebException("The device at " + url + " answered " + operation + ", but this stand-in does not read device answers.", WebExceptionStatus.ProtocolError);
         }
     }
 }

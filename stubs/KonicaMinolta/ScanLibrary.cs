@@ -1,6 +1,6 @@
 // Stands in for the Konica Minolta OpenAPI SDK's scan library (KONICAMINOLTA.OpenAPISDK.SequenceScanLibrary.Facade):
 // the scan browser server that a KM/Develop device calls while a scan application runs, and the web site's requests
-// to the device (Start key, scan job; sent through Device.Send, see Device.cs). Plain stand-in.
+// to the device (Start key, scan job; taken by the device stand-in, see Device.cs). Plain stand-in.
 //
 // ScanBrowserServer listens on http://127.0.0.1:<Port>/ and takes one small request per device message, its values
 // in the query string (any HTTP method):
@@ -153,7 +153,8 @@ namespace KONICAMINOLTA.OpenAPISDK.SequenceScanLibrary.Facade
 
         public bool Send(string ipAddress)
         {
-            return Device.Send<bool>(Device.OpenApiUrl(ipAddress), "StartKeyControl");
+            Device.Keep(ipAddress, "StartKeyControl SessionID=" + SessionID + " Enable=" + Enable);
+            return true;
         }
     }
 
@@ -172,7 +173,14 @@ namespace KONICAMINOLTA.OpenAPISDK.SequenceScanLibrary.Facade
 
         public bool Send(string ipAddress)
         {
-            return Device.Send<bool>(Device.OpenApiUrl(ipAddress), "StartScanJob");
+            string items = "";
+            foreach (KeyValuePair<string, string> item in ControlFileItems)
+            {
+                items += " " + item.Key + "=" + item.Value;
+            }
+            Device.Keep(ipAddress, "StartScanJob SessionID=" + SessionID + " FtpAddress=" + FtpAddress + " FtpPort=" + FtpPort + " FtpFolder=" + FtpFolder
+                + " FileType=" + FileType + " Duplex=" + Duplex + " Colour=" + Colour + " Resolution=" + Resolution + " Rotate=" + Rotate + items);
+            return true;
         }
     }
 }

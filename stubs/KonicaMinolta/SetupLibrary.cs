@@ -1,11 +1,12 @@
 // Stands in for the Konica Minolta OpenAPI SDK's common and setup libraries (KONICAMINOLTA.OpenAPISDK.CommonLibrary,
 // .SequenceCommonLibrary, .SequenceSetupLibrary): what the web site's KM/Develop install pages use to read a device's
-// description and to register the scan browser application on it. Plain stand-in: every request goes to the device
-// through Device.Send (see Device.cs); the data classes only carry what the pages set and read.
+// description and to register the scan browser application on it. Plain stand-in: every request is taken by the
+// device stand-in (see Device.cs), which describes itself as a bizhub with OpenAPI on port 50003 over SSL, accepts
+// each request and keeps the applications registered on it; the data classes only carry what the pages set and read.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
+using KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.Facade;
 using KONICAMINOLTA.OpenAPISDK.CommonLibrary.Facade;
 using KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.IF.ConnectionErrorNS;
 
@@ -56,7 +57,8 @@ namespace KONICAMINOLTA.OpenAPISDK.CommonLibrary
 
         protected T Send<T>(string ipAddress)
         {
-            return Device.Send<T>(Device.OpenApiUrl(ipAddress), GetType().Name);
+            Device.Keep(ipAddress, GetType().Name);
+            return default(T);
         }
     }
 
@@ -94,14 +96,21 @@ namespace KONICAMINOLTA.OpenAPISDK.CommonLibrary
         public ApplicationSettingInfo Application;
         public bool AutoNumbering;
 
+        // Registers the application; answers its number on the device.
         public int Send(string ipAddress, string adminPassword, string solutionKey)
         {
-            return Send<int>(ipAddress);
+            ScanBrowserApplicationInfo app = (ScanBrowserApplicationInfo)Application;
+            SequenceSetupLibrary.IF.ApplicationInfoNS.ApplicationInfoCollection apps = Device.Applications(ipAddress);
+            int no = apps.Count == 0 ? 1 : apps[apps.Count - 1].No + 1;
+            apps.Add(new SequenceSetupLibrary.IF.ApplicationInfoNS.ApplicationInfo { Name = app.Name, No = no });
+            Device.Keep(ipAddress, "SetApplication No=" + no + " ID=" + app.ID + " Name=" + app.Name + " URL=" + app.BrowserSetting.URL + " MfpNode=" + app.MfpNode
+                + " Server=" + app.PrimaryServer.Address + ":" + app.PrimaryServer.PortNo + " Authentication=" + app.AuthenticationType + " SolutionKeyLength=" + (solutionKey ?? "").Length);
+            return no;
         }
 
         public int Send(string ipAddress, string adminPassword, string solutionKey, ref string remainingContentAreaSize)
         {
-            return Send<int>(ipAddress);
+            return Send(ipAddress, adminPassword, solutionKey);
         }
     }
 
@@ -189,7 +198,9 @@ namespace KONICAMINOLTA.OpenAPISDK.SequenceCommonLibrary
     {
         public ConnectionResult GetDeviceDescription(DeviceDescriptionSetting setting, ref DeviceDescription description)
         {
-            return Device.Send<ConnectionResult>("http://" + setting.IPAddress + "/", "GetDeviceDescription");
+            description.Configuration = new Configuration { OpenApiConfiguration = new OpenApiConfiguration { PortNo = 50003, Ssl = true }, DeviceConfiguration = new DeviceConfiguration { ProductName = "KONICA MINOLTA bizhub" } };
+            description.device = new DeviceInfo { UDN = "uuid:00000000-0000-0000-0000-000000000001" };
+            return new ConnectionResult { ResultStatusInfo = "1" };
         }
     }
 }
@@ -286,26 +297,22 @@ namespace KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary
 
         public bool IsSupportedFunctionVersion(FunctionVersion functionVersion)
         {
-            return Device.Send<bool>(Device.OpenApiUrl(address), "IsSupportedFunctionVersion");
+            return true;
         }
     }
 
     /// <summary>
-    /// Setup session with one device. A request that cannot be made returns Fail and leaves the reason in
-    /// LastConnectionError.
+    /// Setup session with one device (the device stand-in at the address).
     /// </summary>
     public class MainControlManagerFacade
     {
         private readonly string address;
-        private string url;
-        private int timeout = 100000;
 
         public ConnectionError LastConnectionError { get; private set; }
 
         public MainControlManagerFacade(string address)
         {
             this.address = address;
-            url = Device.OpenApiUrl(address);
         }
 
         // The stand-in keeps no SDK log.
@@ -316,42 +323,31 @@ namespace KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary
         public void InitDeviceCommunicationSetting(SetupFunctionVersionType functionVersion, int port, int timeout, bool ssl,
             string openApiUserName, string openApiPassword, string adminUserName, string adminPassword)
         {
-            url = (ssl ? "https" : "http") + "://" + address + ":" + port + "/";
-            this.timeout = timeout;
         }
 
         public ConnectionResult GetApplicationList(out ApplicationInfoCollection applications)
         {
             applications = new ApplicationInfoCollection();
-            return Call("GetApplicationList");
+            applications.AddRange(Device.Applications(address));
+            return ConnectionResult.Success;
         }
 
         public ConnectionResult SetExternalAppsButtonName(string name)
         {
-            return Call("SetExternalAppsButtonName");
+            Device.Keep(address, "SetExternalAppsButtonName " + name);
+            return ConnectionResult.Success;
         }
 
         public ConnectionResult DeleteApplication(int applicationNo)
         {
-            return Call("DeleteApplication");
+            Device.Applications(address).RemoveAll(a => a.No == applicationNo);
+            Device.Keep(address, "DeleteApplication No=" + applicationNo);
+            return ConnectionResult.Success;
         }
 
         public ConnectionResult Logout()
         {
-            return Call("Logout");
-        }
-
-        private ConnectionResult Call(string operation)
-        {
-            try
-            {
-                return Device.Send<ConnectionResult>(url, operation, timeout);
-            }
-            catch (WebException ex)
-            {
-                LastConnectionError = new ConnectionError(ex.Message);
-                return ConnectionResult.Fail;
-            }
+            return ConnectionResult.Success;
         }
     }
 }
@@ -427,12 +423,6 @@ namespace KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.IF.ConnectionErrorNS
     public class ConnectionError
     {
         public ErrorInfoList ErrorInfoList = new ErrorInfoList();
-
-        internal ConnectionError(string description)
-        {
-            ErrorInfoList.StatusErrorInfo = new StatusErrorInfo[] { new StatusErrorInfo() };
-            ErrorInfoList.StatusErrorInfo[0].Result.ErrorInfo.Description = description;
-        }
     }
 
     public class ErrorInfoList

@@ -1,10 +1,11 @@
 // Stands in for the HP OXPd SDK (namespaces OXPd.Common, OXPd.Domain.ServiceDiscovery, OXPd.Helpers,
 // OXPd.Service.UIConfiguration, OXPd.Service.Scan): what the web site's HP install page and panel page use to
-// register the panel button and start a scan on a device. Plain stand-in: no device is rebuilt. Each device call is
-// sent to https://<device address>/ as an HTTP POST naming the operation; where no device answers, the connection's
-// WebException goes to the caller as from the real SDK; a device that does answer is refused, as the stand-in does
-// not read its protocol. The data classes only carry what the pages set and read.
-using System.Net;
+// register the panel button and start a scan on a device. Plain stand-in: the device at each address is played here,
+// in the host's process. It accepts every call, keeps the panel buttons registered on it (in memory) and writes each
+// registration and scan job it takes, one line each, to App_Data/Devices/HP <address>.txt under the host's folder.
+// The data classes only carry what the pages set and read.
+using System;
+using System.Collections.Generic;
 using OXPd.Common;
 using OXPd.Domain.ServiceDiscovery;
 using OXPd.Service.Scan;
@@ -14,18 +15,29 @@ namespace OXPd
 {
     internal static class Device
     {
-        internal static T Send<T>(string address, string operation)
+        private static readonly Dictionary<string, List<TopLevelButtonRecord>> buttons = new Dictionary<string, List<TopLevelButtonRecord>>();
+
+        // The panel buttons registered on the device at this address.
+        internal static List<TopLevelButtonRecord> Buttons(string address)
         {
-            string url = "https://" + address + "/";
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-            request.Method = "POST";
-            request.ContentType = "text/xml; charset=utf-8";
-            request.Headers["SOAPAction"] = operation;
-            request.ContentLength = 0;
-            using (request.GetResponse())
+            lock (buttons)
             {
+                if (!buttons.ContainsKey(address))
+                {
+                    buttons[address] = new List<TopLevelButtonRecord>();
+                }
+                return buttons[address];
             }
-            throw new WebException("The device at " + url + " answered " + operation + ", but this stand-in does not read device answers.", WebExceptionStatus.ProtocolError);
+        }
+
+        internal static void Keep(string address, string call)
+        {
+            string folder = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", "Devices");
+            System.IO.Directory.CreateDirectory(folder);
+            lock (buttons)
+            {
+                System.IO.File.AppendAllText(System.IO.Path.Combine(folder, "HP " + address + ".txt"), DateTime.Now.ToString("s") + " " + call + Environment.NewLine);
+            }
         }
     }
 }
@@ -82,7 +94,7 @@ namespace OXPd.Domain.ServiceDiscovery
     {
         public static OXPdDiscoveryTree GetOXPdDiscoveryTree(string address)
         {
-            return Device.Send<OXPdDiscoveryTree>(address, "GetDiscoveryTree");
+            return new OXPdDiscoveryTree();
         }
     }
 }
@@ -199,11 +211,22 @@ namespace OXPd.Helpers
             this.address = address;
         }
 
-        public KeyValuePair[] GetUIAttributes() { return Device.Send<KeyValuePair[]>(address, "GetUIAttributes"); }
-        public UIProfile GetUIProfile() { return Device.Send<UIProfile>(address, "GetUIProfile"); }
-        public void RegisterTopLevelButton(TopLevelButtonRecord record) { Device.Send<object>(address, "RegisterTopLevelButton"); }
-        public void UnregisterTopLevelButton(string id) { Device.Send<object>(address, "UnregisterTopLevelButton"); }
-        public TopLevelButtonRecord[] GetTopLevelButtonRecords() { return Device.Send<TopLevelButtonRecord[]>(address, "GetTopLevelButtonRecords"); }
+        public KeyValuePair[] GetUIAttributes() { return new KeyValuePair[0]; }
+        public UIProfile GetUIProfile() { return new UIProfile { isColor = true, lookAndFeel = "", buttonIconWidth = 60 }; }
+
+        public void RegisterTopLevelButton(TopLevelButtonRecord record)
+        {
+            Device.Buttons(address).Add(record);
+            Device.Keep(address, "RegisterTopLevelButton id=" + record.id + " title=" + record.title[0].value + " uri=" + record.browserTarget.webApplication.uri);
+        }
+
+        public void UnregisterTopLevelButton(string id)
+        {
+            Device.Buttons(address).RemoveAll(b => b.id == id);
+            Device.Keep(address, "UnregisterTopLevelButton id=" + id);
+        }
+
+        public TopLevelButtonRecord[] GetTopLevelButtonRecords() { return Device.Buttons(address).ToArray(); }
     }
 
     internal class ScanProxy : IScanProxy
@@ -215,9 +238,15 @@ namespace OXPd.Helpers
             this.address = address;
         }
 
-        public BasicOptions GetDefaultBasicOptions(TransmissionMode transmissionMode) { return Device.Send<BasicOptions>(address, "GetDefaultBasicOptions"); }
-        public FileOptions GetDefaultFileOptions(FileType fileType, ColorMode colorMode) { return Device.Send<FileOptions>(address, "GetDefaultFileOptions"); }
-        public void ValidateScanTicket(ScanTicket scanTicket) { Device.Send<object>(address, "ValidateScanTicket"); }
-        public void StartScanJob(string uiContextId, string sessionId, ScanTicket scanTicket) { Device.Send<object>(address, "StartScanJob"); }
+        public BasicOptions GetDefaultBasicOptions(TransmissionMode transmissionMode) { return new BasicOptions(); }
+        public FileOptions GetDefaultFileOptions(FileType fileType, ColorMode colorMode) { return new FileOptions(); }
+        public void ValidateScanTicket(ScanTicket scanTicket) { }
+
+        public void StartScanJob(string uiContextId, string sessionId, ScanTicket scanTicket)
+        {
+            BasicOptions options = scanTicket.basicOptions;
+            Device.Keep(address, "StartScanJob UIContextId=" + uiContextId + " destination=" + scanTicket.destination.uri + " userName=" + scanTicket.destination.networkCredentials.userName
+                + " scanFileNameBase=" + scanTicket.scanFileNameBase + " fileType=" + options.fileType + " colorMode=" + options.colorMode + " plexMode=" + options.plexMode + " resolution=" + options.resolution);
+        }
     }
 }

@@ -1,27 +1,100 @@
 // Stands in for the WSD Scan service proxy (service reference OkiScanService: ScannerServiceTypeClient and its
 // message, ticket and element types) that the web site's Oki panel page uses to pull a scan from the device at
-// http://<device>/wsd/sc. Plain stand-in: no device is rebuilt. Each call is sent to Endpoint.Address as an HTTP POST
-// naming the operation; where no device answers, the caller gets the EndpointNotFoundException (or
-// CommunicationException) of a WCF client and the client is Faulted; a device that does answer is refused, as the
-// stand-in does not read its protocol. The data classes only carry what the pages set and read.
-using System.Net;
+// http://<device>/wsd/sc. Plain stand-in: the device at the endpoint's address is played here, in the host's process.
+// It describes an ADF scanner (duplex, 200/300/600 dpi) with an A4 PDF default ticket, accepts each ticket, and for
+// each job it creates hands over one blank PDF page, then answers the fault ClientErrorNoImagesAvailable. Each job it
+// creates or cancels is written, one line each, to App_Data/Devices/Oki <address>.txt under the host's folder.
+// The data classes only carry what the pages set and read.
+using System;
+using System.IO;
 using System.ServiceModel;
 using System.ServiceModel.Description;
+using System.Text;
 using System.Xml;
 
 namespace ScanToSimsServer.OkiScanService
 {
     public class ScannerServiceTypeClient
     {
+        // One blank A4 page, as the stand-in's scanner gives it.
+        private const string BlankPage = "%PDF-1.4\n1 0 obj<</Type/Catalog/Pages 2 0 R>>endobj\n2 0 obj<</Type/Pages/Kids[3 0 R]/Count 1>>endobj\n"
+            + "3 0 obj<</Type/Page/Parent 2 0 R/MediaBox[0 0 595 842]>>endobj\ntrailer<</Root 1 0 R>>\n%%EOF\n";
+        private static int lastJobId;
+        private int jobId;
+        private int imagesLeft;
+
         public ServiceEndpoint Endpoint { get; } = new ServiceEndpoint(new ContractDescription("ScannerServiceType"));
         public CommunicationState State { get; private set; } = CommunicationState.Created;
 
-        public GetScannerElementsResponse GetScannerElements(GetScannerElementsRequest request) { return Send<GetScannerElementsResponse>("GetScannerElements"); }
-        public ValidateScanTicketResponse ValidateScanTicket(ValidateScanTicketRequest request) { return Send<ValidateScanTicketResponse>("ValidateScanTicket"); }
-        public CreateScanJobResponse CreateScanJob(CreateScanJobRequest request) { return Send<CreateScanJobResponse>("CreateScanJob"); }
-        public RetrieveImageResponse RetrieveImage(RetrieveImageRequest request) { return Send<RetrieveImageResponse>("RetrieveImage"); }
-        public GetActiveJobsResponse GetActiveJobs(GetActiveJobsRequest request) { return Send<GetActiveJobsResponse>("GetActiveJobs"); }
-        public void CancelJob(CancelJobRequest request) { Send<object>("CancelJob"); }
+        public GetScannerElementsResponse GetScannerElements(GetScannerElementsRequest request)
+        {
+            State = CommunicationState.Opened;
+            object element;
+            if (request.GetScannerElementsRequest1.RequestedElements.Name[0].Name == "ScannerConfiguration")
+            {
+                ResolutionsType resolutions = new ResolutionsType { Widths = new WidthsType { Width = new[] { Int(200), Int(300), Int(600) } } };
+                element = new ScannerConfigurationType { ADF = new ADFType { ADFFront = new ADFSideType { ADFResolutions = resolutions }, ADFSupportsDuplex = new BoolExtType { Value = true } } };
+            }
+            else
+            {
+                element = new ScanTicketType
+                {
+                    JobDescription = new JobDescriptionType { JobName = new String255ExtType { Value = "Scan" }, JobOriginatingUserName = new String255ExtType { Value = "OKI" } },
+                    DocumentParameters = new DocumentParametersType
+                    {
+                        Format = new DocumentFormatType { Value = "pdf" },
+                        ContentType = new ContentTypeTicketType { Value = "Auto" },
+                        InputSize = new DocumentInputSizeType { Item = new DimensionsType { Width = Int(8270), Height = Int(11690) } },
+                        Exposure = new ScanExposureType { Item = new ExposureSettingsType { Contrast = new Adjustment1000Type(), Brightness = new Adjustment1000Type(), Sharpness = new Adjustment100Type() } },
+                        MediaSides = new MediaSidesType
+                        {
+                            MediaFront = new MediaSideType
+                            {
+                                ColorProcessing = new ColorJobType { Value = "RGB24" },
+                                ScanRegion = new ScanRegionType { ScanRegionXOffset = new OffsetExtType(), ScanRegionYOffset = new OffsetExtType(), ScanRegionWidth = new DimensionExtType { Value = 8270 }, ScanRegionHeight = new DimensionExtType { Value = 11690 } },
+                                Resolution = new ResolutionPairExtType { Width = Int(300), Height = Int(300) }
+                            }
+                        }
+                    }
+                };
+            }
+            return new GetScannerElementsResponse { GetScannerElementsResponse1 = new GetScannerElementsResponseType { ScannerElements = new ScannerElementsType { ElementData = new[] { new ScannerElementDataType { Item = element } } } } };
+        }
+
+        public ValidateScanTicketResponse ValidateScanTicket(ValidateScanTicketRequest request)
+        {
+            return new ValidateScanTicketResponse { ValidateScanTicketResponse1 = new ValidateScanTicketResponseType { ValidationInfo = new ValidationInfoType { ValidTicket = new BoolExtType { Value = true } } } };
+        }
+
+        public CreateScanJobResponse CreateScanJob(CreateScanJobRequest request)
+        {
+            jobId = System.Threading.Interlocked.Increment(ref lastJobId);
+            imagesLeft = 1;
+            DocumentParametersType document = request.CreateScanJobRequest1.ScanTicket.DocumentParameters;
+            Keep("CreateScanJob JobId=" + jobId + " Format=" + document.Format.Value + " InputSource=" + document.InputSource.Value
+                + " Color=" + document.MediaSides.MediaFront.ColorProcessing?.Value + " Resolution=" + document.MediaSides.MediaFront.Resolution?.Width.Value);
+            return new CreateScanJobResponse { CreateScanJobResponse1 = new CreateScanJobResponseType { JobId = Int(jobId), JobToken = new String255ExtType { Value = "token" + jobId } } };
+        }
+
+        public RetrieveImageResponse RetrieveImage(RetrieveImageRequest request)
+        {
+            if (imagesLeft == 0 || request.RetrieveImageRequest1.JobId?.Value != jobId)
+            {
+                throw new FaultException(new FaultReason("No images available"), new FaultCode("Sender", new FaultCode("ClientErrorNoImagesAvailable")));
+            }
+            imagesLeft--;
+            return new RetrieveImageResponse { RetrieveImageResponse1 = new RetrieveImageResponseType { ScanData = new ScanDataType { Value = Encoding.ASCII.GetBytes(BlankPage) } } };
+        }
+
+        public GetActiveJobsResponse GetActiveJobs(GetActiveJobsRequest request)
+        {
+            return new GetActiveJobsResponse { GetActiveJobsResponse1 = new GetActiveJobsResponseType { ActiveJobs = new ActiveJobsType { JobSummary = new JobSummaryType[0] } } };
+        }
+
+        public void CancelJob(CancelJobRequest request)
+        {
+            Keep("CancelJob JobId=" + request.CancelJobRequest1.JobId?.Value);
+        }
 
         public void Abort()
         {
@@ -33,30 +106,19 @@ namespace ScanToSimsServer.OkiScanService
             State = CommunicationState.Closed;
         }
 
-        private T Send<T>(string operation)
+        private static IntOneExtType Int(int value)
         {
-            string url = Endpoint.Address == null ? "" : Endpoint.Address.Uri.ToString();
-            State = CommunicationState.Faulted;
-            try
+            return new IntOneExtType { Value = value };
+        }
+
+        private void Keep(string call)
+        {
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", "Devices");
+            Directory.CreateDirectory(folder);
+            lock (typeof(ScannerServiceTypeClient))
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-                request.Method = "POST";
-                request.ContentType = "application/soap+xml; charset=utf-8";
-                request.Headers["SOAPAction"] = operation;
-                request.ContentLength = 0;
-                using (request.GetResponse())
-                {
-                }
+                File.AppendAllText(Path.Combine(folder, "Oki " + Endpoint.Address.Uri.Host + ".txt"), DateTime.Now.ToString("s") + " " + call + Environment.NewLine);
             }
-            catch (WebException ex) when (ex.Status == WebExceptionStatus.ConnectFailure || ex.Status == WebExceptionStatus.NameResolutionFailure)
-            {
-                throw new EndpointNotFoundException("There was no endpoint listening at " + url + " that could accept the message.", ex);
-            }
-            catch (WebException ex)
-            {
-                throw new CommunicationException(ex.Message, ex);
-            }
-            throw new ProtocolException("The device at " + url + " answered " + operation + ", but this stand-in does not read device answers.");
         }
     }
 

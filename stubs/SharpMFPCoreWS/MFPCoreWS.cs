@@ -1,9 +1,12 @@
 // Stands in for the Sharp device's SOAP web-service proxy (web reference SharpMFPCoreWS, the device's
 // MfpWebServices/MFPCoreWS.asmx): what the web site's Sharp panel page uses to create, set up and start a scan job.
-// Plain stand-in: no device is rebuilt. Each call is sent to Url as an HTTP POST naming the operation; where no
-// device answers, the connection's WebException goes to the caller as from the real proxy; a device that does answer
-// is refused, as the stand-in does not read its protocol. The data classes only carry what the pages set and read.
-using System.Net;
+// Plain stand-in: the device at Url's address is played here, in the host's process. It accepts every call, offers
+// the scan job elements the page sets (delivery-info, smb-destination, scanner) and writes each job it runs, with
+// the elements it was given, one line a call, to App_Data/Devices/Sharp <address>.txt under the host's folder.
+// The data classes only carry what the pages set and read.
+using System;
+using System.IO;
+using System.Linq;
 
 namespace ScanToSimsServer.SharpMFPCoreWS
 {
@@ -72,42 +75,57 @@ namespace ScanToSimsServer.SharpMFPCoreWS
         public string Url { get; set; }
         public SECURITY_SOAPHEADER_TYPE Security { get; set; }
 
+        private string uiSessionId;
+        private XML_DOC_SET_TYPE jobSettings;
+
         public OSA_JOB_ID_TYPE CreateJob(E_MFP_JOB_TYPE jobType, string uiSessionId, ref string generic)
         {
-            return Send<OSA_JOB_ID_TYPE>("CreateJob");
+            this.uiSessionId = uiSessionId;
+            return new OSA_JOB_ID_TYPE();
         }
 
         public XML_DOC_DSC_TYPE GetJobSettableElements(ARG_SETTABLE_TYPE arg, ref string generic)
         {
-            return Send<XML_DOC_DSC_TYPE>("GetJobSettableElements");
+            return new XML_DOC_DSC_TYPE
+            {
+                complex = new[]
+                {
+                    Complex("delivery-info", "transfer-protocol", "file-name"),
+                    Complex("smb-destination", "dest-path", "user-name", "password"),
+                    Complex("scanner", "duplex-mode", "color-mode", "compression-ratio", "compression", "exposure-mode", "file-format", "resolution", "rotation")
+                }
+            };
         }
 
         public void SetJobElements(OSA_JOB_ID_TYPE jobId, XML_DOC_SET_TYPE settings, ref string generic)
         {
-            Send<object>("SetJobElements");
+            jobSettings = settings;
         }
 
         public void Subscribe(OSA_JOB_ID_TYPE jobId, E_EVENT_ID_TYPE eventId, ACCESS_POINT_TYPE accessPoint, bool subscribe, ref string generic)
         {
-            Send<object>("Subscribe");
+            Keep("Subscribe " + eventId + " " + accessPoint.Value);
         }
 
         public void ExecuteJob(OSA_JOB_ID_TYPE jobId, ref string generic)
         {
-            Send<object>("ExecuteJob");
+            Keep("ExecuteJob UISessionId=" + uiSessionId + string.Concat(jobSettings.complex.SelectMany(c => c.property
+                .Where(p => p.Value != null && p.sysname != "password").Select(p => " " + c.sysname + "/" + p.sysname + "=" + p.Value))));
         }
 
-        private T Send<T>(string operation)
+        private static COMPLEX_DSC_TYPE Complex(string name, params string[] properties)
         {
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Url);
-            request.Method = "POST";
-            request.ContentType = "text/xml; charset=utf-8";
-            request.Headers["SOAPAction"] = operation;
-            request.ContentLength = 0;
-            using (request.GetResponse())
+            return new COMPLEX_DSC_TYPE { sysname = name, property = properties.Select(p => new PROPERTY_DSC_TYPE { sysname = p }).ToArray() };
+        }
+
+        private void Keep(string call)
+        {
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", "Devices");
+            Directory.CreateDirectory(folder);
+            lock (typeof(MFPCoreWS))
             {
+                File.AppendAllText(Path.Combine(folder, "Sharp " + new Uri(Url).Host + ".txt"), DateTime.Now.ToString("s") + " " + call + Environment.NewLine);
             }
-            throw new WebException("The device at " + Url + " answered " + operation + ", but this stand-in does not read device answers.", WebExceptionStatus.ProtocolError);
         }
     }
 }

@@ -45,7 +45,7 @@ namespace ScanToSimsServer.Embedded.Develop
                         }
                         else
                         {
-                            string actualPIN = DRADANOR.Common.Utils.decrypt(DRADANOR.Common.Utils.GetParam("DeviceSecurityPIN", "", Application["ConnectionString"].ToString()), "DEVICE_PIN_KEY_PLACEHOLDER");
+                            string actualPIN = DRADANOR.Common.Utils.decrypt(DRADANOR.Common.Utils.GetParam("DeviceSecurityPIN", "", Application["ConnectionString"].ToString()), "ENCRYPTION_KEY_PLACEHOLDER");
                             
                             if (TextPIN.Equals(actualPIN))
                             {

@@ -46,7 +46,7 @@ namespace ScanToSimsServer.Embedded.KM
                         }
                         else
                         {
-                            string decryptedPin = Utils.decrypt(Utils.GetParam("DeviceSecurityPIN", "", (String)Application["ConnectionString"]), "DEVICE_PIN_DECRYPTION_KEY");
+                            string decryptedPin = Utils.decrypt(Utils.GetParam("DeviceSecurityPIN", "", (String)Application["ConnectionString"]), "ENCRYPTION_KEY_PLACEHOLDER");
                             if (Request.Params["txtPIN"].Equals(decryptedPin))
                             {
                                 Session["UserLoggedInKM"] = true;

@@ -73,6 +73,7 @@ namespace ScanToSimsServer.Embedded.Kodak
                     }
                     else if (response.status == StatusCode.SettingsApplied)
                     {
+                        XmlHandler.saveConfig(new DeviceSettings { IpAddress = deviceIP, DmsLink = deviceURL, DeviceLocation = deviceLocation });
                         output.Add("Success", new { deviceIP, message = "Settings applied." });
                         return output;
                     }
@@ -114,7 +115,7 @@ namespace ScanToSimsServer.Embedded.Kodak
                     paramData.Add(SettingsTags.IpAddress.ToString(), deviceIP);                 //string
 
                     KodakScanBrowserServiceWeb.IpAddress = deviceIP;
-                    ResponseModel response = KodakScanBrowserServiceWeb.serviceInstance.PostMethod(RequestTags.SaveConfig, paramData);
+                    ResponseModel response = new KodakScanBrowserServiceWeb().PostMethod(RequestTags.SaveConfig, paramData);
 
                     if (response.status == StatusCode.DeviceNotAvailable)
                     {

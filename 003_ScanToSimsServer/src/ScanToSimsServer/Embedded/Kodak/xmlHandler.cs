@@ -60,18 +60,15 @@ namespace ScanToSimsServer.Embedded.Kodak
             }
             catch (FileNotFoundException)
             {
-                // With no file yet, the new entry itself is written as the document root, so this
-                // first file has a DeviceSettings root rather than a wrapping element holding
-                // DeviceSettings children.
                 try
                 {
                     // create new
-                    XElement newDeviceConfig =
+                    XElement newDeviceConfig = new XElement("Devices",
                         new XElement("DeviceSettings",
                                  new XAttribute("IpAddress", deviceSettings.IpAddress),
                                  new XElement("DmsLink", deviceSettings.DmsLink),
                                  new XElement("DeviceLocation", deviceSettings.DeviceLocation)
-                                 );
+                                 ));
                     File.WriteAllText(filePath, newDeviceConfig.ToString());
                     return 1;
 

@@ -71,7 +71,7 @@ namespace ScanToSimsServer.Embedded.Oki
                             // The stored device PIN is encrypted in the settings table and is
                             // decrypted with the fixed key before comparing. The comparison is
                             // exact and case-sensitive.
-                            string strPIN = Utils.decrypt(Utils.GetParam("DeviceSecurityPIN", "", Application["ConnectionString"].ToString()), "DEVICE_PIN_KEY_PLACEHOLDER");
+                            string strPIN = Utils.decrypt(Utils.GetParam("DeviceSecurityPIN", "", Application["ConnectionString"].ToString()), "ENCRYPTION_KEY_PLACEHOLDER");
                             if (userPIN.Equals(strPIN))
                             {
                                 Session["UserLoggedInOki"] = true;

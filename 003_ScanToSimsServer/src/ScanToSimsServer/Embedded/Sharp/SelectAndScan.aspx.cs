@@ -73,7 +73,7 @@ namespace ScanToSimsServer.Embedded.Sharp
                         else
                         {
                             string DeviceSecurityPIN = Utils.decrypt(Utils.GetParam("DeviceSecurityPIN", "", Application["ConnectionString"].ToString()),
-                                "<ENCRYPTION-KEY>");
+                                "ENCRYPTION_KEY_PLACEHOLDER");
 
                             if (PIN.Equals(DeviceSecurityPIN))
                             {
@@ -746,7 +746,7 @@ namespace ScanToSimsServer.Embedded.Sharp
 
                 Global.SetThePropValueInXMLDOCSETType(ref jobSettings, "smb-destination", "password",
                     Utils.decrypt(Utils.GetParam("SharpPassword", "", connectionSting),
-                    "<ENCRYPTION-KEY>"));
+                    "ENCRYPTION_KEY_PLACEHOLDER"));
 
                 if (bool.Parse(Session["DoubleSided"].ToString()))
                 {
