@@ -44,6 +44,7 @@ http {
     client_max_body_size 100m;
     server {
         listen 127.0.0.1:8080;
+        ignore_invalid_headers off; # the HP panel browser sends OXPd.UIContextId
         root $site;
         location / {
             index Login.aspx;

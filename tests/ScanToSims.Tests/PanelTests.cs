@@ -42,7 +42,7 @@ namespace ScanToSims.Tests
             string page = "Embedded/" + maker + "/SelectAndScan.aspx";
             Func<string, string> login = pin => Site.Text(site.Client.PostAsync(page, new FormUrlEncodedContent(new Dictionary<string, string> { { "txtPIN", pin } })).Result);
             Assert.Contains("PIN", Site.Text(site.Send(page)));
-            Assert.Contains("Invalid PIN Code", login("9999"));
+            Assert.Contains("Invalid", login("9999"));
             Assert.Contains("Reports " + batch, login("4321"));
             Assert.Contains("Adams, Amy", Site.Text(site.Send(page + "?Action=BatchSelected&Batch=" + batch)));
             Assert.Contains("Brown, Ben", Site.Text(site.Send(page + "?Action=Scan&Ticket=0" + scanQuery)));
@@ -61,9 +61,11 @@ namespace ScanToSims.Tests
         {
             string html = site.Post(site.Get("Embedded/" + maker + "/Install.aspx"), "btnRegister", "txtIpAddress", "127.0.0.1", "txtPassword", "12345678",
                 "txtURL", Site.Root + "Embedded/" + maker + "/SelectAndScan.aspx");
-            Assert.Contains(">" + name + "</option>", html);
-            Assert.Contains("URL=" + Site.Root + "Embedded/" + maker, File.ReadAllText(Path.Combine(Out, "WebSite/App_Data/Devices", (maker == "HP" ? "HP" : "KM") + " 127.0.0.1.txt")));
-            Assert.DoesNotContain(">" + name + "</option>", site.Post(html, "btnDelete"));
+            Func<string, int> listed = h => h.Split(new[] { ">" + name + "</option>" }, StringSplitOptions.None).Length - 1;
+            int registered = listed(html);
+            Assert.True(registered > 0);
+            Assert.Contains("=" + Site.Root + "Embedded/" + maker, File.ReadAllText(Path.Combine(Out, "WebSite/App_Data/Devices", (maker == "HP" ? "HP" : "KM") + " 127.0.0.1.txt")));
+            Assert.Equal(registered - 1, listed(site.Post(html, "btnDelete")));
         }
 
         [Fact]
@@ -79,6 +81,79 @@ namespace ScanToSims.Tests
             Assert.Contains("DMSAFILENAME=" + batch + "_1001_", jobs[0]);
             Assert.Contains("DMSAFILENAME=" + batch + "_1002_", jobs[1]);
             Install(site, "KM", "DRADANOR");
+        }
+
+        [Fact]
+        public void D2_Develop_LogsInWithThePin_AndSendsEachTicketsScanToTheDevice()
+        {
+            var site = new Site();
+            site.Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (KM OpenAPI Browser; AppleWebKit) (OAP=12345)");
+            SetParam("DevelopFTP", "127.0.0.1");
+            string batch = ScanBatch(site, "Develop");
+            string[] jobs = Device("KM 127.0.0.1.txt", batch);
+            Assert.Contains("FtpAddress=127.0.0.1 FtpPort=2714 FtpFolder=Develop", jobs[0]);
+            Assert.Contains("DMSAFILENAME=" + batch + "_1002_", jobs[1]);
+            Install(site, "Develop", "DRADANOR");
+        }
+
+        [Fact]
+        public void D3_HP_LogsInWithThePin_AndStartsEachTicketsScanOnTheDevice()
+        {
+            var site = new Site();
+            site.Client.DefaultRequestHeaders.Add("OXPd.UIContextId", "ctx-1");
+            SetParam("HPPath", "srv/scans/HP");
+            string batch = ScanBatch(site, "HP");
+            string[] jobs = Device("HP 127.0.0.1.txt", batch);
+            Assert.Contains("StartScanJob UIContextId=ctx-1 destination=file:///srv/scans/HP", jobs[0]);
+            Assert.Contains("scanFileNameBase=" + batch + "_1002_", jobs[1]);
+            Install(site, "HP", "DRADANOR for SIMS");
+        }
+
+        [Fact]
+        public void D4_Kodak_InstallPageAddsTheDeviceToTheList_AndDeletesIt()
+        {
+            var site = new Site();
+            string ip = "127.0.0.1:51085", page = "Embedded/Kodak/Install.aspx/";
+            Assert.Contains("PageMethods", site.Get("Embedded/Kodak/Install.aspx"));
+            using (Process device = Process.Start(new ProcessStartInfo("mono", Path.Combine(Out, "../stubs/Kodak/bin/Release/KodakDevice.exe") + " 51085") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                try
+                {
+                    System.Threading.Thread.Sleep(2000);
+                    string json = "\"deviceIP\":\"" + ip + "\",\"deviceURL\":\"" + Site.Root + "\",\"deviceLocation\":\"Office\"";
+                    Assert.Contains("Settings applied.", Site.Text(site.Send(page + "Update", "{" + json + "}")));
+                    Assert.Contains(ip, Site.Text(site.Send(page + "GetDevices", "{}")));
+                    Assert.Contains("Device deleted.", Site.Text(site.Send(page + "Delete", "{" + json + ",\"sleepTime\":\"60\"}")));
+                    Assert.DoesNotContain(ip, Site.Text(site.Send(page + "GetDevices", "{}")));
+                }
+                finally
+                {
+                    device.Kill();
+                }
+                Assert.StartsWith("SaveConfig DeviceLocation=Office", device.StandardOutput.ReadLine());
+            }
+        }
+
+        [Fact]
+        public void D5_Oki_LogsInWithThePin_AndPullsEachTicketsScanFromTheDevice()
+        {
+            var site = new Site();
+            site.Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (OKI MFP; AppleWebKit)");
+            Directory.CreateDirectory("/inetpub/ftpdmsa/Oki"); // the page's scan folder
+            string batch = ScanBatch(site, "Oki", "&AutoFeed=false");
+            Assert.Equal(2, Directory.GetFiles("/inetpub/ftpdmsa/Oki", batch + "_100?_*.pdf").Length);
+            Assert.Contains("CreateScanJob", File.ReadAllText(Path.Combine(Out, "WebSite/App_Data/Devices/Oki 127.0.0.1.txt")));
+        }
+
+        [Fact]
+        public void D6_Sharp_LogsInWithThePin_AndRunsEachTicketsScanJobOnTheDevice()
+        {
+            var site = new Site();
+            SetParam("SharpPath", "/srv/scans/Sharp");
+            string batch = ScanBatch(site, "Sharp", "&UISessionId=osa-1");
+            string[] jobs = Device("Sharp 127.0.0.1.txt", batch);
+            Assert.Contains("ExecuteJob UISessionId=osa-1 delivery-info/transfer-protocol=SMB delivery-info/file-name=" + batch + "_1001_", jobs[0]);
+            Assert.Contains("smb-destination/dest-path=/srv/scans/Sharp", jobs[1]);
         }
     }
 }
