@@ -3,6 +3,9 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 bash build.sh || exit 1
+# Each ASP.NET host takes some 30 inotify instances; past the limit Mono's file watchers fall back to polling, whose
+# events carry the full path as the file name (FullPath doubled).
+sysctl -qw fs.inotify.max_user_instances=1024 2>/dev/null
 bash stubs/SqlServer/start || exit 1
 bash site.sh || exit 1
 export MONO_IOMAP=all
