@@ -11,7 +11,7 @@ namespace ScanToSims.Tests
     // Through SqlClient to the SQL Server stand-in (stubs/SqlServer/start, which test.sh runs first).
     public class DatabaseTests
     {
-        const string ConnectionString = Site.ConnectionString;
+        static readonly string ConnectionString = Site.ConnectionString;
 
         [Fact]
         public void SetParam_ThenGetParam_ReadsTheValueBack()

@@ -19,7 +19,7 @@ namespace ScanToSims.Tests
     // are moved to a temp folder and a free port.
     public class ServiceTests
     {
-        const string ConnectionString = Site.ConnectionString;
+        static readonly string ConnectionString = Site.ConnectionString;
         const string Source = "DRADANOR for SIMS Process Service";
 
         // Lives in the service's domain.
