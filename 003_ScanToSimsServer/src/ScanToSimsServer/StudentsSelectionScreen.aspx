@@ -1,0 +1,156 @@
+<%@ Page Title="Students" Language="C#" MasterPageFile="~/Main.master" AutoEventWireup="true" Inherits="ScanToSimsServer.StudentsSelectionScreen" %>
+<asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <script type="text/javascript" src="SelectionScreen.js"></script>
+    <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
+        <script type="text/javascript">
+            var page = { prefix: '<%= lblMode.ClientID.Replace("lblMode", "") %>', grid: 'gridStudents', selected: 'lblSelectedStudents', who: 'student' };
+            function classFilter() { setFilter([el('cbYearGroup').value, el('cbRegGroup').value, el('cbHouse').value].join(';')); }
+            // the advanced filters' fields are read from the plug-in when their panel is first opened
+            function advancedExpand(bar, args) { if (args.get_index() == 1 && el('ddlField1').options.length < 2) el('hdnbtnRelaodFilters').click(); }
+        </script>
+    </telerik:RadCodeBlock>
+    <input type="hidden" id="lblSelectedStudents" runat="server" />
+    <input type="hidden" id="lblMultipleCoversheets" runat="server" />
+    <input type="hidden" id="lblMode" runat="server" />
+    <h3>Students</h3>
+    <telerik:RadPanelBar ID="RadPanelBar2" runat="server" ExpandMode="MultipleExpandedItems" OnClientItemExpand="advancedExpand">
+        <Items>
+            <telerik:RadPanelItem Text="Filters" Expanded="true">
+                <ContentTemplate>
+                    Year: <select id="cbYearGroup" runat="server" onchange="classFilter()"></select>
+                    Registration: <select id="cbRegGroup" runat="server" onchange="classFilter()"></select>
+                    House: <select id="cbHouse" runat="server" onchange="classFilter()"></select>
+                    Status: <select id="cbStatus" runat="server" onchange="setFilter('Status:' + this.value)"></select>
+                </ContentTemplate>
+            </telerik:RadPanelItem>
+            <telerik:RadPanelItem Text="Advanced Filters">
+                <ContentTemplate>
+                    <telerik:RadAjaxLoadingPanel ID="LoadingPanel1" runat="server" />
+                    <telerik:RadAjaxPanel ID="RadAjaxPanel1" runat="server" LoadingPanelID="LoadingPanel1">
+                        <asp:Panel ID="Panel1" runat="server">
+                            <asp:DropDownList ID="ddlField1" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlField1_SelectedIndexChanged">
+                                <asp:ListItem Text="Select Field" Value="" />
+                            </asp:DropDownList>
+                            <asp:DropDownList ID="ddlField1Equals" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlField1Equals_SelectedIndexChanged" Visible="false" />
+                            <asp:DropDownList ID="ddlField1Values" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlField1Values_SelectedIndexChanged" Visible="false" />
+                            <asp:TextBox ID="tbField1Value" runat="server" Visible="false" />
+                            <telerik:RadDatePicker ID="dpField1StartDate" runat="server" Visible="false" />
+                            <telerik:RadDatePicker ID="dpField1EndDate" runat="server" AutoPostBack="true" OnSelectedDateChanged="dpField1EndDate_SelectedDateChanged" Visible="false" />
+                            <asp:DropDownList ID="ddlField1AndOr" runat="server" Visible="false">
+                                <asp:ListItem>And</asp:ListItem>
+                                <asp:ListItem>Or</asp:ListItem>
+                            </asp:DropDownList>
+                            <br />
+                            <asp:DropDownList ID="ddlField2" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlField2_SelectedIndexChanged" Visible="false">
+                                <asp:ListItem Text="Select Field" Value="" />
+                            </asp:DropDownList>
+                            <asp:DropDownList ID="ddlField2Equals" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlField2Equals_SelectedIndexChanged" Visible="false" />
+                            <asp:DropDownList ID="ddlField2Values" runat="server" OnSelectedIndexChanged="ddlField2Values_SelectedIndexChanged" Visible="false" />
+                            <asp:TextBox ID="tbField2Value" runat="server" Visible="false" />
+                            <telerik:RadDatePicker ID="dpField2StartDate" runat="server" Visible="false" />
+                            <telerik:RadDatePicker ID="dpField2EndDate" runat="server" Visible="false" />
+                            <br />
+                            <asp:Button ID="btnApplyFilters" runat="server" Text="Apply Filters" OnClick="btnApplyFilters_Click" />
+                            <asp:Button ID="btnClearFilters" runat="server" Text="Clear Filters" OnClick="btnClearFilters_Click" />
+                            <asp:Button ID="btnRelaodFilters" runat="server" Text="Reload Filters" OnClick="btnRelaodFilters_Click" />
+                            <asp:Button ID="hdnbtnRelaodFilters" runat="server" OnClick="hdnbtnRelaodFilters_Click" style="display:none" />
+                        </asp:Panel>
+                    </telerik:RadAjaxPanel>
+                </ContentTemplate>
+            </telerik:RadPanelItem>
+        </Items>
+    </telerik:RadPanelBar>
+    <telerik:RadGrid ID="gridStudents" runat="server" AllowPaging="true" PageSize="20" AllowSorting="true" AllowFilteringByColumn="true"
+        AllowMultiRowSelection="true" AutoGenerateColumns="false">
+        <MasterTableView ClientDataKeyNames="StudentID" NoMasterRecordsText="No students">
+            <Columns>
+                <telerik:GridClientSelectColumn UniqueName="Select" />
+                <telerik:GridBoundColumn DataField="FullName" HeaderText="Name" SortExpression="[1]" />
+                <telerik:GridBoundColumn DataField="AdmissionNumber" HeaderText="Admission No." SortExpression="[3]" />
+                <telerik:GridBoundColumn DataField="RegistrationGroup" HeaderText="Reg. Group" SortExpression="[4]" />
+                <telerik:GridBoundColumn DataField="YearGroup" HeaderText="Year" SortExpression="[5]" />
+                <telerik:GridBoundColumn DataField="HouseGroup" HeaderText="House" SortExpression="[6]" />
+            </Columns>
+        </MasterTableView>
+        <ClientSettings>
+            <Selecting AllowRowSelect="true" />
+            <DataBinding Location="SupplyGridData.asmx" SelectMethod="GetStudents" />
+        </ClientSettings>
+    </telerik:RadGrid>
+    <input type="button" id="btnSelectAll" runat="server" value="Select All" onclick="selectAll()" />
+    <input type="button" id="btnClearAll" runat="server" value="Clear All" onclick="clearAll()" />
+    <asp:CheckBox ID="cbMulti" runat="server" Text="Multiple cover sheets" />
+    <input type="button" id="btnUploadDocs" runat="server" value="Upload Documents" onclick="openUpload()" />
+    <input type="button" id="Button3" runat="server" value="Mail Merge" onclick="openConfirm('MailMerge')" />
+    <input type="button" id="btnGenerateCoverSheets" runat="server" value="Generate Cover Sheets" onclick="openConfirm('CoverSheet')" />
+    <input type="button" id="btnGenerateTickets" runat="server" value="Generate Tickets" onclick="openConfirm('Embedded')" />
+
+    <telerik:RadWindow ID="loadingWindow" runat="server" Modal="true" Width="300px" Height="120px">
+        <ContentTemplate>
+            <div id="divWindow" runat="server">
+                <telerik:RadAjaxLoadingPanel ID="loadingPanel" runat="server" />
+                <asp:Label ID="Label33" runat="server" Text="Please wait..." />
+            </div>
+        </ContentTemplate>
+    </telerik:RadWindow>
+    <telerik:RadWindow ID="windowConfirm" runat="server" Title="Document details" Modal="true" Width="520px" Height="420px">
+        <ContentTemplate>
+            <table id="docFields">
+                <tr><td>Document Type:</td><td><asp:DropDownList ID="cmbDocType" runat="server" /></td></tr>
+                <tr><td>Document Status:</td><td><asp:DropDownList ID="cmbDocStatus" runat="server" /></td></tr>
+                <tr><td>Summary:</td><td><asp:TextBox ID="txtSummary" runat="server" /></td></tr>
+                <tr><td>Notes:</td><td><asp:TextBox ID="txtNotes" runat="server" TextMode="MultiLine" /></td></tr>
+                <tr id="rowStickers" runat="server"><td>Stickers:</td><td><asp:CheckBox ID="cbStickers" runat="server" /></td></tr>
+                <tr id="rowSingleDoubleSided" runat="server"><td>Double sided:</td><td><asp:CheckBox ID="cbDoubleSided" runat="server" /></td></tr>
+                <tr id="rowMultipleDocuments" runat="server"><td>Multiple documents per person:</td><td><asp:CheckBox ID="cbMultipleDocs" runat="server" /></td></tr>
+                <tr id="rowSameToAll" runat="server"><td>Same document to all:</td><td><asp:CheckBox ID="cbSameToAll" runat="server" /></td></tr>
+                <tr id="rowPrivate" runat="server" style="visibility:hidden"><td>Private:</td><td><asp:CheckBox ID="cbPrivate" runat="server" /></td></tr>
+            </table>
+            <asp:Button ID="btnOk" runat="server" Text="OK" OnClick="btnOk_Click" />
+            <input type="button" id="Button5" runat="server" value="Cancel" onclick="$find(page.prefix + 'windowConfirm').close()" />
+        </ContentTemplate>
+    </telerik:RadWindow>
+
+    <telerik:RadWindow ID="windowMultipleSheets" runat="server" Title="Multiple cover sheets" Modal="true" Width="800px" Height="450px">
+        <ContentTemplate>
+            <telerik:RadGrid ID="gridMultiCoverSheets" runat="server" AutoGenerateColumns="false">
+                <MasterTableView>
+                    <Columns>
+                        <telerik:GridTemplateColumn HeaderText="Name" ClientItemTemplate="#=Name#" />
+                        <telerik:GridTemplateColumn HeaderText="Document Type" ClientItemTemplate="&lt;select data-f=&quot;DocType&quot;&gt;&lt;/select&gt;" />
+                        <telerik:GridTemplateColumn HeaderText="Status" ClientItemTemplate="&lt;select data-f=&quot;DocStatus&quot;&gt;&lt;/select&gt;" />
+                        <telerik:GridTemplateColumn HeaderText="Summary" ClientItemTemplate="&lt;input data-f=&quot;Summary&quot; /&gt;" />
+                        <telerik:GridTemplateColumn HeaderText="Notes" ClientItemTemplate="&lt;input data-f=&quot;Notes&quot; /&gt;" />
+                        <telerik:GridButtonColumn CommandName="Add" Text="Add another" />
+                    </Columns>
+                </MasterTableView>
+                <ClientSettings>
+                    <ClientEvents OnDataBound="coversBound" OnCommand="coversCommand" />
+                </ClientSettings>
+            </telerik:RadGrid>
+            <asp:Button ID="Button1" runat="server" Text="OK" OnClick="btnOkMultiple_Click" OnClientClick="return coversToHidden();" />
+            <input type="button" id="Button2" runat="server" value="Cancel" onclick="$find(page.prefix + 'windowMultipleSheets').close()" />
+        </ContentTemplate>
+    </telerik:RadWindow>
+
+    <telerik:RadWindow ID="windowUploadDocs" runat="server" Title="Upload documents" Modal="true" Width="520px" Height="420px">
+        <ContentTemplate>
+            <telerik:RadAsyncUpload ID="AsyncUpload1" runat="server" OnFileUploaded="RadAsyncUpload1_FileUploaded" PostbackTriggers="btnOkUpload" />
+            <asp:Button ID="btnOkUpload" runat="server" Text="Upload" />
+        </ContentTemplate>
+    </telerik:RadWindow>
+
+    <telerik:RadWindow ID="windowInstructions" runat="server" Title="Mail merge" Modal="true" Width="450px" Height="200px">
+        <ContentTemplate>
+            <div id="div1" runat="server"></div>
+            <p>The code is on the clipboard: put it in the mail merge document in the barcode font.</p>
+            <telerik:RadButton ID="btnDownloadFont" runat="server" Text="Download barcode font" AutoPostBack="false" />
+        </ContentTemplate>
+    </telerik:RadWindow>
+    <input type="button" id="hiddenBtn" runat="server" style="display:none" />
+    <div id="pdfPanel" style="display:none;background:#fff;border:1px solid #888">
+        <div id="popupDiv" runat="server"></div>
+        <input type="button" id="btnClosePdf" value="Close" />
+    </div>
+    <ajaxToolkit:ModalPopupExtender ID="pdfPopup" runat="server" TargetControlID="hiddenBtn" PopupControlID="pdfPanel" CancelControlID="btnClosePdf" />
+</asp:Content>
