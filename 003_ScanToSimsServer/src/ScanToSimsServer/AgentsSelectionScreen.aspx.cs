@@ -177,7 +177,7 @@ namespace ScanToSimsServer
                     bool isSticker = this.cbStickers.Checked;
                     int isdeviceTicket = 1;
 
-                    if (this.lblMode.Value.Equals(ScanToSIMSEnums.Mode.Embedded.ToString(), StringComparison.OrdinalIgnoreCase))
+                    if (this.lblMode.Value.Equals(nameof(ScanToSIMSEnums.Mode.Embedded), StringComparison.OrdinalIgnoreCase))
                     {
                         isdeviceTicket = 0;
 
@@ -248,15 +248,15 @@ namespace ScanToSimsServer
                         if (!string.IsNullOrEmpty(t))
                         {
                             bi.BatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
-                            bi.DocType = this.DTDocTypes.Select("[1] = '" + t.Replace("'", "''") + "'")[0]["0"].ToString();
+                            bi.DocType = this.cmbDocType.Items.FindByText(t).Value;
                             bi.DocStatus = bi.DocStatus.Replace("&nbsp;", "");
                             try
                             {
-                                bi.DocStatus = this.DTDocStatus.Select("[1] = '" + bi.DocStatus.Replace("'", "''") + "'")[0]["0"].ToString();
+                                bi.DocStatus = this.cmbDocStatus.Items.FindByText(bi.DocStatus).Value;
                             }
                             catch
                             {
-                                bi.DocStatus = this.DTDocStatus.Rows[0]["0"].ToString();
+                                bi.DocStatus = this.cmbDocStatus.Items[0].Value;
                             }
                             bi.DocName = bi.DocType;
                             bi.Summary = bi.Summary.Replace("&nbsp;", "");

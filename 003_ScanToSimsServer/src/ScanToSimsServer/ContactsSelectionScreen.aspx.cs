@@ -231,16 +231,16 @@ namespace ScanToSimsServer
                         if (!string.IsNullOrEmpty(docType))
                         {
                             batch.BatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
-                            batch.DocType = DTDocTypes.Select("[1] = '" + docType.Replace("'", "''") + "'")[0]["0"].ToString();
+                            batch.DocType = cmbDocType.Items.FindByText(docType).Value;
                             batch.DocStatus = batch.DocStatus.Replace("&nbsp;", "");
 
                             try
                             {
-                                batch.DocStatus = DTDocStatus.Select("[1] = '" + batch.DocStatus.Replace("'", "''") + "'")[0]["0"].ToString();
+                                batch.DocStatus = cmbDocStatus.Items.FindByText(batch.DocStatus).Value;
                             }
                             catch
                             {
-                                batch.DocStatus = DTDocStatus.Rows[0]["0"].ToString();
+                                batch.DocStatus = cmbDocStatus.Items[0].Value;
                             }
 
                             batch.DocName = batch.DocType;

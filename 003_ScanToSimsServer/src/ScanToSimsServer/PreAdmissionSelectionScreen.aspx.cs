@@ -347,15 +347,15 @@ namespace ScanToSimsServer
                         if (!string.IsNullOrEmpty(docType))
                         {
                             batchInfo.BatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
-                            batchInfo.DocType = DTDocTypes.Select("[1] = '" + docType.Replace("'", "''") + "'")[0]["0"].ToString();
+                            batchInfo.DocType = cmbDocType.Items.FindByText(docType).Value;
                             batchInfo.DocStatus = batchInfo.DocStatus.Replace("&nbsp;", "").Trim();
                             try
                             {
-                                batchInfo.DocStatus = DTDocStatus.Select("[1] = '" + batchInfo.DocStatus.Replace("'", "''") + "'")[0]["0"].ToString();
+                                batchInfo.DocStatus = cmbDocStatus.Items.FindByText(batchInfo.DocStatus).Value;
                             }
                             catch
                             {
-                                batchInfo.DocStatus = DTDocStatus.Rows[0]["0"].ToString();
+                                batchInfo.DocStatus = cmbDocStatus.Items[0].Value;
                             }
                             batchInfo.DocName = batchInfo.DocType;
                             batchInfo.Summary = batchInfo.Summary.Replace("&nbsp;", "");

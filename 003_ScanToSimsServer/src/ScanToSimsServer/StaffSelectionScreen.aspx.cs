@@ -261,15 +261,15 @@ namespace ScanToSimsServer
                         {
                             cover.BatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
                           
-                            cover.DocType = DTDocTypes.Select("[1] = '" + docType.Replace("'", "''") + "'")[0]["0"].ToString();
+                            cover.DocType = cmbDocType.Items.FindByText(docType).Value;
                             cover.DocStatus = cover.DocStatus.Replace("&nbsp;", "");
                             try
                             {
-                                cover.DocStatus = DTDocStatus.Select("[1] = '" + cover.DocStatus.Replace("'", "''") + "'")[0]["0"].ToString();
+                                cover.DocStatus = cmbDocStatus.Items.FindByText(cover.DocStatus).Value;
                             }
                             catch
                             {
-                                cover.DocStatus = DTDocStatus.Rows[0]["0"].ToString();
+                                cover.DocStatus = cmbDocStatus.Items[0].Value;
                             }
                             cover.DocName = cover.DocType;
                             cover.Summary = cover.Summary.Replace("&nbsp;", "");

@@ -434,17 +434,17 @@ namespace ScanToSimsServer
                         if (!String.IsNullOrEmpty(defaultDocType))
                         {
                             b.BatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
-                            b.DocType = DTDocTypes.Select("[1] = '" + defaultDocType.Replace("'", "''") + "'")[0]["0"].ToString();
+                            b.DocType = cmbDocType.Items.FindByText(defaultDocType).Value;
                             
                             b.DocStatus = b.DocStatus.Replace("&nbsp;", "").Trim();
                             try
                             {
-                                b.DocStatus = DTDocStatus.Select("[1] = '" + b.DocStatus.Replace("'", "''") + "'")[0]["0"].ToString();
+                                b.DocStatus = cmbDocStatus.Items.FindByText(b.DocStatus).Value;
                             }
 
                             catch
                             {
-                                b.DocStatus = DTDocStatus.Rows[0]["0"].ToString();
+                                b.DocStatus = cmbDocStatus.Items[0].Value;
                             }
                             
                             

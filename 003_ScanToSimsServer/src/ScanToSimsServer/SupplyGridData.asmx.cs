@@ -359,8 +359,8 @@ namespace ScanToSimsServer
                         }
                         i++;
                     }
-                    dv.RowFilter = str;
                 }
+                dv.RowFilter = str;
 
                 if (sortExpression.Count > 0)
                 {
@@ -481,8 +481,8 @@ namespace ScanToSimsServer
                         }
                         i++;
                     }
-                    dv.RowFilter = str;
                 }
+                dv.RowFilter = str;
 
                 if (sortExpression.Count > 0)
                 {
@@ -601,8 +601,8 @@ namespace ScanToSimsServer
                         }
                         i++;
                     }
-                    dv.RowFilter = str;
                 }
+                dv.RowFilter = str;
 
                 if (sortExpression.Count > 0)
                 {
