@@ -9,7 +9,7 @@ namespace ScanToSims.Tests
     [Collection("Site")]
     public class WebSiteTests
     {
-        static string Login(Site site, string user, string password)
+        internal static string Login(Site site, string user, string password)
         {
             return site.Post(site.Get("Login.aspx"), "Button1", "tb7676", user, "tb8877", password);
         }
@@ -20,7 +20,7 @@ namespace ScanToSims.Tests
         }
 
         // Sets a Params row for the length of a test; returns what puts the old value back.
-        static Action SetParam(string name, string value)
+        internal static Action SetParam(string name, string value)
         {
             object old = Site.Sql("SELECT Value FROM Params WHERE Name=@Name", "@Name", name);
             Site.Sql("DELETE FROM Params WHERE Name=@Name", "@Name", name);
