@@ -267,7 +267,8 @@ namespace FileProcessService
 
                 Document doc = new Document(new iTextSharp.text.Rectangle(w, h));
                 
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFile, FileMode.Create, FileAccess.Write));
+                FileStream pdfStream = new FileStream(pdfFile, FileMode.Create, FileAccess.Write);
+                PdfWriter writer = PdfWriter.GetInstance(doc, pdfStream);
 
                 int totalPages = b.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page);
                 doc.Open();
@@ -318,6 +319,7 @@ namespace FileProcessService
                 }
 
                 doc.Close();
+                pdfStream.Close(); // the writer (iTextSharp.LGPLv2.Core) leaves its stream open
                 b.Dispose();
 
                 List<int> splitPages = new List<int>();
@@ -471,6 +473,7 @@ namespace FileProcessService
         {
             Document document = null;
             PdfCopy writer = null;
+            FileStream stream = null;
             PdfImportedPage page;
 
             double totalPages = 1;
@@ -492,7 +495,7 @@ namespace FileProcessService
                 document = new Document(reader.GetPageSizeWithRotation(n));
                 document.AddKeywords(keywords);
 
-                writer = new PdfCopy(document, new FileStream(filename, FileMode.Create));
+                writer = new PdfCopy(document, stream = new FileStream(filename, FileMode.Create));
 
                 document.Open();
 
@@ -516,6 +519,7 @@ namespace FileProcessService
                           if (i != 1 && deletePage == false)
                           {
                             document.Close();
+                            stream.Close();
                             fileLocations.Add(new FileDetails(filename, new Range(startPage, i-1)));
                             startPage = i;
                             n += 1;
@@ -526,7 +530,7 @@ namespace FileProcessService
 
                             document.AddKeywords(keywords);
 
-                                writer = new PdfCopy(document, new FileStream(filename, FileMode.Create));
+                                writer = new PdfCopy(document, stream = new FileStream(filename, FileMode.Create));
 
                             document.Open();
                         }
@@ -553,6 +557,7 @@ namespace FileProcessService
 
                 // close PDF objects
                 document.Close();
+                stream.Close();
                 if (reader != null)
                     reader.Close();
 
