@@ -1221,7 +1221,8 @@ namespace Telerik.Web.UI
         {
             if (dataItem == null || string.IsNullOrEmpty(field))
                 return null;
-            field = field.Trim();
+            if (field.Trim().Length > 0) // (a column may be named " ")
+                field = field.Trim();
             if (field.StartsWith("[") && field.EndsWith("]"))
                 field = field.Substring(1, field.Length - 2);
             return field.IndexOf('.') >= 0 ? DataBinder.Eval(dataItem, field) : DataBinder.GetPropertyValue(dataItem, field);

@@ -573,6 +573,10 @@ namespace ScanToSimsServer
                             doc.doc_id = long.Parse(sql_Reader["DemoUploadID"].ToString());
                             doc.doc_note = sql_Reader["Notes"].ToString();
                             doc.doc_summary = sql_Reader["Summary"].ToString();
+                            doc.DocumentType = sql_Reader["DocumentType"].ToString();
+                            doc.DocumentStatus = sql_Reader["DocumentStatus"].ToString();
+                            doc.AttachmentName = System.IO.Path.GetFileName(sql_Reader["FilePath"].ToString());
+                            doc.doc_personType = ((PersonType)(int)sql_Reader["PersonType"]).ToString();
 
                             SearchResultsDisplay result = new SearchResultsDisplay(person, doc);
 

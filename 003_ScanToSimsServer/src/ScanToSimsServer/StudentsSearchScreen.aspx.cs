@@ -838,7 +838,7 @@ namespace ScanToSimsServer
                             Directory.CreateDirectory(tempDocuments);
                         }
 
-                        System.IO.File.Copy(docPath, tempDocuments + docID + ".pdf");
+                        System.IO.File.Copy(docPath, tempDocuments + docID + ".pdf", true);
 
                         String strScript = "window.open('/temp/" + System.Web.HttpContext.Current.Session.SessionID + "/" + docID + ".pdf');";
 
