@@ -1,11 +1,6 @@
 <%@ Page Title="Staff Search" Language="C#" MasterPageFile="~/Main.master" AutoEventWireup="true" Inherits="ScanToSimsServer.StaffSearchScreen" %>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
-    <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
-        <script type="text/javascript">
-            // the documents opened on this page are deleted from the site's temp folder when the page is left
-            window.addEventListener('unload', function () { var p = '<%= GetTemporaryFolderPath %>'; if (p) PageMethods.CleanTemporaryFolder(p); });
-        </script>
-    </telerik:RadCodeBlock>
+    <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server" />
     <h3>Staff documents</h3>
     <asp:TextBox ID="searchText" runat="server" />
     <asp:Button ID="searchButton" runat="server" Text="Search" OnClick="searchButton_Click" />

@@ -2,8 +2,6 @@
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
         <script type="text/javascript">
-            // the documents opened on this page are deleted from the site's temp folder when the page is left
-            window.addEventListener('unload', function () { var p = '<%= GetTemporaryFolderPath %>'; if (p) PageMethods.CleanTemporaryFolder(p); });
             function deleteSelected() {
                 radconfirm('Delete the selected documents?', function (ok) { if (ok) document.getElementById('<%= btnDelete2.ClientID %>').click(); }, 300, 150, null, 'Delete');
             }
