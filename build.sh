@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds every project (net48, with the .NET SDK) and lays the two programs out in out/:
-# out/WebSite (the site: markup, web.config, bin/, Dlls/ with the plug-ins, Data.xml, Reports/) and
+# out/WebSite (the site: markup, web.config, bin/, Dlls/ with the plug-ins and the SIMS stand-in, Data.xml, Reports/) and
 # out/Service (the Windows service), side by side as the code expects.
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -15,6 +15,7 @@ mkdir -p $site/bin $site/Dlls
     -not -path './bin/*' -not -path './obj/*' -print0 | xargs -0 -r cp --parents -t "$OLDPWD/$site")
 cp -r $src/bin/Release/. $site/bin/
 cp 001_SimsInterfaceDemo/src/bin/Release/DradanorDemoData.dll $site/Dlls/
+cp 006_SimsBridge/src/bin/Release/{SimsBridge.dll,SIMS.dll,SIMSSchool.txt} $site/Dlls/
 
 # --- the service ---
 # out/Service: the program and its assemblies, Dlls/ with the plug-ins, the FTP site's folder ftpdmsa/ (FTPPath).
@@ -22,4 +23,7 @@ svc=out/Service
 mkdir -p $svc/Dlls
 cp -r 002_FileProcessService/src/FileProcessService/bin/Release/. $svc/
 cp 001_SimsInterfaceDemo/src/bin/Release/DradanorDemoData.dll $svc/Dlls/
+cp 006_SimsBridge/src/bin/Release/{SimsBridge.dll,SIMS.dll,SIMSSchool.txt} $svc/Dlls/
+# the site and the service file documents in one SIMS school, as they would on one SIMS server
+mkdir -p $site/Dlls/SIMSDocuments; [ -e $svc/Dlls/SIMSDocuments ] || ln -s ../../WebSite/Dlls/SIMSDocuments $svc/Dlls/SIMSDocuments
 sed -i "s|key=\"FTPPath\" value=\"[^\"]*\"|key=\"FTPPath\" value=\"$PWD/$svc/ftpdmsa\"|" $svc/FileProcessService.exe.config

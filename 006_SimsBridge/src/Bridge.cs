@@ -101,7 +101,7 @@ namespace SimsBridge
             setupData.DocumentTypes = items;
 
             items = new Dictionary<string, string>();
-            foreach (DocumentStatus item in SIMS.Entities.DocManagementCache.DocumentStatuss)
+            foreach (SIMS.Entities.DocumentStatus item in SIMS.Entities.DocManagementCache.DocumentStatuss)
             {
                 items.Add(item.Code, item.Description);
             }
