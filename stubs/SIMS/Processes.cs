@@ -160,9 +160,10 @@ namespace SIMS.Processes
     {
         public Employee Employee;
 
+        // Loads the title and surname of any person, as Bridge also reads agents and contacts this way.
         public void Load(int personId, DateTime date)
         {
-            string[] r = School.Row("staff", personId);
+            string[] r = new[] { "staff", "contact", "agent" }.Select(kind => School.Row(kind, personId)).FirstOrDefault(row => row != null);
             if (r != null)
                 Employee = new Employee { ID = personId, PersonID = personId, Title = r[2], LegalSurname = r[3] };
         }
