@@ -100,9 +100,12 @@ namespace SIMS.Processes
     {
         public Student Student;
 
+        // Leaves Student null for an id that is no pupil's.
         public void Load(IIDEntity person, DateTime date)
         {
             string[] r = School.Row("pupil", person.ID);
+            if (r == null)
+                return;
             DateTime admitted = School.Date(r[13]);
             Student = new Student
             {

@@ -12,9 +12,11 @@ namespace ScanToSims.Tests
     // The SIMS plug-in (P2) as the site loads it, Dlls\SimsBridge.dll through the plug-in host, over the SIMS
     // stand-in's school (stubs/SIMS/SIMSSchool.txt); one test per job of its callers. The Dlls folder that
     // build.sh lays out is copied to a temp site, so the documents filed here stay out of the site's.
+    // The last test signs in on the site itself outside demo mode.
+    [Collection("Site")]
     public class SimsBridgeTests
     {
-        static readonly string Site = MakeSite();
+        static readonly string Folder = MakeSite();
         static readonly Lazy<ISimsBridgeInterface> LoggedIn = new Lazy<ISimsBridgeInterface>(() =>
         {
             ISimsBridgeInterface bridge = Load();
@@ -35,8 +37,8 @@ namespace ScanToSims.Tests
         static ISimsBridgeInterface Load()
         {
             GenericPluginServices services = new GenericPluginServices();
-            services.FindPlugins(Site + "\\Dlls\\", true);
-            return services.AvailablePlugins.Find(Site + "\\Dlls\\SimsBridge.dll").Instance;
+            services.FindPlugins(Folder + "\\Dlls\\", true);
+            return services.AvailablePlugins.Find(Folder + "\\Dlls\\SimsBridge.dll").Instance;
         }
 
         static string NewFolder()
@@ -98,7 +100,8 @@ namespace ScanToSims.Tests
             Assert.Equal(new object[] { "Letter home", "from the office", "LET", "PUB", "letter.pdf", 201, "Davies, Isla", "Current,On Roll,Ever On Roll" },
                 new object[] { doc.Summary, doc.Note, doc.DocumentType, doc.DocumentStatus, doc.AttachmentName, doc.CreatedByID, doc.Person.Name, doc.Person.Status });
             Assert.Contains(bridge.GetStudentDocumentsSummary(), d => d.ID == doc.ID);
-            Assert.Equal("Owen, Jacob", bridge.GetApplicationsDocuments().Single(d => d.Person.ApplicationID == 502).Person.Name);
+            SimsDocument application = bridge.GetApplicationsDocuments().Single(d => d.Person.ApplicationID == 502);
+            Assert.Equal("Owen, Jacob", application.Person.Name);
 
             string folder = NewFolder() + Path.DirectorySeparatorChar;
             string name;
@@ -106,7 +109,9 @@ namespace ScanToSims.Tests
             Assert.Equal("%PDF-1.4 scan", File.ReadAllText(folder + name));
 
             bridge.DeleteDocuments(doc.ID, 104, PersonType.Student);
+            bridge.DeleteDocuments(application.ID, 502, PersonType.Application);
             Assert.Empty(bridge.GetSpecificUserDocs(104, 3));
+            Assert.Empty(bridge.GetSpecificUserDocs(502, PersonType.Application));
         }
 
         [Fact]
@@ -142,6 +147,33 @@ namespace ScanToSims.Tests
             var ids = new List<int> { 101, 102, 103, 104 };
             Assert.Equal(new[] { 101, 103 }, bridge.GetFilteredStudentList(ids, new List<SelectedFilter> { white, english }, true).Select(p => p.PersonID));
             Assert.Equal(new[] { 101, 103, 104 }, bridge.GetFilteredStudentList(ids, new List<SelectedFilter> { white, english }, false).Select(p => p.PersonID));
+        }
+
+        [Fact]
+        public void W1_SimsLogin_LandsOnTheMenu_AndTheStudentsGridListsTheSchoolsPupils()
+        {
+            string ini = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/WebSite/connect.ini"));
+            bool madeIni = !File.Exists(ini);
+            if (madeIni)
+                File.WriteAllText(ini, "[SIMSDatabases]\r\nFriendlyName0=Main School\r\nServer0=SIMS01\r\nDatabaseName0=SIMS\r\n");
+            Action restore = AdminPagesTests.KeepParams("DemoMode");
+            Site.Sql("UPDATE Params SET Value='False' WHERE Name='DemoMode'");
+            try
+            {
+                var site = new Site();
+                site.Post(site.Get("Login.aspx"), "Button1", "tb7676", "simsuser", "tb8877", "simspass");
+                Assert.EndsWith("/Menu.aspx", site.Url.AbsolutePath);
+
+                string grid = Site.Text(site.Send("SupplyGridData.asmx/GetStudents", "{\"startRowIndex\":0,\"maximumRows\":10,\"sortExpression\":[],\"filterExpression\":[],\"customParams\":\"\"}"));
+                Assert.Contains("\"Count\":5", grid);
+                Assert.Contains("\"SurName\":\"Baker\",\"ForeName\":\"Millie\",\"AdmissionNumber\":\"001102\",\"RegistrationGroup\":\"7 Ash\"", grid);
+            }
+            finally
+            {
+                restore();
+                if (madeIni)
+                    File.Delete(ini);
+            }
         }
     }
 }
