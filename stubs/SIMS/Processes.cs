@@ -49,6 +49,7 @@ namespace SIMS.Processes
 
         public void Init(int signature, string userName, string password)
         {
+            School.LoggedIn = true;
             string[] s = School.Rows("school").First();
             Cache.CurrentSchool = new SchoolInfo { SchoolId = int.Parse(s[1]), SchoolName = s[2], SchoolNumber = s[3], LEAId = int.Parse(s[4]), LEANumber = s[5], HeadTeacher = s[6] };
             DocumentStore.User = int.Parse(School.Rows("login").First()[5]); // the staff id of the user, the documents' creator

@@ -18,9 +18,12 @@ namespace SIMS.Entities
         internal static readonly string Documents = Path.Combine(folder, "SIMSDocuments");
         static string Index => Path.Combine(Documents, "index.txt");
 
-        internal static IEnumerable<string[]> Rows(string kind) => records[kind];
+        // Set by Login.Init: until a login, the school's records are refused as by a SIMS that no one has logged in to.
+        internal static bool LoggedIn;
 
-        internal static string[] Row(string kind, int id) => records[kind].FirstOrDefault(r => r[1] == id.ToString());
+        internal static IEnumerable<string[]> Rows(string kind) => LoggedIn || kind == "login" ? records[kind] : throw new InvalidOperationException("Not logged in to SIMS");
+
+        internal static string[] Row(string kind, int id) => Rows(kind).FirstOrDefault(r => r[1] == id.ToString());
 
         internal static DateTime Date(string text) => DateTime.Parse(text, CultureInfo.InvariantCulture);
 
