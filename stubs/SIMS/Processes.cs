@@ -274,7 +274,7 @@ namespace SIMS.Processes
         public string GetXmlStudents()
         {
             return new XElement("SuperStarReport", School.Rows("pupil").Select(r => new XElement("Student",
-                new XElement("PersonID", r[1]), new XElement("Surname", r[2]), new XElement("Forename", r[3]), new XElement("Gender", r[5]),
+                new XElement("PersonID", r[1]), new XElement("Surname", r[2]), new XElement("Forename", r[3]), new XElement("Gender", r[5] == "F" ? "Female" : "Male"),
                 new XElement("DOB", r[6]), new XElement("UPN", r[7]), new XElement("AdmissionNumber", r[8]),
                 new XElement("YearGroup", new GroupList<YearGroup>("Year").ItemsByShortName(r[9]).FirstOrDefault()?.Description),
                 new XElement("RegGroup", r[10]), new XElement("House", r[11]), new XElement("AdmissionDate", r[13]),

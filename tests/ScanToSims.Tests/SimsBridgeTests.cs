@@ -135,7 +135,7 @@ namespace ScanToSims.Tests
             ISimsBridgeInterface bridge = LoggedIn.Value;
 
             Assert.Equal(6, bridge.GetStudentList().Count);
-            var pupils = new List<PupilInformation> { new PupilInformation { UPN = "A801200000103", Surname = "Clarke", Forename = "Noah", Gender = "M", DateOfBirth = new DateTime(2011, 11, 2) } };
+            var pupils = new List<PupilInformation> { new PupilInformation { UPN = "A801200000103", Surname = "Clarke", Forename = "Noah", Gender = "Male", DateOfBirth = new DateTime(2011, 11, 2) } };
             bridge.LookupPupilIDs(ref pupils);
             Assert.Equal(103, pupils[0].PersonID);
 

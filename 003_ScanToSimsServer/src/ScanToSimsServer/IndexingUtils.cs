@@ -473,8 +473,8 @@ namespace ScanToSimsServer
                                     try
                                     {
                                         // The status is matched as a substring of the pupil's
-                                        // student_status.
-                                        SearchResultsDisplay result = context.LinkedDocuments.Where(s => s.doc_id == doc.doc_id && s.SIMSDBFriendlyName == dbFriendlyName && s.People.SIMSDBFriendlyName == dbFriendlyName).Where(s => s.People.student_status.Contains(selectedStatus)).Select(s => new SearchResultsDisplay(s.People, doc)).Single();
+                                        // student_status or the applicant's ApplicationStatus.
+                                        SearchResultsDisplay result = context.LinkedDocuments.Where(s => s.doc_id == doc.doc_id && s.SIMSDBFriendlyName == dbFriendlyName && s.People.SIMSDBFriendlyName == dbFriendlyName).Where(s => s.People.student_status.Contains(selectedStatus) || s.People.ApplicationStatus.Contains(selectedStatus)).Select(s => new SearchResultsDisplay(s.People, doc)).Single();
 
                                         //Do not add the document if it already exists in the list - prevents double counting as documents are linked multiple times if multiple words are searched across the document.
                                         if (!resultsList.Contains(result))

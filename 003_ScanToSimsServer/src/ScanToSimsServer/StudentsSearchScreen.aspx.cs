@@ -341,8 +341,8 @@ namespace ScanToSimsServer
                         cbStatus.DataSource = filterTables[3];
                         cbStatus.DataTextField = "1";
                         cbStatus.DataValueField = "0";
-                        cbStatus.SelectedIndex = 2;
                         cbStatus.DataBind();
+                        cbStatus.SelectedIndex = 2;
                         #endregion
                         
 
@@ -472,8 +472,8 @@ namespace ScanToSimsServer
                         cbApplicationStatus.DataSource = filterTables[4];
                         cbApplicationStatus.DataTextField = "1";
                         cbApplicationStatus.DataValueField = "0";
-                        cbApplicationStatus.SelectedIndex = 1;
                         cbApplicationStatus.DataBind();
+                        cbApplicationStatus.SelectedIndex = 1;
 
                         #endregion
 
