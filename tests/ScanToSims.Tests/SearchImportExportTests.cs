@@ -134,6 +134,80 @@ namespace ScanToSims.Tests
             Assert.Equal("Failed", Site.Sql("SELECT ImportExports.Result FROM ImportExports INNER JOIN ImportExportDetails ON ImportExports.ID=ImportExportID WHERE ImportExport=2 AND DocumentName=@f AND ImportExportDetails.Result='Failed'", "@f", bulk));
         }
 
+        // The same pages over the SIMS plug-in (SimsBridge.dll and the SIMS stand-in in the site's Dlls), signed in as the school's user outside demo mode.
+        static void OverSims(Action<Site> job)
+        {
+            string ini = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/WebSite/connect.ini"));
+            bool madeIni = !File.Exists(ini);
+            if (madeIni)
+                File.WriteAllText(ini, "[SIMSDatabases]\r\nFriendlyName0=Main School\r\nServer0=SIMS01\r\nDatabaseName0=SIMS\r\n");
+            Action restore = AdminPagesTests.KeepParams("DemoMode");
+            Site.Sql("UPDATE Params SET Value='False' WHERE Name='DemoMode'");
+            try
+            {
+                var site = new Site();
+                site.Post(site.Get("Login.aspx"), "Button1", "tb7676", "simsuser", "tb8877", "simspass");
+                job(site);
+            }
+            finally
+            {
+                restore();
+                if (madeIni)
+                    File.Delete(ini);
+            }
+        }
+
+        // A bulk import of one file named Forename#Surname#UPN#..., which files it in SIMS and indexes it.
+        static void Bulk(Site site, string file, string number, string summary)
+        {
+            site.Upload = Tuple.Create("BulkImport$file", file, Encoding.UTF8.GetBytes("%PDF-1.4"));
+            site.Post(site.Get("StudentsImportScreen.aspx"), "btnOkUpload", "cmbSeparator", "#", "cmbFieldValue", "2", "FileID", number, "txtSummary", summary);
+        }
+
+        [Fact]
+        public void W16_W20_OverSims_BulkImportedDocumentsAreFoundByYearGroupAndApplicationStatus()
+        {
+            string word = Unique("geo");
+            OverSims(site =>
+            {
+                Bulk(site, "Oliver#Adams#A801200000101#a.pdf", "rbUPN", word + " letter"); // Year 7
+                Bulk(site, "Noah#Clarke#A801200000103#b.pdf", "rbUPN", word + " report"); // Year 8
+                Bulk(site, "Ruby#Nash#A801200000601#c.pdf", "rbUPNAdmission", word + " form"); // an application, Applied
+
+                string page = site.Get("StudentsSearchScreen.aspx");
+                string year8 = site.Post(page, "searchButton", "searchText", word, "cbYearGroup", "Year 8"); // pupils of the preselected status Current
+                string applied = site.Post(page, "searchButton", "searchText", word, "radPanelBarFilters", "0,1", "cbApplicationStatus", "1");
+
+                Assert.Contains("<td>Clarke, Noah</td><td>" + word + " report</td>", year8);
+                Assert.DoesNotContain("Adams", year8);
+                Assert.Contains("<td>Nash, Ruby</td><td>" + word + " form</td>", applied);
+            });
+        }
+
+        [Fact]
+        public void W19_W20_OverSims_ExportsThePupilsDocumentsToAZipThatImportsBack()
+        {
+            string name = Unique("ctf");
+            OverSims(site =>
+            {
+                Bulk(site, "Noah#Clarke#A801200000103#d.pdf", "rbUPN", name);
+                site.Upload = Tuple.Create("AsyncUpload1$file", name + ".xml", Encoding.UTF8.GetBytes("<CTfile><Header><SourceSchool><LEA>999</LEA><Estab>4001</Estab></SourceSchool>" +
+                    "<DestSchool><LEA>999</LEA><Estab>4001</Estab></DestSchool></Header><CTFpupilData><Pupil><UPN>A801200000103</UPN><Surname>Clarke</Surname>" +
+                    "<Forename>Noah</Forename><DOB>2011-11-02</DOB><Gender>M</Gender></Pupil></CTFpupilData></CTfile>")); // the stand-in's school (SIMSSchool.txt)
+                string exported = site.Post(site.Get("StudentsExportScreen.aspx"), "btnExport");
+                byte[] zip = site.Client.GetByteArrayAsync(System.Text.RegularExpressions.Regex.Match(exported, "window.location.href = \"([^\"]+_documents.zip)\"").Groups[1].Value).Result;
+                int documents;
+                using (var z = ZipFile.Read(new MemoryStream(zip)))
+                    documents = z.Count - 1; // and files.info
+                site.Upload = Tuple.Create("RadAsyncUpload1$file", name + "_documents.zip", zip);
+                string imported = site.Post(site.Get("StudentsImportScreen.aspx"), "btnImport");
+
+                Assert.Contains("<td>Noah Clarke</td><td>A801200000103</td><td>" + documents + " documents</td>", imported);
+                Assert.Equal(documents, Convert.ToInt32(Site.Sql("SELECT FilesProcessed FROM ImportExports WHERE ImportExport=0 AND Result='OK' AND FileName LIKE @f", "@f", "%" + name + ".xml")));
+                Assert.Equal(documents, Convert.ToInt32(Site.Sql("SELECT FilesProcessed FROM ImportExports WHERE ImportExport=1 AND Result='OK' AND FileName LIKE @f", "@f", "%" + name + "_documents.zip")));
+            });
+        }
+
         [Fact]
         public void SentenceToSearchWords_DropsPunctuationLowercasesAndDropsRepeats_EscapeCharactersWritesAJavaScriptString()
         {
