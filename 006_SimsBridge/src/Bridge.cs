@@ -3149,10 +3149,7 @@ namespace SimsBridge
                                 }
                                 if (xchildNode.Name == "YearGroup")
                                 {
-                                    // The year group is stored with a leading "Year " or "year "
-                                    // removed. For example, "Year 7" becomes "7", which differs
-                                    // from GetStudentList, where the text is kept whole.
-                                    pp.YearGroup = xchildNode.InnerText.Replace("Year ", "").Replace("year ","");
+                                    pp.YearGroup = xchildNode.InnerText;
                                 }
                                 if (xchildNode.Name == "House")
                                 {

@@ -277,7 +277,8 @@ namespace SIMS.Processes
                 new XElement("PersonID", r[1]), new XElement("Surname", r[2]), new XElement("Forename", r[3]), new XElement("Gender", r[5]),
                 new XElement("DOB", r[6]), new XElement("UPN", r[7]), new XElement("AdmissionNumber", r[8]),
                 new XElement("YearGroup", new GroupList<YearGroup>("Year").ItemsByShortName(r[9]).FirstOrDefault()?.Description),
-                new XElement("RegGroup", r[10]), new XElement("House", r[11]), new XElement("AdmissionDate", r[13]),
+                new XElement("RegGroup", new GroupList<RegistrationGroup>("Reg").ItemsByShortName(r[10]).FirstOrDefault()?.Description),
+                new XElement("House", new GroupList<House>("House").ItemsByShortName(r[11]).FirstOrDefault()?.Description), new XElement("AdmissionDate", r[13]),
                 new XElement("HomeLanguage", r[14]), new XElement("Religion", r[15])))).ToString();
         }
     }
