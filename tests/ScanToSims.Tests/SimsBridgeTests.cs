@@ -149,8 +149,8 @@ namespace ScanToSims.Tests
             Assert.Equal(new[] { 101, 103, 104 }, bridge.GetFilteredStudentList(ids, new List<SelectedFilter> { white, english }, false).Select(p => p.PersonID));
         }
 
-        [Fact]
-        public void W1_SimsLogin_LandsOnTheMenu_AndTheStudentsGridListsTheSchoolsPupils()
+        // Signs in on the site outside demo mode as the school's SIMS user (connect.ini beside the site), then runs the job.
+        static void OnSimsSite(Action<Site> job)
         {
             string ini = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/WebSite/connect.ini"));
             bool madeIni = !File.Exists(ini);
@@ -163,10 +163,7 @@ namespace ScanToSims.Tests
                 var site = new Site();
                 site.Post(site.Get("Login.aspx"), "Button1", "tb7676", "simsuser", "tb8877", "simspass");
                 Assert.EndsWith("/Menu.aspx", site.Url.AbsolutePath);
-
-                string grid = Site.Text(site.Send("SupplyGridData.asmx/GetStudents", "{\"startRowIndex\":0,\"maximumRows\":10,\"sortExpression\":[],\"filterExpression\":[],\"customParams\":\"\"}"));
-                Assert.Contains("\"Count\":5", grid);
-                Assert.Contains("\"SurName\":\"Baker\",\"ForeName\":\"Millie\",\"AdmissionNumber\":\"001102\",\"RegistrationGroup\":\"7 Ash\"", grid);
+                job(site);
             }
             finally
             {
@@ -174,6 +171,39 @@ namespace ScanToSims.Tests
                 if (madeIni)
                     File.Delete(ini);
             }
+        }
+
+        static string Students(Site site, string customParams = "")
+        {
+            return Site.Text(site.Send("SupplyGridData.asmx/GetStudents", "{\"startRowIndex\":0,\"maximumRows\":10,\"sortExpression\":[],\"filterExpression\":[],\"customParams\":\"" + customParams + "\"}"));
+        }
+
+        [Fact]
+        public void W1_SimsLogin_LandsOnTheMenu_AndTheStudentsGridListsTheSchoolsPupils()
+        {
+            OnSimsSite(site =>
+            {
+                string grid = Students(site);
+                Assert.Contains("\"Count\":5", grid);
+                Assert.Contains("\"SurName\":\"Baker\",\"ForeName\":\"Millie\",\"AdmissionNumber\":\"001102\",\"RegistrationGroup\":\"7 Ash\"", grid);
+            });
+        }
+
+        // The plug-in's advanced filter (White British) with the page's year filter, and tickets for the pupils listed.
+        [Fact]
+        public void W11_SimsAdvancedFilter_WithTheYearFilter_ListsPupilsForTickets()
+        {
+            OnSimsSite(site =>
+            {
+                string html = site.Post(site.Get("StudentsSelectionScreen.aspx"), "hdnbtnRelaodFilters");
+                html = site.Post(site.Post(html, "ddlField1", "ddlField1", "Ethnicity"), "ddlField1Values", "ddlField1Values", "31");
+                html = site.Post(html, "btnApplyFilters");
+                string grid = Students(site, "Year 8;Any;Any");
+                Assert.Contains("\"Count\":3", grid); // Clarke, Davies, Evans (not the 4 White British pupils)
+                string tag = Guid.NewGuid().ToString("N"), rows = System.Text.RegularExpressions.Regex.Match(grid, "\"Data\":(\\[.*?\\])").Groups[1].Value;
+                site.Post(html, "btnOk", "lblSelectedStudents", rows, "lblMode", "Embedded", "txtSummary", tag);
+                Assert.Equal(3, Convert.ToInt32(Site.Sql("SELECT COUNT(*) FROM DeviceTickets t JOIN Batches b ON b.BatchID=t.BatchID WHERE b.Summary=@s AND t.RegGroup='8 Beech' AND t.YearGroup='Year 8'", "@s", tag)));
+            });
         }
     }
 }

@@ -244,7 +244,7 @@ namespace ScanToSimsServer
                         objStudent.Add(stu);
                     }
                     result.Add("Data", objStudent);
-                    result.Add("Count", allPupils.Count);
+                    result.Add("Count", dvPupils.Count);
 
                 }
                 else
