@@ -73,7 +73,7 @@
         <tr><td>Search text:</td><td><asp:TextBox ID="searchText" runat="server" /></td></tr>
         <tr><td>Last modified:</td><td><telerik:RadComboBox ID="cmbTimeRange" runat="server" />
             <telerik:RadDatePicker ID="modifiedDateFrom" runat="server" /> to <telerik:RadDatePicker ID="modifiedDateTo" runat="server" /></td></tr>
-        <tr><td>Document type:</td><td><telerik:RadComboBox ID="cmbDocType" runat="server" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="Not Specified" Value="NOTSPEC" /></Items></telerik:RadComboBox></td></tr>
+        <tr><td>Document type:</td><td><telerik:RadComboBox ID="cmbDocType" runat="server" /></td></tr>
     </table>
     <asp:Button ID="searchButton" runat="server" Text="Search" OnClick="searchButton_Click" />
     <telerik:RadAjaxLoadingPanel ID="LoadingPanel1" runat="server" />
