@@ -25,6 +25,7 @@ namespace ScanToSims.Tests
             start.EnvironmentVariables["FAKETIME"] = "@" + DateTime.Today.ToString("yyyy-MM-dd ") + time;
             start.EnvironmentVariables["DONT_FAKE_MONOTONIC"] = "1";
             start.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + Out + "../EventLog";
+            Site.Sql("DELETE FROM LinkedDocuments WHERE doc_id=@id", "@id", docId); // other tests' rows under the same id
             Process.Start(start).WaitForExit();
             try
             {
@@ -34,6 +35,7 @@ namespace ScanToSims.Tests
             finally
             {
                 // stopped at once: under faketime Mono's timer threads spin
+                SpinWait.SpinUntil(() => File.Exists(Out + "service.lock"), 30000);
                 Process.Start("kill", File.ReadAllText(Out + "service.lock").Trim()).WaitForExit();
                 SpinWait.SpinUntil(() => !File.Exists(Out + "service.lock"), 30000);
             }

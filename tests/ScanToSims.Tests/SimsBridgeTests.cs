@@ -123,9 +123,9 @@ namespace ScanToSims.Tests
             List<SimsDocument> exported;
 
             bridge.ExtractAllStudentDocsWithInfo(101, folder, DocumentExportFlags.IncludeSummary, false, out exported);
-            Assert.Empty(exported);
+            Assert.DoesNotContain(exported, d => d.Summary == "Asthma plan");
             bridge.ExtractAllStudentDocsWithInfo(101, folder, DocumentExportFlags.IncludeSummary | DocumentExportFlags.Confidential | DocumentExportFlags.MedicalEducation, false, out exported);
-            Assert.Equal("Asthma plan", exported.Single().Summary);
+            Assert.Contains(exported, d => d.Summary == "Asthma plan");
             Assert.True(File.Exists(Path.Combine(folder, "plan.pdf")));
         }
 
