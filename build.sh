@@ -18,7 +18,7 @@ cp 001_SimsInterfaceDemo/src/bin/Release/DradanorDemoData.dll $site/Dlls/
 cp 006_SimsBridge/src/bin/Release/{SimsBridge.dll,SIMS.dll,SIMSSchool.txt} $site/Dlls/
 
 # --- the service ---
-# out/Service: the program and its assemblies, Dlls/ with the plug-ins, the FTP site's folder ftpdmsa/ (FTPPath).
+# out/Service: the program and its assemblies, Dlls/ with the plug-ins.
 svc=out/Service
 mkdir -p $svc/Dlls
 cp -r 002_FileProcessService/src/FileProcessService/bin/Release/. $svc/
@@ -26,4 +26,3 @@ cp 001_SimsInterfaceDemo/src/bin/Release/DradanorDemoData.dll $svc/Dlls/
 cp 006_SimsBridge/src/bin/Release/{SimsBridge.dll,SIMS.dll,SIMSSchool.txt} $svc/Dlls/
 # the site and the service file documents in one SIMS school, as they would on one SIMS server
 mkdir -p $site/Dlls/SIMSDocuments; [ -e $svc/Dlls/SIMSDocuments ] || ln -s ../../WebSite/Dlls/SIMSDocuments $svc/Dlls/SIMSDocuments
-sed -i "s|key=\"FTPPath\" value=\"[^\"]*\"|key=\"FTPPath\" value=\"$PWD/$svc/ftpdmsa\"|" $svc/FileProcessService.exe.config

@@ -114,9 +114,9 @@ namespace ScanToSims.Tests
         public void S3_DevicePdfs_AreFiledAgainstTheBatchsPeople_AndTheirTicketsCompleted()
         {
             string batch = Batch(0, "101", "102", "103");
-            Drop(Out + "ftpdmsa/KM/Process/" + batch + "_103.pdf", Pdf());
+            Drop("/inetpub/ftpdmsa/KM/Process/" + batch + "_103.pdf", Pdf());
             Assert.Equal(new[] { "103" }, Filed(batch, 1));
-            Drop(Out + "ftpdmsa/Oki/" + batch + "_multi.pdf", Pdf());
+            Drop("/inetpub/ftpdmsa/Oki/" + batch + "_multi.pdf", Pdf());
             Assert.Equal(new[] { "101", "102", "103" }, Filed(batch, 3));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM DeviceTickets WHERE BatchID = @P AND Completed IS NULL", batch));
         }
