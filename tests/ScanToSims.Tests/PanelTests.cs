@@ -139,9 +139,11 @@ namespace ScanToSims.Tests
         {
             var site = new Site();
             site.Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (OKI MFP; AppleWebKit)");
-            Directory.CreateDirectory("/inetpub/ftpdmsa/Oki"); // the page's scan folder
+            Directory.CreateDirectory("/inetpub/ftpdmsa/Oki"); // the page's scan folder, the service's FTPPath\Oki
             string batch = ScanBatch(site, "Oki", "&AutoFeed=false");
-            Assert.Equal(2, Directory.GetFiles("/inetpub/ftpdmsa/Oki", batch + "_100?_*.pdf").Length);
+            string[] scans = Directory.GetFiles("/inetpub/ftpdmsa/Oki", batch + "_100?_*.pdf");
+            Array.ForEach(scans, File.Delete); // not left for the service tests' runs
+            Assert.Equal(2, scans.Length);
             Assert.Contains("CreateScanJob", File.ReadAllText(Path.Combine(Out, "WebSite/App_Data/Devices/Oki 127.0.0.1.txt")));
         }
 
