@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -20,13 +19,8 @@ namespace ScanToSims.Tests
 
         static void RunServiceAt(string time, int docId)
         {
-            var start = new ProcessStartInfo("mono-service", "-l:" + Out + "service.lock -d:/ " + Out + "FileProcessService.exe") { UseShellExecute = false, WorkingDirectory = Out };
-            start.EnvironmentVariables["LD_PRELOAD"] = Out + "libiomap.so /usr/$LIB/faketime/libfaketimeMT.so.1"; // Debian's faketime
-            start.EnvironmentVariables["FAKETIME"] = "@" + DateTime.Today.ToString("yyyy-MM-dd ") + time;
-            start.EnvironmentVariables["DONT_FAKE_MONOTONIC"] = "1";
-            start.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + Out + "../EventLog";
             Site.Sql("DELETE FROM LinkedDocuments WHERE doc_id=@id", "@id", docId); // other tests' rows under the same id
-            Process.Start(start).WaitForExit();
+            ScanTests.Service.Start("@" + DateTime.Today.ToString("yyyy-MM-dd ") + time);
             try
             {
                 // indexed for the default SIMS user and for the DBInfoForIndexing user of connect.ini's database
@@ -34,10 +28,7 @@ namespace ScanToSims.Tests
             }
             finally
             {
-                // stopped at once: under faketime Mono's timer threads spin
-                SpinWait.SpinUntil(() => File.Exists(Out + "service.lock"), 30000);
-                Process.Start("kill", File.ReadAllText(Out + "service.lock").Trim()).WaitForExit();
-                SpinWait.SpinUntil(() => !File.Exists(Out + "service.lock"), 30000);
+                ScanTests.Service.Stop(); // at once: under faketime Mono's timer threads spin
             }
         }
 

@@ -36,14 +36,31 @@ namespace ScanToSims.Tests
                 Utils.SetParam("ArchiveScans", "False", Db);
                 Utils.SetParam("HotFolder", Path.GetDirectoryName(Scans), Db);
                 Utils.SetParam("ArchiveFolderScans", Archive, Db);
-                Dispose();
+                Stop();
+                Start();
+            }
+
+            // Starts the service with the README's command, its clock set by Debian's faketime when a time is given; waits for its lock file.
+            internal static void Start(string fakeTime = null)
+            {
                 var start = new ProcessStartInfo("mono-service", "-l:" + Out + "service.lock -d:/ " + Out + "FileProcessService.exe") { UseShellExecute = false, WorkingDirectory = Out };
-                start.EnvironmentVariables["LD_PRELOAD"] = Out + "libiomap.so";
+                start.EnvironmentVariables["LD_PRELOAD"] = Out + "libiomap.so" + (fakeTime == null ? "" : " /usr/$LIB/faketime/libfaketimeMT.so.1");
+                if (fakeTime != null)
+                {
+                    start.EnvironmentVariables["FAKETIME"] = fakeTime;
+                    start.EnvironmentVariables["DONT_FAKE_MONOTONIC"] = "1";
+                }
                 start.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + Out + "../EventLog";
                 Process.Start(start).WaitForExit();
+                SpinWait.SpinUntil(() => File.Exists(Out + "service.lock"), 30000);
             }
 
             public void Dispose()
+            {
+                Stop();
+            }
+
+            internal static void Stop()
             {
                 if (File.Exists(Out + "service.lock"))
                     Process.Start("kill", File.ReadAllText(Out + "service.lock").Trim()).WaitForExit();

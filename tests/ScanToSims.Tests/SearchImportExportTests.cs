@@ -134,29 +134,6 @@ namespace ScanToSims.Tests
             Assert.Equal("Failed", Site.Sql("SELECT ImportExports.Result FROM ImportExports INNER JOIN ImportExportDetails ON ImportExports.ID=ImportExportID WHERE ImportExport=2 AND DocumentName=@f AND ImportExportDetails.Result='Failed'", "@f", bulk));
         }
 
-        // The same pages over the SIMS plug-in (SimsBridge.dll and the SIMS stand-in in the site's Dlls), signed in as the school's user outside demo mode.
-        static void OverSims(Action<Site> job)
-        {
-            string ini = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/WebSite/connect.ini"));
-            bool madeIni = !File.Exists(ini);
-            if (madeIni)
-                File.WriteAllText(ini, "[SIMSDatabases]\r\nFriendlyName0=Main School\r\nServer0=SIMS01\r\nDatabaseName0=SIMS\r\n");
-            Action restore = AdminPagesTests.KeepParams("DemoMode");
-            Site.Sql("UPDATE Params SET Value='False' WHERE Name='DemoMode'");
-            try
-            {
-                var site = new Site();
-                site.Post(site.Get("Login.aspx"), "Button1", "tb7676", "simsuser", "tb8877", "simspass");
-                job(site);
-            }
-            finally
-            {
-                restore();
-                if (madeIni)
-                    File.Delete(ini);
-            }
-        }
-
         // A bulk import of one file named Forename#Surname#UPN#..., which files it in SIMS and indexes it.
         static void Bulk(Site site, string file, string number, string summary)
         {
@@ -168,7 +145,7 @@ namespace ScanToSims.Tests
         public void W16_W20_OverSims_BulkImportedDocumentsAreFoundByYearGroupAndApplicationStatus()
         {
             string word = Unique("geo");
-            OverSims(site =>
+            SimsBridgeTests.OnSimsSite(site =>
             {
                 Bulk(site, "Oliver#Adams#A801200000101#a.pdf", "rbUPN", word + " letter"); // Year 7
                 Bulk(site, "Noah#Clarke#A801200000103#b.pdf", "rbUPN", word + " report"); // Year 8
@@ -188,7 +165,7 @@ namespace ScanToSims.Tests
         public void W19_W20_OverSims_ExportsThePupilsDocumentsToAZipThatImportsBack()
         {
             string name = Unique("ctf");
-            OverSims(site =>
+            SimsBridgeTests.OnSimsSite(site =>
             {
                 Bulk(site, "Noah#Clarke#A801200000103#d.pdf", "rbUPN", name);
                 site.Upload = Tuple.Create("AsyncUpload1$file", name + ".xml", Encoding.UTF8.GetBytes("<CTfile><Header><SourceSchool><LEA>999</LEA><Estab>4001</Estab></SourceSchool>" +

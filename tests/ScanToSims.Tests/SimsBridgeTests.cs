@@ -150,7 +150,7 @@ namespace ScanToSims.Tests
         }
 
         // Signs in on the site outside demo mode as the school's SIMS user (connect.ini beside the site), then runs the job.
-        static void OnSimsSite(Action<Site> job)
+        internal static void OnSimsSite(Action<Site> job)
         {
             string ini = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/WebSite/connect.ini"));
             bool madeIni = !File.Exists(ini);
