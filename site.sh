@@ -10,8 +10,10 @@ dir=/var/lib/scantosims-site
 answers() { curl -s -o /dev/null -m 60 -w '%{http_code}' http://127.0.0.1:8080/Login.aspx | grep -q 200; }
 
 if [ "${1:-start}" = stop ]; then
-    pid=$(cat $dir/fastcgi.pid 2>/dev/null) && grep -qa fastcgi-mono-server4 /proc/$pid/cmdline 2>/dev/null && kill $pid
-    pid=$(cat $dir/nginx.pid 2>/dev/null) && grep -qa nginx /proc/$pid/cmdline 2>/dev/null && kill $pid
+    pids=
+    pid=$(cat $dir/fastcgi.pid 2>/dev/null) && grep -qa fastcgi-mono-server4 /proc/$pid/cmdline 2>/dev/null && kill $pid && pids=$pid
+    pid=$(cat $dir/nginx.pid 2>/dev/null) && grep -qa nginx /proc/$pid/cmdline 2>/dev/null && kill $pid && pids="$pids $pid"
+    for pid in $pids; do while [ -e /proc/$pid ]; do sleep 0.2; done; done
     rm -f $dir/fastcgi.pid
     exit 0
 fi

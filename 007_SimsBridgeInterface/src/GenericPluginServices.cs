@@ -85,11 +85,6 @@ namespace GenericPluginMasterInterfaceNamespace
                 List.Add(pluginToAdd);
             }
 
-            public void Remove(AvailablePlugin pluginToRemove)
-            {
-                List.Remove(pluginToRemove);
-            }
-
             /// <summary>
             /// The plug-in loaded from the given DLL path, or null.
             /// </summary>

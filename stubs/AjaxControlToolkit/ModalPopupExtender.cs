@@ -12,7 +12,6 @@ namespace AjaxControlToolkit
 
         public string TargetControlID { get; set; }
         public string PopupControlID { get; set; }
-        public string BackgroundCssClass { get; set; }
         public string CancelControlID { get; set; }
 
         public void Show()
@@ -24,7 +23,7 @@ namespace AjaxControlToolkit
         {
             writer.Write("<script type=\"text/javascript\">window.addEventListener('load', function () {" +
                 "var popup = document.getElementById('" + ClientIdOf(PopupControlID) + "'); if (!popup) return;" +
-                "var background = document.createElement('div'); background.className = '" + HttpUtility.JavaScriptStringEncode(BackgroundCssClass) + "';" +
+                "var background = document.createElement('div');" +
                 "background.style.cssText = 'position:fixed;left:0;top:0;width:100%;height:100%;z-index:10000';" +
                 "document.body.appendChild(background);" +
                 "popup.style.position = 'fixed'; popup.style.left = '50%'; popup.style.top = '50%'; popup.style.transform = 'translate(-50%,-50%)'; popup.style.zIndex = '10001';" +

@@ -1,5 +1,5 @@
 // Stand-in for Telerik.Web.UI RadComboBox: a drop-down list (a <select> posting the item's Value, or its Text when
-// the Value is empty; with AllowCustomText an <input> with a list of suggestions posting the typed text).
+// the Value is empty).
 // Items come from markup, Items.Add, or DataSource/DataTextField/DataValueField + DataBind, and are kept across postbacks.
 // With EnableLoadOnDemand the ItemsRequested event fills an empty list before the control is shown.
 // SelectedIndexChanged is raised on the postback that changes the selection (AutoPostBack posts back on change).
@@ -45,15 +45,6 @@ namespace Telerik.Web.UI
 
     public class RadComboBoxItemCollection : List<RadComboBoxItem>
     {
-        public RadComboBoxItem FindItemByValue(string value)
-        {
-            return Find(i => i.Value == value);
-        }
-
-        public RadComboBoxItem FindItemByText(string text)
-        {
-            return Find(i => i.Text == text);
-        }
     }
 
     public class RadComboBoxItemsRequestedEventArgs : EventArgs
@@ -109,7 +100,6 @@ namespace Telerik.Web.UI
         public bool AppendDataBoundItems { get; set; }
         public bool AutoPostBack { get; set; }
         public bool EnableLoadOnDemand { get; set; }
-        public bool AllowCustomText { get; set; }
         public string EmptyMessage { get; set; }
         public string OnClientSelectedIndexChanged { get; set; }
         public string Skin { get; set; }
@@ -117,7 +107,7 @@ namespace Telerik.Web.UI
         public event RadComboBoxItemsRequestedEventHandler ItemsRequested;
         public event RadComboBoxSelectedIndexChangedEventHandler SelectedIndexChanged;
 
-        // The first item is selected when nothing else is (unless an empty message or free text is shown).
+        // The first item is selected when nothing else is (unless an empty message is shown).
         public int SelectedIndex
         {
             get
@@ -129,7 +119,7 @@ namespace Telerik.Web.UI
                     int marked = items.FindIndex(i => i.Selected);
                     if (marked >= 0)
                         return marked;
-                    if (items.Count > 0 && string.IsNullOrEmpty(EmptyMessage) && !AllowCustomText)
+                    if (items.Count > 0 && string.IsNullOrEmpty(EmptyMessage))
                         return 0;
                 }
                 return selectedIndex;
@@ -250,19 +240,7 @@ namespace Telerik.Web.UI
                 return false;
             oldText = Text;
             oldValue = SelectedValue;
-            if (AllowCustomText)
-            {
-                int i = items.FindIndex(it => it.Text == posted);
-                if (i < 0)
-                    i = items.FindIndex(it => it.Key == posted);
-                SelectedIndex = i;
-                if (i < 0)
-                    customText = posted;
-            }
-            else
-            {
-                SelectedIndex = items.FindIndex(it => it.Key == posted);
-            }
+            SelectedIndex = items.FindIndex(it => it.Key == posted);
             return oldText != Text || oldValue != SelectedValue;
         }
 
@@ -285,41 +263,19 @@ namespace Telerik.Web.UI
 
         protected override HtmlTextWriterTag TagKey
         {
-            get { return AllowCustomText ? HtmlTextWriterTag.Input : HtmlTextWriterTag.Select; }
+            get { return HtmlTextWriterTag.Select; }
         }
 
         protected override void AddAttributesToRender(HtmlTextWriter writer)
         {
             writer.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID);
-            if (AllowCustomText)
-            {
-                writer.AddAttribute(HtmlTextWriterAttribute.Type, "text");
-                writer.AddAttribute(HtmlTextWriterAttribute.Value, Text);
-                writer.AddAttribute("list", ClientID + "_list");
-                if (!string.IsNullOrEmpty(EmptyMessage))
-                    writer.AddAttribute("placeholder", EmptyMessage);
-            }
             if (AutoPostBack)
                 writer.AddAttribute(HtmlTextWriterAttribute.Onchange, Page.ClientScript.GetPostBackEventReference(this, ""));
             RadScript.WithClass(this, "RadComboBox", () => base.AddAttributesToRender(writer));
         }
 
-        public override void RenderEndTag(HtmlTextWriter writer)
-        {
-            base.RenderEndTag(writer);
-            if (AllowCustomText)
-            {
-                writer.Write("<datalist id=\"" + ClientID + "_list\">");
-                foreach (RadComboBoxItem item in items)
-                    writer.Write("<option value=\"" + HttpUtility.HtmlAttributeEncode(item.Text) + "\"></option>");
-                writer.Write("</datalist>");
-            }
-        }
-
         protected override void RenderContents(HtmlTextWriter writer)
         {
-            if (AllowCustomText)
-                return;
             int selected = SelectedIndex;
             if (selected < 0 && !string.IsNullOrEmpty(EmptyMessage))
                 writer.Write("<option value=\"\" selected=\"selected\">" + HttpUtility.HtmlEncode(EmptyMessage) + "</option>");

@@ -9,13 +9,11 @@
 //         <telerik:GridClientSelectColumn UniqueName="Select" />
 //         <telerik:GridBoundColumn DataField="Name" HeaderText="Name" UniqueName="Name" SortExpression="[1]" ReadOnly="false"
 //              DataFormatString="{0:d}" Visible="true" Display="true" AllowSorting="true" AllowFiltering="true" HeaderStyle-Width="80px" />
-//         (also GridDateTimeColumn, GridCheckBoxColumn: as GridBoundColumn)
 //         <telerik:GridTemplateColumn UniqueName="t" HeaderText="" DataField="x" ClientItemTemplate="&lt;b&gt;#=Name#&lt;/b&gt;">
 //              <ItemTemplate>..controls, Eval()..</ItemTemplate> <EditItemTemplate>..Bind()..</EditItemTemplate> <InsertItemTemplate/>
 //         </telerik:GridTemplateColumn>
 //         <telerik:GridButtonColumn CommandName="Extract" Text="Open" DataTextField="" ButtonType="LinkButton|PushButton|ImageButton" ImageUrl="" ConfirmText="" />
 //         <telerik:GridEditCommandColumn EditText="Edit" UpdateText="Update" InsertText="Insert" CancelText="Cancel" />
-//         <telerik:GridHyperLinkColumn DataTextField="Name" Text="" DataNavigateUrlFields="ID" DataNavigateUrlFormatString="x.aspx?id={0}" Target="_blank" />
 //       </Columns>
 //       <SortExpressions><telerik:GridSortExpression FieldName="ActionDate" SortOrder="Descending" /></SortExpressions>
 //     </MasterTableView>
@@ -457,48 +455,6 @@ namespace Telerik.Web.UI
         }
     }
 
-    public class GridDateTimeColumn : GridBoundColumn
-    {
-    }
-
-    public class GridNumericColumn : GridBoundColumn
-    {
-    }
-
-    public class GridCheckBoxColumn : GridBoundColumn
-    {
-        internal override string ClientType
-        {
-            get { return "check"; }
-        }
-
-        protected override Control CreateEditor()
-        {
-            return new CheckBox();
-        }
-
-        protected override string DisplayText(object value)
-        {
-            return "<input type=\"checkbox\" disabled=\"disabled\"" + (IsTrue(value) ? " checked=\"checked\"" : "") + " />";
-        }
-
-        protected override void SetEditorValue(Control editor, object value)
-        {
-            ((CheckBox)editor).Checked = IsTrue(value);
-        }
-
-        protected override object EditorValue(Control editor)
-        {
-            return ((CheckBox)editor).Checked;
-        }
-
-        private static bool IsTrue(object value)
-        {
-            bool b;
-            return value is bool ? (bool)value : value != null && bool.TryParse(Convert.ToString(value), out b) && b;
-        }
-    }
-
     public class GridTemplateColumn : GridColumn
     {
         [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(GridDataItem)), Browsable(false)]
@@ -657,66 +613,6 @@ namespace Telerik.Web.UI
             else
                 cell.Text = Link(item, ButtonType, item.IsInsertItem ? "PerformInsert" : "Update", "", item.IsInsertItem ? InsertText : UpdateText, null, null) +
                     " " + Link(item, ButtonType, "Cancel", "", CancelText, null, null);
-        }
-    }
-
-    public class GridHyperLinkColumn : GridColumn
-    {
-        public string Text { get; set; }
-        public string DataTextField { get; set; }
-        public string DataTextFormatString { get; set; }
-
-        [TypeConverter(typeof(StringArrayConverter))]
-        public string[] DataNavigateUrlFields { get; set; }
-
-        public string DataNavigateUrlFormatString { get; set; }
-        public string NavigateUrl { get; set; }
-        public string Target { get; set; }
-
-        protected override string DefaultUniqueName
-        {
-            get { return DataTextField; }
-        }
-
-        internal override string Field
-        {
-            get { return DataTextField; }
-        }
-
-        internal override string ClientType
-        {
-            get { return "link"; }
-        }
-
-        internal override void FillCell(TableCell cell, GridEditableItem item, object dataItem)
-        {
-            string text = Text ?? "";
-            if (!string.IsNullOrEmpty(DataTextField))
-            {
-                object value = RadGrid.GetValue(dataItem, DataTextField);
-                text = string.IsNullOrEmpty(DataTextFormatString) ? Convert.ToString(value) : string.Format(DataTextFormatString, value);
-            }
-            string url = NavigateUrl ?? "";
-            if (DataNavigateUrlFields != null && DataNavigateUrlFields.Length > 0 && !string.IsNullOrEmpty(DataNavigateUrlFormatString))
-            {
-                object[] values = new object[DataNavigateUrlFields.Length];
-                for (int i = 0; i < values.Length; i++)
-                    values[i] = HttpUtility.UrlEncode(Convert.ToString(RadGrid.GetValue(dataItem, DataNavigateUrlFields[i].Trim())));
-                url = string.Format(DataNavigateUrlFormatString, values);
-            }
-            cell.Text = "<a href=\"" + HttpUtility.HtmlAttributeEncode(url == "" ? "#" : Owner.ResolveClientUrl(url)) + "\"" +
-                (string.IsNullOrEmpty(Target) ? "" : " target=\"" + HttpUtility.HtmlAttributeEncode(Target) + "\"") + ">" + HttpUtility.HtmlEncode(text) + "</a>";
-        }
-
-        internal override Dictionary<string, object> ClientInfo()
-        {
-            Dictionary<string, object> info = base.ClientInfo();
-            info["text"] = Text ?? "";
-            info["textField"] = DataTextField ?? "";
-            info["url"] = DataNavigateUrlFormatString ?? NavigateUrl ?? "";
-            info["urlf"] = DataNavigateUrlFields != null && DataNavigateUrlFields.Length > 0 ? DataNavigateUrlFields[0].Trim() : "";
-            info["target"] = Target ?? "";
-            return info;
         }
     }
 

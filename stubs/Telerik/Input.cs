@@ -1,4 +1,4 @@
-// Stand-in for Telerik.Web.UI input controls: RadTextBox, RadNumericTextBox (over RadInputControl),
+// Stand-in for Telerik.Web.UI input controls: RadNumericTextBox (over RadInputControl),
 // RadDatePicker (<input type="date">, SelectedDate), RadTimePicker (<input type="time">, SelectedTime)
 // and RadButton (a Button with client handlers). Values are posted by the browser and kept across postbacks;
 // TextChanged / SelectedDateChanged are raised on the postback that changes the value.
@@ -87,16 +87,6 @@ namespace Telerik.Web.UI
             if (AutoPostBack)
                 writer.AddAttribute(HtmlTextWriterAttribute.Onchange, Page.ClientScript.GetPostBackEventReference(this, ""));
             RadScript.WithClass(this, "RadInput", () => base.AddAttributesToRender(writer));
-        }
-    }
-
-    public class RadTextBox : RadInputControl
-    {
-        public TextBoxMode TextMode { get; set; }
-
-        protected override string InputType
-        {
-            get { return TextMode == TextBoxMode.Password ? "password" : "text"; }
         }
     }
 

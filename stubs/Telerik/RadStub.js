@@ -488,13 +488,8 @@
                 cols.forEach(function (c) {
                     var v = c.f ? it[c.f] : null, t;
                     if (c.t === 'select') t = '<input type="checkbox" data-sel="1"' + (on ? ' checked="checked"' : '') + ' />';
-                    else if (c.t === 'check') t = '<input type="checkbox" disabled="disabled"' + (v === true || v === 'True' || v === 'true' ? ' checked="checked"' : '') + ' />';
                     else if (c.t === 'template') t = (c.tpl || '').replace(/#=\s*(\w+)\s*#/g, function (m, n) { return S.esc(it[n]); });
                     else if (c.t === 'button') t = '<a href="#" data-act="cmd" data-arg="' + S.esc(c.cmd) + '">' + S.esc(c.textField ? it[c.textField] : c.text) + '</a>';
-                    else if (c.t === 'link') {
-                        var u = c.url ? c.url.replace('{0}', encodeURIComponent(it[c.urlf] === undefined ? '' : it[c.urlf])) : '#';
-                        t = '<a href="' + S.esc(u) + '"' + (c.target ? ' target="' + S.esc(c.target) + '"' : '') + '>' + S.esc(c.textField ? it[c.textField] : c.text) + '</a>';
-                    }
                     else t = v === null || v === undefined || v === '' ? '&nbsp;' : S.esc(v);
                     h.push('<td' + hid(c) + '>' + t + '</td>');
                 });

@@ -291,6 +291,12 @@ namespace ScanToSims.Tests
                 Assert.Equal("ftp/Kodak", Param("KodakFTP"));
                 Assert.Equal("True", Param("EnableSharpRotation"));
                 Assert.Equal("True", Param("EnableKMRotation"));
+                // Delete All Batches: the page's button calls its page method, which marks every batch deleted
+                Assert.Contains("PageMethods.DeleteAllBatches", page);
+                string batchId = Guid.NewGuid().ToString("N");
+                Site.Sql("INSERT INTO Batches(BatchID,UserName,PersonType,ActionDate,Mode) VALUES(@BatchID,'admin',1,@Now,0)", "@BatchID", batchId, "@Now", DateTime.Now);
+                Assert.Contains("\"d\":true", Site.Text(site.Send("EmbeddedSettings.aspx/DeleteAllBatches", "{}")));
+                Assert.Equal(true, Site.Sql("SELECT IsDeleted FROM Batches WHERE BatchID=@BatchID", "@BatchID", batchId));
             }
             finally { restore(); }
         }
@@ -312,7 +318,8 @@ namespace ScanToSims.Tests
                 Assert.Equal("True", Param("EnableDeviceSecurity"));
                 Assert.Equal("2", Param("DeviceSecurityPINMode"));
                 Assert.Equal("4321", Utils.decrypt(Param("DeviceSecurityPIN"), Key));
-                Assert.Matches("<input[^>]*value=\"rbPINUser\"[^>]*checked", site.Get("SecuritySettings.aspx"));
+                Assert.Contains("PageMethods.GetPINLoginType", site.Get("SecuritySettings.aspx"));
+                Assert.Contains("\"d\":\"User\"", Site.Text(site.Send("SecuritySettings.aspx/GetPINLoginType", "{}")));
 
                 // a user with a PIN of their own: Add new record, pick the database, fill the row, Insert
                 string grid = site.Post(saved, "gridUsers", "__EVENTARGUMENT", "Cmd$InitInsert$0$");

@@ -52,7 +52,7 @@ namespace ScanToSims.Tests
             Assert.Equal(6, plugin.Instance.GetPupils("Current").Rows.Count);
             Assert.Equal(4, plugin.Instance.GetStaff().Rows.Count);
             SimsBridgeInterface.SimsSetupData setup = plugin.Instance.ReturnSetupData();
-            Assert.Equal("Letter", setup.DocumentTypes["LET"]);
+            Assert.Equal("Letter", setup.DocumentTypes["LETTER"]);
             Assert.Equal(3, setup.YearGroups.Count);
             Assert.Equal("Oliver", plugin.Instance.GetPupilInformation(101).Forename);
         }

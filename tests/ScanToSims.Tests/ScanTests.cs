@@ -43,7 +43,7 @@ namespace ScanToSims.Tests
             // Starts the service with the README's command, its clock set by Debian's faketime when a time is given; waits for its lock file.
             internal static void Start(string fakeTime = null)
             {
-                var start = new ProcessStartInfo("mono-service", "-l:" + Out + "service.lock -d:/ " + Out + "FileProcessService.exe") { UseShellExecute = false, WorkingDirectory = Out };
+                var start = new ProcessStartInfo("mono-service", "-l:" + Out + "service.lock " + Out + "FileProcessService.exe") { UseShellExecute = false, WorkingDirectory = Out };
                 start.EnvironmentVariables["LD_PRELOAD"] = Out + "libiomap.so" + (fakeTime == null ? "" : " /usr/$LIB/faketime/libfaketimeMT.so.1");
                 if (fakeTime != null)
                 {
@@ -133,6 +133,11 @@ namespace ScanToSims.Tests
             string batch = Batch(0, "101", "102", "103");
             Drop("/inetpub/ftpdmsa/KM/Process/" + batch + "_103.pdf", Pdf());
             Assert.Equal(new[] { "103" }, Filed(batch, 1));
+            // the filed part opens from the search page, which reads it where its DemoUploads row says (the service's folder)
+            var site = SearchImportExportTests.LoggedIn();
+            string results = site.Post(site.Get("StudentsSearchScreen.aspx"), "searchButton", "searchText", batch);
+            string url = System.Text.RegularExpressions.Regex.Match(site.Post(results, "gridSearchResults", "__EVENTARGUMENT", "Cmd$Extract$0$"), @"window\.open\('/(temp/[^']+\.pdf)'\)").Groups[1].Value;
+            Assert.Equal(File.ReadAllBytes(Directory.GetFiles(Out + "Demo Uploads", batch + "_103_*.pdf").Single()), site.Client.GetByteArrayAsync(url).Result);
             Drop("/inetpub/ftpdmsa/Oki/" + batch + "_multi.pdf", Pdf());
             Assert.Equal(new[] { "101", "102", "103" }, Filed(batch, 3));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM DeviceTickets WHERE BatchID = @P AND Completed IS NULL", batch));

@@ -14,7 +14,7 @@ namespace ScanToSims.Tests
     {
         const string Db = "DMSASIMSDBDefault"; // the SIMS database name of a demo session
 
-        static Site LoggedIn()
+        internal static Site LoggedIn()
         {
             var site = new Site();
             site.Post(site.Get("Login.aspx"), "Button1", "tb7676", "teacher", "tb8877", "any");

@@ -101,9 +101,9 @@ namespace ScanToSims.Tests
             Assert.Contains("Hall", Grid("GetStaff", custom: "2")); // a status chosen: GetStaff(2)
             string covers = "[{\"PersonID\":\"201\",\"SurName\":\"Green\",\"ForeName\":\"Helen\",\"Covers\":[" +
                 "{\"DocType\":\"Letter\",\"DocStatus\":\"Public\",\"Summary\":\"" + tag + "\",\"Notes\":\"\"}," +
-                "{\"DocType\":\"Report\",\"DocStatus\":\"Private\",\"Summary\":\"" + tag + "\",\"Notes\":\"\"}]}]";
+                "{\"DocType\":\"General Document\",\"DocStatus\":\"Private\",\"Summary\":\"" + tag + "\",\"Notes\":\"\"}]}]";
             OpenedPdf(site.Post(html, "Button1", "lblMultipleCoversheets", covers));
-            Assert.Equal("LET", Site.Sql("SELECT DocumentType FROM Batches WHERE Summary=@s ORDER BY ID", "@s", tag));
+            Assert.Equal("LETTER", Site.Sql("SELECT DocumentType FROM Batches WHERE Summary=@s ORDER BY ID", "@s", tag));
             Assert.Equal("1", Site.Sql("SELECT DocumentStatus FROM Batches WHERE Summary=@s ORDER BY ID DESC", "@s", tag));
         }
 
@@ -127,6 +127,7 @@ namespace ScanToSims.Tests
             Assert.Contains("File(s) uploaded to selected agent(s)", html);
             string path = (string)Site.Sql("SELECT FilePath FROM DemoUploads WHERE Summary=@s AND PersonID='402'", "@s", tag);
             Assert.Contains("Demo Uploads", path);
+            Assert.Equal("Letter", Site.Sql("SELECT DocumentType FROM DemoUploads WHERE Summary=@s", "@s", tag)); // the type's name, from its code
             Assert.Equal("%PDF-1.4 letter\n%%EOF\n", File.ReadAllText(Regex.Replace(path.Replace('\\', '/'), "/+", "/")));
             Assert.Equal("letter.pdf", Site.Sql("SELECT DocumentName FROM ActionLog WHERE Summary=@s AND PersonID=402", "@s", tag));
         }

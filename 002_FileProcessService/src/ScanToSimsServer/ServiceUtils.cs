@@ -464,7 +464,7 @@ namespace ScanToSimsServer
         {
             try
             {
-                string path = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Substring(6);
+                string path = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
                 if (!path.EndsWith("\\"))
                 {
                     path += "\\";

@@ -1,6 +1,14 @@
 <%@ Page Title="Device Setup" Language="C#" MasterPageFile="~/Admin.master" AutoEventWireup="true" Inherits="ScanToSimsServer.EmbeddedSettings" %>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
-    <telerik:RadScriptBlock ID="RadScriptBlock1" runat="server" />
+    <telerik:RadScriptBlock ID="RadScriptBlock1" runat="server">
+        <script type="text/javascript">
+            function deleteAllBatches() {
+                radconfirm('Delete all batches?', function (ok) {
+                    if (ok) PageMethods.DeleteAllBatches(function (done) { radalert(done ? 'All batches deleted.' : 'The batches could not be deleted.', 300, 150, 'Device Setup'); });
+                }, 300, 150, null, 'Device Setup');
+            }
+        </script>
+    </telerik:RadScriptBlock>
     <asp:Panel ID="panelManufacturers" runat="server">
         <asp:Label ID="lblGeneralGroupName" runat="server" Text="Device Setup" Font-Bold="true" />
         <table>
@@ -21,5 +29,6 @@
         <div id="divEmbeddedPaths" runat="server"></div>
         <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
         <asp:Button ID="btnClear" runat="server" Text="Clear" OnClick="btnClear_Click" />
+        <input type="button" value="Delete All Batches" onclick="deleteAllBatches()" />
     </asp:Panel>
 </asp:Content>

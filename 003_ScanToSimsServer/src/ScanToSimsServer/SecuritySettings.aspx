@@ -1,5 +1,13 @@
 <%@ Page Title="Security Settings" Language="C#" MasterPageFile="~/Admin.master" AutoEventWireup="true" Inherits="ScanToSimsServer.SecuritySettings" %>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <script type="text/javascript">
+        // the saved PIN mode, from the page method
+        window.addEventListener('load', function () {
+            PageMethods.GetPINLoginType(function (mode) {
+                if (mode) document.getElementById(mode == 'User' ? '<%= rbPINUser.ClientID %>' : '<%= rbPINSystem.ClientID %>').checked = true;
+            });
+        });
+    </script>
     <asp:Panel ID="panelSettings" runat="server">
         <asp:Label ID="lblName" runat="server" Text="Device Security" Font-Bold="true" />
         <table>

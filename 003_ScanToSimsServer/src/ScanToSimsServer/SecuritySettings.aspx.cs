@@ -34,8 +34,6 @@ namespace ScanToSimsServer
                     {
                         txtPIN.Text = Application["DeviceSecurityPIN"].ToString();
                         cbEnableSecurity.Checked = bool.Parse(Application["EnableDeviceSecurity"].ToString());
-                        rbPINUser.Checked = (ScanToSIMSEnums.DeviceSecurityPINMode)Application["DeviceSecurityPINMode"] == ScanToSIMSEnums.DeviceSecurityPINMode.User;
-                        rbPINSystem.Checked = !rbPINUser.Checked;
                     }
                 }
             }
