@@ -240,9 +240,10 @@ class TSql(MySqlConnection db, Tokens w)
         for (int i = 0; i < r.FieldCount; i++)
         {
             Type type = r.GetFieldType(i);
-            char c = type == typeof(int) || type == typeof(short) || type == typeof(ushort) || type == typeof(byte) || type == typeof(sbyte) ? 'i'
+            // a TINYINT is a BIT column (BOOLEAN), also where MariaDB widens it to TINYINT(4), as through a UNION
+            char c = type == typeof(int) || type == typeof(short) || type == typeof(ushort) || type == typeof(byte) ? 'i'
                 : type == typeof(long) || type == typeof(ulong) || type == typeof(uint) ? 'l'
-                : type == typeof(bool) ? 'b'
+                : type == typeof(bool) || type == typeof(sbyte) ? 'b'
                 : type == typeof(double) || type == typeof(float) || type == typeof(decimal) ? 'f'
                 : type == typeof(DateTime) ? 'd'
                 : type == typeof(byte[]) ? 'x'

@@ -83,6 +83,18 @@ namespace ScanToSims.Tests
             }
         }
 
+        // As the panels read their batches' options (WebsiteUtils.GetBatches): a bit column through a UNION stays bit.
+        [Fact]
+        public void BitColumnThroughUnion_ReadsAsBool()
+        {
+            using (var conn = new SqlConnection(ConnectionString))
+            {
+                conn.Open();
+                using (var reader = new SqlCommand("SELECT DoubleSided FROM Batches UNION SELECT IsDeleted FROM Batches", conn).ExecuteReader())
+                    Assert.Equal(typeof(bool), reader.GetFieldType(0));
+            }
+        }
+
         [Fact]
         public void WrongStatement_RaisesSqlException_AndTheConnectionGoesOn()
         {
