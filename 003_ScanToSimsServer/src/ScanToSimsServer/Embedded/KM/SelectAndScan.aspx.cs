@@ -331,8 +331,8 @@ namespace ScanToSimsServer.Embedded.KM
 
                 int pixelsPadding = 10;               //padding-top:10px;padding-bottom:10px
                 //ticket
-                //if student
-                if (DeviceTickets[Counter].PersonType == PersonType.Student)
+                //if applicant
+                if (DeviceTickets[Counter].PersonType == PersonType.Applicant)
                 {
                     Response.Write(deviceTicketPagingBox + "<br/><div class='MainPanel'><div class='LeftPanel'></div><div class='ContentPanel TicketInfoPanel' style='padding-top:" + pixelsPadding + "px;padding-bottom:" + pixelsPadding + "px'><table class='table1'><tr><td class='tableLabels'>Name:</td><td class='tableValues'>" + HttpUtility.HtmlEncode(DeviceTickets[Counter].FullName) + "</td></tr><tr><td class='tableLabels'>Intake Group:</td><td class='tableValues'>" + HttpUtility.HtmlEncode(DeviceTickets[Counter].IntakeGroup) + "</td></tr><tr><td class='tableLabels' >Application Status:</td><td class='tableValues'>" + HttpUtility.HtmlEncode(DeviceTickets[Counter].ApplicationStatus) + "</td></tr></table></div><br style='clear: left;' /></div><br>");
                 }
