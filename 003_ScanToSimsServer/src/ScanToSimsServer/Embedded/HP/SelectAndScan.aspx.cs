@@ -431,7 +431,7 @@ namespace ScanToSimsServer.Embedded.HP
 
 				scanTicket.basicOptions.fileType = OXPd.Service.Scan.FileType.Pdf;
                 
-				if (int.Parse(Utils.GetParam("HPColourMode", "1", MyConString)) == 2)
+				if (int.Parse(Utils.GetParam("HPColourMode", "1", MyConString)) == (int)ScanToSIMSEnums.ColourMode.BW)
 				{
 					scanTicket.basicOptions.colorMode = OXPd.Service.Scan.ColorMode.BlackAndWhite;
 					if (IsMailMerge)
