@@ -364,24 +364,16 @@ namespace ScanToSimsServer
                 {
                     var scanF = response_scanTicket.DocumentParameters.MediaSides.MediaFront;
                     scanJobTicketCreator.SetTicketScanRegion(scanF.ScanRegion.ScanRegionXOffset.Value, scanF.ScanRegion.ScanRegionYOffset.Value, scanF.ScanRegion.ScanRegionWidth.Value, scanF.ScanRegion.ScanRegionHeight.Value);
-                    scanJobTicketCreator.Color = scanF.ColorProcessing.Value;
-                    scanJobTicketCreator.SetTicketResolution(scanF.Resolution.Width.Value, scanF.Resolution.Height.Value);
 
                     validateScanTicketCreator.SetTicketScanRegion(scanF.ScanRegion.ScanRegionXOffset.Value, scanF.ScanRegion.ScanRegionYOffset.Value, scanF.ScanRegion.ScanRegionWidth.Value, scanF.ScanRegion.ScanRegionHeight.Value);
-                    validateScanTicketCreator.Color = scanF.ColorProcessing.Value;
-                    validateScanTicketCreator.SetTicketResolution(scanF.Resolution.Width.Value, scanF.Resolution.Height.Value);
                 }
 
                 else if (docParams.MediaSides.MediaBack != null)
                 {
                     var back = response_scanTicket.DocumentParameters.MediaSides.MediaBack;
                     scanJobTicketCreator.SetTicketScanRegion(back.ScanRegion.ScanRegionXOffset.Value, back.ScanRegion.ScanRegionYOffset.Value, back.ScanRegion.ScanRegionWidth.Value, back.ScanRegion.ScanRegionHeight.Value);
-                    scanJobTicketCreator.Color = back.ColorProcessing.Value;
-                    scanJobTicketCreator.SetTicketResolution(back.Resolution.Width.Value, back.Resolution.Height.Value);
 
                     validateScanTicketCreator.SetTicketScanRegion(back.ScanRegion.ScanRegionXOffset.Value, back.ScanRegion.ScanRegionYOffset.Value, back.ScanRegion.ScanRegionWidth.Value, back.ScanRegion.ScanRegionHeight.Value);
-                    validateScanTicketCreator.Color = back.ColorProcessing.Value;
-                    validateScanTicketCreator.SetTicketResolution(back.Resolution.Width.Value, back.Resolution.Height.Value);
                 }
 
 
@@ -586,9 +578,7 @@ namespace ScanToSimsServer
             Image multiPageImage = null;
             RetrieveImageRequest imageRequest = new RetrieveImageRequest();
 
-            // The page format is read back from the ticket that was actually sent. In Scan, the
-            // ticket's colour and resolution can be overwritten by the device defaults before it
-            // is sent.
+            // The page format is read back from the ticket that was actually sent.
             var dp = scanJobTicketCreator.Message.CreateScanJobRequest1.ScanTicket.DocumentParameters;
             try
             {
