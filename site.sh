@@ -46,6 +46,7 @@ http {
         listen 127.0.0.1:8080;
         ignore_invalid_headers off; # the HP panel browser sends OXPd.UIContextId
         root $site;
+        rewrite ^/SharpEmbedded/(.*)\$ /Embedded/Sharp/\$1; # the Sharp panel's address that Device Setup shows
         location / {
             index Login.aspx;
             fastcgi_pass 127.0.0.1:9000;
