@@ -1,9 +1,9 @@
 // Stands in for a Kodak scanner's web service, http://<device>/service/<request>, which the web site's Kodak install
-// page (through KodakScanBrowserServiceWeb) posts its settings to. Plain stand-in: a program that listens on
-// http://127.0.0.1:<port>/service/ (port 80 unless given: `mono KodakDevice.exe [port]`), takes any request with
-// form values, keeps the settings it was sent (SaveConfig) and writes each request, with its values, as one line to
-// its standard output. It answers JSON {"status":...,"message":...}: SaveConfig "SettingsApplied", Hello
-// "WebserviceIsAvailable", anything else "Success".
+// and panel pages (through KodakScanBrowserServiceWeb) post their settings and scan jobs to. Plain stand-in: a program
+// that listens on http://127.0.0.1:<port>/service/ (port 80 unless given: `mono KodakDevice.exe [port]`), takes any
+// request with form values and writes each request, with its values, as one line to
+// out/WebSite/App_Data/Devices/Kodak <address>.txt, where the other device stand-ins keep theirs. It answers JSON
+// {"status":...,"message":...}: SaveConfig "SettingsApplied", Hello "WebserviceIsAvailable", anything else "Success".
 using System;
 using System.Collections.Specialized;
 using System.IO;
@@ -17,7 +17,8 @@ namespace KodakDevice
     {
         public static void Main(string[] args)
         {
-            NameValueCollection settings = new NameValueCollection();
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/WebSite/App_Data/Devices");
+            Directory.CreateDirectory(folder);
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + (args.Length > 0 ? args[0] : "80") + "/service/");
             listener.Start();
@@ -29,17 +30,13 @@ namespace KodakDevice
                 string status = "Success";
                 if (request == "SaveConfig")
                 {
-                    foreach (string key in values)
-                    {
-                        settings[key] = values[key];
-                    }
                     status = "SettingsApplied";
                 }
                 else if (request == "Hello")
                 {
                     status = "WebserviceIsAvailable";
                 }
-                Console.WriteLine(request + " " + values);
+                File.AppendAllText(Path.Combine(folder, "Kodak " + context.Request.Url.Host + ".txt"), DateTime.Now.ToString("s") + " " + request + " " + values + Environment.NewLine);
                 byte[] body = Encoding.ASCII.GetBytes("{\"status\":\"" + status + "\",\"message\":\"" + request + "\"}");
                 context.Response.ContentType = "application/json";
                 context.Response.OutputStream.Write(body, 0, body.Length);
