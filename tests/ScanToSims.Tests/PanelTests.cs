@@ -23,28 +23,28 @@ namespace ScanToSims.Tests
             Site.Sql("UPDATE Params SET Value=@Value WHERE Name=@Name IF @@ROWCOUNT=0 INSERT INTO Params (Name,Value,Description) VALUES (@Name,@Value,'')", "@Name", name, "@Value", value);
         }
 
-        // Device security with the PIN 4321, as SecuritySettings saves it; an embedded-mode batch of two pupils, as the
-        // selection screens save it (SaveBatchInfo, SaveDeviceTickets). Drives the panel at Embedded/<maker>/SelectAndScan.aspx:
-        // a wrong PIN, the right one, the batch, a scan of each ticket (with scanQuery added). Returns the batch ID.
-        static string ScanBatch(Site site, string maker, string scanQuery = "")
+        // Device security with the PIN 4321, as SecuritySettings saves it; an embedded-mode, double-sided batch of two pupils,
+        // as the selection screens save it (SaveBatchInfo, SaveDeviceTickets). Drives the panel at <folder>/SelectAndScan.aspx:
+        // a wrong PIN, the right one, the batch, a pupil's ticket, a scan of each ticket (with scanQuery added). Returns the batch ID.
+        static string ScanBatch(Site site, string folder, string scanQuery = "")
         {
             SetParam("EnableDeviceSecurity", "True");
             SetParam("DeviceSecurityPIN", Utils.encrypt("4321", "ENCRYPTION_KEY_PLACEHOLDER"));
             SetParam("DeviceSecurityPINMode", "1");
             string batch = DateTime.Now.ToString("ddMMyyHHmmssf");
             Site.Sql("INSERT INTO Batches(BatchID,UserName,Password,Summary,Notes,DocumentType,DocumentStatus,DocumentName,PersonType,ActionDate,DoubleSided,MultipleDocsPerPerson,SameDocumentToAll,Mode,IsPrivate,SIMSDBServer,SIMSDBName,SIMSDBFriendlyName)"
-                + " VALUES(@BatchID,'demo','',@Summary,'','1','1','Report',3,@ActionDate,0,0,0,0,0,'','','DMSASIMSDBDefault')",
+                + " VALUES(@BatchID,'demo','',@Summary,'','1','1','Report',3,@ActionDate,1,0,0,0,0,'','','DMSASIMSDBDefault')",
                 "@BatchID", batch, "@Summary", "Reports " + batch, "@ActionDate", DateTime.Now);
             foreach (var p in new[] { new[] { "1001", "Adams, Amy" }, new[] { "1002", "Brown, Ben" } })
                 Site.Sql("INSERT INTO DeviceTickets(BatchID,PersonID,Name,RegGroup,YearGroup,Forename,Surname,IntakeGroup,ApplicationStatus) VALUES(@BatchID,@PersonID,@Name,'7A','Year 7','','','','')",
                     "@BatchID", batch, "@PersonID", p[0], "@Name", p[1]);
 
-            string page = "Embedded/" + maker + "/SelectAndScan.aspx";
+            string page = folder + "/SelectAndScan.aspx";
             Func<string, string> login = pin => Site.Text(site.Client.PostAsync(page, new FormUrlEncodedContent(new Dictionary<string, string> { { "txtPIN", pin } })).Result);
             Assert.Contains("PIN", Site.Text(site.Send(page)));
             Assert.Contains("Invalid", login("9999"));
             Assert.Contains("Reports " + batch, login("4321"));
-            Assert.Contains("Adams, Amy", Site.Text(site.Send(page + "?Action=BatchSelected&Batch=" + batch)));
+            Assert.Matches("(?s)Adams, Amy.*Registration Group", Site.Text(site.Send(page + "?Action=BatchSelected&Batch=" + batch)));
             Assert.Contains("Brown, Ben", Site.Text(site.Send(page + "?Action=Scan&Ticket=0" + scanQuery)));
             Site.Text(site.Send(page + "?Action=Scan&Ticket=1" + scanQuery));
             return batch;
@@ -74,10 +74,10 @@ namespace ScanToSims.Tests
             var site = new Site();
             site.Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (KM OpenAPI Browser; AppleWebKit) (OAP=12345)");
             SetParam("KMFTP", "127.0.0.1");
-            string batch = ScanBatch(site, "KM");
+            string batch = ScanBatch(site, "Embedded/KM");
             string[] jobs = Device("KM 127.0.0.1.txt", batch);
             Assert.Equal(2, jobs.Length);
-            Assert.Contains("StartScanJob SessionID=12345 FtpAddress=127.0.0.1 FtpPort=2714 FtpFolder=KM", jobs[0]);
+            Assert.Contains("StartScanJob SessionID=12345 FtpAddress=127.0.0.1 FtpPort=2714 FtpFolder=KM FileType=PDF Duplex=True", jobs[0]);
             Assert.Contains("DMSAFILENAME=" + batch + "_1001_", jobs[0]);
             Assert.Contains("DMSAFILENAME=" + batch + "_1002_", jobs[1]);
             Install(site, "KM", "DRADANOR");
@@ -89,7 +89,7 @@ namespace ScanToSims.Tests
             var site = new Site();
             site.Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (KM OpenAPI Browser; AppleWebKit) (OAP=12345)");
             SetParam("DevelopFTP", "127.0.0.1");
-            string batch = ScanBatch(site, "Develop");
+            string batch = ScanBatch(site, "Embedded/Develop");
             string[] jobs = Device("KM 127.0.0.1.txt", batch);
             Assert.Contains("FtpAddress=127.0.0.1 FtpPort=2714 FtpFolder=Develop", jobs[0]);
             Assert.Contains("DMSAFILENAME=" + batch + "_1002_", jobs[1]);
@@ -102,36 +102,46 @@ namespace ScanToSims.Tests
             var site = new Site();
             site.Client.DefaultRequestHeaders.Add("OXPd.UIContextId", "ctx-1");
             SetParam("HPPath", "srv/scans/HP");
-            string batch = ScanBatch(site, "HP");
+            SetParam("HPColourMode", "1");
+            string batch = ScanBatch(site, "Embedded/HP");
             string[] jobs = Device("HP 127.0.0.1.txt", batch);
             Assert.Contains("StartScanJob UIContextId=ctx-1 destination=file:///srv/scans/HP", jobs[0]);
             Assert.Contains("scanFileNameBase=" + batch + "_1002_", jobs[1]);
+            Assert.Contains("colorMode=BlackAndWhite", jobs[1]);
             Install(site, "HP", "DRADANOR for SIMS");
         }
 
         [Fact]
-        public void D4_Kodak_InstallPageAddsTheDeviceToTheList_AndDeletesIt()
+        public void D4_Kodak_InstallPageAddsTheDeviceToTheList_AndThePanelSendsEachTicketsScanToIt()
         {
             var site = new Site();
-            string ip = "127.0.0.1:51085", page = "Embedded/Kodak/Install.aspx/";
+            string ip = "\"IpAddress\":\"127.0.0.1\"", page = "Embedded/Kodak/Install.aspx/";
+            SetParam("KodakFTP", "127.0.0.1");
+            SetParam("KodakColourMode", "2");
+            SetParam("KodakResolution", "300");
             Assert.Contains("PageMethods", site.Get("Embedded/Kodak/Install.aspx"));
-            using (Process device = Process.Start(new ProcessStartInfo("mono", Path.Combine(Out, "../stubs/Kodak/bin/Release/KodakDevice.exe") + " 51085") { UseShellExecute = false, RedirectStandardOutput = true }))
+            // the device's web service on port 80 of the panel's own address, which the panel page calls
+            using (Process device = Process.Start(new ProcessStartInfo("mono", Path.Combine(Out, "../stubs/Kodak/bin/Release/KodakDevice.exe")) { UseShellExecute = false }))
             {
                 try
                 {
                     System.Threading.Thread.Sleep(2000);
-                    string json = "\"deviceIP\":\"" + ip + "\",\"deviceURL\":\"" + Site.Root + "\",\"deviceLocation\":\"Office\"";
+                    string json = "\"deviceIP\":\"127.0.0.1\",\"deviceURL\":\"" + Site.Root + "\",\"deviceLocation\":\"Office\"";
                     Assert.Contains("Settings applied.", Site.Text(site.Send(page + "Update", "{" + json + "}")));
                     Assert.Contains(ip, Site.Text(site.Send(page + "GetDevices", "{}")));
                     Assert.Contains("Device deleted.", Site.Text(site.Send(page + "Delete", "{" + json + ",\"sleepTime\":\"60\"}")));
                     Assert.DoesNotContain(ip, Site.Text(site.Send(page + "GetDevices", "{}")));
+                    string batch = ScanBatch(site, "Embedded/Kodak");
+                    string[] jobs = Device("Kodak 127.0.0.1.txt", batch);
+                    Assert.Contains("Scan Filename=" + batch + "_1001_", jobs[0]);
+                    Assert.Contains("FtpAddress=127.0.0.1&FtpPort=2714&FileFormat=PDF&IsDoubleSided=True&ColorMode=Colour&Resolution=300&VirtualDirectory=Kodak", jobs[1]);
                 }
                 finally
                 {
                     device.Kill();
                 }
-                Assert.StartsWith("SaveConfig DeviceLocation=Office", device.StandardOutput.ReadLine());
             }
+            Assert.Contains("SaveConfig DeviceLocation=Office", File.ReadAllText(Path.Combine(Out, "WebSite/App_Data/Devices/Kodak 127.0.0.1.txt")));
         }
 
         [Fact]
@@ -140,11 +150,14 @@ namespace ScanToSims.Tests
             var site = new Site();
             site.Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (OKI MFP; AppleWebKit)");
             Directory.CreateDirectory("/inetpub/ftpdmsa/Oki"); // the page's scan folder, the service's FTPPath\Oki
-            string batch = ScanBatch(site, "Oki", "&AutoFeed=false");
+            SetParam("OkiColourMode", "1");
+            SetParam("OkiResolution", "200");
+            Assert.Contains("&AutoFeed=", site.Get("Embedded/Oki/Utils/script.js"));
+            string batch = ScanBatch(site, "Embedded/Oki", "&Batch=0&AutoFeed=false"); // as the page's scan() sends it
             string[] scans = Directory.GetFiles("/inetpub/ftpdmsa/Oki", batch + "_100?_*.pdf");
             Array.ForEach(scans, File.Delete); // not left for the service tests' runs
             Assert.Equal(2, scans.Length);
-            Assert.Contains("CreateScanJob", File.ReadAllText(Path.Combine(Out, "WebSite/App_Data/Devices/Oki 127.0.0.1.txt")));
+            Assert.Contains("InputSource=ADFDuplex Color=Monochrome Resolution=200", File.ReadAllLines(Path.Combine(Out, "WebSite/App_Data/Devices/Oki 127.0.0.1.txt")).Last());
         }
 
         [Fact]
@@ -152,7 +165,7 @@ namespace ScanToSims.Tests
         {
             var site = new Site();
             SetParam("SharpPath", "/srv/scans/Sharp");
-            string batch = ScanBatch(site, "Sharp", "&UISessionId=osa-1");
+            string batch = ScanBatch(site, "SharpEmbedded", "&UISessionId=osa-1"); // the address Device Setup shows
             string[] jobs = Device("Sharp 127.0.0.1.txt", batch);
             Assert.Contains("ExecuteJob UISessionId=osa-1 delivery-info/transfer-protocol=SMB delivery-info/file-name=" + batch + "_1001_", jobs[0]);
             Assert.Contains("smb-destination/dest-path=/srv/scans/Sharp", jobs[1]);
