@@ -210,7 +210,7 @@ namespace ScanToSimsServer
                     object DocIndex = gridSearchResults.MasterTableView.DataKeyValues[args.Item.ItemIndex]["DocumentID"];
                     object StudIndex = gridSearchResults.MasterTableView.DataKeyValues[args.Item.ItemIndex]["StudentID"];
                     string fileName = OpenServerDocument(Convert.ToInt32(DocIndex), Convert.ToInt32(StudIndex), PersonType.AGENCY);
-                    string script = "window.open('" + fileName.Replace(Server.MapPath("."), "").Replace("\\", "/") + "');";
+                    string script = "window.open('" + tempDocuments.Replace(Server.MapPath("."), "").Replace("\\", "/") + Uri.EscapeDataString(fileName.Substring(tempDocuments.Length)) + "');";
                     ClientScript.RegisterStartupScript(GetType(), "script", script, true);
                 }
             }

@@ -356,7 +356,7 @@ namespace ScanToSimsServer
                     int docID = Convert.ToInt32(((Hashtable)gridSearchResults.MasterTableView.DataKeyValues[args.Item.ItemIndex])["DocumentID"]);
                     int studentId = Convert.ToInt32(((Hashtable)gridSearchResults.MasterTableView.DataKeyValues[args.Item.ItemIndex])["StudentID"]);
                     string filePath = OpenServerDocument(docID, studentId, SimsBridgeInterface.PersonType.Staff);
-                    string js = "window.open('" + filePath.Replace(Server.MapPath("."), "").Replace(@"\", "/") + "');";
+                    string js = "window.open('" + tempDocuments.Replace(Server.MapPath("."), "").Replace(@"\", "/") + Uri.EscapeDataString(filePath.Substring(tempDocuments.Length)) + "');";
                     ClientScript.RegisterStartupScript(GetType(), "script", js, true);
                 }
             }

@@ -859,7 +859,7 @@ namespace ScanToSimsServer
                         }
                         if (!String.IsNullOrEmpty(docPath))
                         {
-                            String strScript = "window.open('" + docPath.Replace(Server.MapPath("."), "").Replace(@"\", @"/") + "');";
+                            String strScript = "window.open('" + tempDocuments.Replace(Server.MapPath("."), "").Replace(@"\", @"/") + Uri.EscapeDataString(docPath.Substring(tempDocuments.Length)) + "');";
                             RadAjaxPanel2.ResponseScripts.Add(strScript);
                         }
                     }
