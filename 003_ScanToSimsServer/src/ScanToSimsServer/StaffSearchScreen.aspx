@@ -1,6 +1,14 @@
 <%@ Page Title="Staff Search" Language="C#" MasterPageFile="~/Main.master" AutoEventWireup="true" Inherits="ScanToSimsServer.StaffSearchScreen" %>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
-    <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server" />
+    <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
+        <script type="text/javascript">
+            // the documents opened on this page are deleted from the site's temp folder when the page is left, not on its own postbacks
+            var postingBack = false, doPostBack = __doPostBack;
+            theForm.addEventListener('submit', function () { postingBack = true; });
+            __doPostBack = function (target, argument) { postingBack = true; doPostBack(target, argument); };
+            window.addEventListener('pagehide', function () { var p = '<%= GetTemporaryFolderPath %>'; if (p && !postingBack) PageMethods.CleanTemporaryFolder(p); });
+        </script>
+    </telerik:RadCodeBlock>
     <h3>Staff documents</h3>
     <asp:TextBox ID="searchText" runat="server" />
     <asp:Button ID="searchButton" runat="server" Text="Search" OnClick="searchButton_Click" />
