@@ -1,6 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
+using GenericPluginMasterInterfaceNamespace;
 using Ionic.Zip;
 using ScanToSimsServer;
 using SimsBridgeInterface;
@@ -68,10 +72,7 @@ namespace ScanToSims.Tests
         {
             string word = Unique("contract").ToLowerInvariant(), none = Unique("none");
             long id = 900000 + new Random().Next(99999);
-            Site.Sql("INSERT INTO Documents (doc_id,doc_note,doc_summary,doc_personType,DocumentType,CreatedByID,AttachmentName,SIMSDBFriendlyName) VALUES (@id,'Signed',@s,@t,'NOTE',1,'c.pdf',@db) " +
-                "INSERT INTO People (person_id,person_name,ApplicationID,SIMSDBFriendlyName) VALUES (@id,'Jones, Mary',0,@db) " +
-                "INSERT INTO Words (word_text) VALUES (@w) INSERT INTO LinkedWords (word_id,doc_id,SIMSDBFriendlyName) SELECT word_id,@id,@db FROM Words WHERE word_text=@w " +
-                "INSERT INTO LinkedDocuments (doc_id,student_id,SIMSDBFriendlyName) VALUES (@id,@id,@db)", "@id", id, "@s", word + " renewal", "@t", type.ToString(), "@db", Db, "@w", word);
+            Index(id, id, "Jones, Mary", type, word + " renewal", word, Db);
             try
             {
                 var site = LoggedIn();
@@ -82,6 +83,74 @@ namespace ScanToSims.Tests
                 Assert.Contains("No document notes/summaries found which contain the value: \\\"" + none + "\\\"", missing);
             }
             finally { Site.Sql("DELETE FROM Documents WHERE doc_id=@id DELETE FROM People WHERE person_id=@id DELETE FROM Words WHERE word_text=@w", "@id", id, "@w", word); }
+        }
+
+        // Index rows for a document of a person, put in as the indexer writes them (IndexingThreadClass), under one word.
+        static void Index(long id, long person, string name, PersonType type, string summary, string word, string db)
+        {
+            Site.Sql("DELETE FROM Documents WHERE doc_id=@id AND SIMSDBFriendlyName=@db DELETE FROM People WHERE person_id=@p AND SIMSDBFriendlyName=@db " + // others' rows
+                "DELETE FROM LinkedDocuments WHERE doc_id=@id AND SIMSDBFriendlyName=@db " +
+                "INSERT INTO Documents (doc_id,doc_note,doc_summary,doc_personType,DocumentType,CreatedByID,AttachmentName,SIMSDBFriendlyName) VALUES (@id,'Signed',@s,@t,'NOTE',1,'c.pdf',@db) " +
+                "INSERT INTO People (person_id,person_name,ApplicationID,SIMSDBFriendlyName) VALUES (@p,@n,0,@db) " +
+                "INSERT INTO Words (word_text) VALUES (@w) INSERT INTO LinkedWords (word_id,doc_id,SIMSDBFriendlyName) SELECT word_id,@id,@db FROM Words WHERE word_text=@w " +
+                "INSERT INTO LinkedDocuments (doc_id,student_id,SIMSDBFriendlyName) VALUES (@id,@p,@db)", "@id", id, "@p", person, "@n", name, "@s", summary, "@t", type.ToString(), "@db", db, "@w", word);
+        }
+
+        // Attaches a document to contact 301 in the site's SIMS store (the plug-in deletes pupils' documents only, so it stays):
+        // the plug-in loaded from the site's Dlls in an AppDomain of its own, as this process may hold SimsBridgeTests' copy of it.
+        static int ContactDocument(string summary, string scan)
+        {
+            AppDomain domain = AppDomain.CreateDomain("site plug-in", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.SetData("args", new object[] { summary, scan });
+                domain.DoCallBack(() =>
+                {
+                    object[] a = (object[])AppDomain.CurrentDomain.GetData("args");
+                    string dlls = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/WebSite/Dlls/"));
+                    var plugins = new GenericPluginServices();
+                    plugins.FindPlugins(dlls, false);
+                    ISimsBridgeInterface bridge = plugins.AvailablePlugins.Find(dlls + "SimsBridge.dll").Instance;
+                    bridge.Initialize("simsuser", "simspass", "SIMS01", "SIMS");
+                    bridge.AddDocuments(new[] { 301 }, PersonType.Contact, "PERSON", -1, "LET", "", (string)a[0], SummaryAppendOptions.None, "PUB", new[] { (string)a[1] });
+                    AppDomain.CurrentDomain.SetData("id", bridge.GetSpecificUserDocs(301, PersonType.Contact).Single(d => d.Summary == (string)a[0]).ID);
+                });
+                return (int)domain.GetData("id");
+            }
+            finally { AppDomain.Unload(domain); }
+        }
+
+        // W18 over SIMS: a contact's document attached in the SIMS store and indexed is found on the contacts page and opens.
+        [Fact]
+        public void W18_OverSims_ContactsSearch_FindsAContactsDocumentAndOpensIt()
+        {
+            string word = Unique("trip").ToLowerInvariant(), scan = Path.Combine(Path.GetTempPath(), word + ".pdf");
+            File.WriteAllText(scan, "%PDF-1.4 " + word);
+            int id = ContactDocument("Trip " + word, scan);
+            Index(id, 301, "Mr Adams", PersonType.Contact, "Trip " + word, word, "Main School"); // the friendly name of OnSimsSite's connect.ini
+            try
+            {
+                SimsBridgeTests.OnSimsSite(site =>
+                {
+                    string found = site.Post(site.Get("ContactsSearchScreen.aspx"), "searchButton", "searchText", word);
+                    string opened = site.Post(found, "gridSearchResults", "__EVENTARGUMENT", "Cmd$Extract$0$");
+
+                    Assert.Contains("<td>Mr Adams</td><td>Trip " + word + "</td>", found);
+                    Assert.Equal(1, Convert.ToInt32(Site.Sql("SELECT COUNT(*) FROM SearchHistory WHERE SearchText=@t AND PersonType=1", "@t", word)));
+                    Assert.Equal("%PDF-1.4 " + word, site.Client.GetStringAsync(OpenedUrl(opened)).Result);
+                });
+            }
+            finally
+            {
+                Site.Sql("DELETE FROM Documents WHERE doc_id=@id AND SIMSDBFriendlyName='Main School' DELETE FROM People WHERE person_id=301 AND SIMSDBFriendlyName='Main School' " +
+                    "DELETE FROM Words WHERE word_text=@w", "@id", id, "@w", word);
+                File.Delete(scan);
+            }
+        }
+
+        static string OpenedUrl(string page)
+        {
+            return Regex.Match(page, @"window\.open\('/(temp/[^']+)'\)").Groups[1].Value;
         }
 
         static string Ctf(string lea, string estab)
@@ -158,6 +227,39 @@ namespace ScanToSims.Tests
                 Assert.Contains("<td>Clarke, Noah</td><td>" + word + " report</td>", year8);
                 Assert.DoesNotContain("Adams", year8);
                 Assert.Contains("<td>Nash, Ruby</td><td>" + word + " form</td>", applied);
+            });
+        }
+
+        // Bulk-imports a file for Noah Clarke, searches the Students page for its summary and opens it: the page's answer.
+        static string OpenedOnStudentsPage(Site site, string word)
+        {
+            Bulk(site, "Noah#Clarke#A801200000103#" + word + ".pdf", "rbUPN", word);
+            return site.Post(site.Post(site.Get("StudentsSearchScreen.aspx"), "searchButton", "searchText", word), "gridSearchResults", "__EVENTARGUMENT", "Cmd$Extract$0$");
+        }
+
+        [Fact]
+        public void W16_OverSims_OpensADocumentWhoseFileNameHoldsHashes()
+        {
+            string word = Unique("perm");
+            SimsBridgeTests.OnSimsSite(site =>
+            {
+                string url = OpenedUrl(OpenedOnStudentsPage(site, word));
+                Assert.EndsWith("/Noah%23Clarke%23A801200000103%23" + word + ".pdf", url);
+                Assert.Equal("%PDF-1.4", site.Client.GetStringAsync(url).Result);
+            });
+        }
+
+        // The page's script calls CleanTemporaryFolder with the folder of the opened documents when the page is left.
+        [Fact]
+        public void W16_OverSims_LeavingTheSearchPage_DeletesTheOpenedDocuments()
+        {
+            string word = Unique("left");
+            SimsBridgeTests.OnSimsSite(site =>
+            {
+                string page = OpenedOnStudentsPage(site, word), folder = Regex.Match(page, "var p = '([^']+)'").Groups[1].Value; // a JavaScript string, JSON's too
+                Assert.Equal(HttpStatusCode.OK, site.Send(OpenedUrl(page)).StatusCode);
+                Assert.Contains("\"d\":true", Site.Text(site.Send("StudentsSearchScreen.aspx/CleanTemporaryFolder", "{\"path\":\"" + folder + "\"}")));
+                Assert.Equal(HttpStatusCode.NotFound, site.Send(OpenedUrl(page)).StatusCode);
             });
         }
 
