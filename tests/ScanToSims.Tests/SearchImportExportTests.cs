@@ -233,18 +233,18 @@ namespace ScanToSims.Tests
         // Bulk-imports a file for Noah Clarke, searches the Students page for its summary and opens it: the page's answer.
         static string OpenedOnStudentsPage(Site site, string word)
         {
-            Bulk(site, "Noah#Clarke#A801200000103#" + word + ".pdf", "rbUPN", word);
+            Bulk(site, "Noah#Clarke#A801200000103#" + word + "%'.pdf", "rbUPN", word);
             return site.Post(site.Post(site.Get("StudentsSearchScreen.aspx"), "searchButton", "searchText", word), "gridSearchResults", "__EVENTARGUMENT", "Cmd$Extract$0$");
         }
 
         [Fact]
-        public void W16_OverSims_OpensADocumentWhoseFileNameHoldsHashes()
+        public void W16_OverSims_OpensADocumentWhoseFileNameHoldsHashesAndPercents()
         {
             string word = Unique("perm");
             SimsBridgeTests.OnSimsSite(site =>
             {
                 string url = OpenedUrl(OpenedOnStudentsPage(site, word));
-                Assert.EndsWith("/Noah%23Clarke%23A801200000103%23" + word + ".pdf", url);
+                Assert.EndsWith("/Noah%23Clarke%23A801200000103%23" + word + "%25%27.pdf", url);
                 Assert.Equal("%PDF-1.4", site.Client.GetStringAsync(url).Result);
             });
         }
@@ -256,7 +256,7 @@ namespace ScanToSims.Tests
             string word = Unique("left");
             SimsBridgeTests.OnSimsSite(site =>
             {
-                string page = OpenedOnStudentsPage(site, word), folder = Regex.Match(page, "var p = '([^']+)'").Groups[1].Value; // a JavaScript string, JSON's too
+                string page = OpenedOnStudentsPage(site, word), folder = Regex.Match(page, "cleanTemporaryFolderOnLeave\\('([^']+)'\\)").Groups[1].Value; // a JavaScript string, JSON's too
                 Assert.Equal(HttpStatusCode.OK, site.Send(OpenedUrl(page)).StatusCode);
                 Assert.Contains("\"d\":true", Site.Text(site.Send("StudentsSearchScreen.aspx/CleanTemporaryFolder", "{\"path\":\"" + folder + "\"}")));
                 Assert.Equal(HttpStatusCode.NotFound, site.Send(OpenedUrl(page)).StatusCode);

@@ -1,12 +1,9 @@
 <%@ Page Title="Staff Search" Language="C#" MasterPageFile="~/Main.master" AutoEventWireup="true" Inherits="ScanToSimsServer.StaffSearchScreen" %>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <script type="text/javascript" src="SearchScreen.js"></script>
     <telerik:RadCodeBlock ID="RadCodeBlock1" runat="server">
         <script type="text/javascript">
-            // the documents opened on this page are deleted from the site's temp folder when the page is left, not on its own postbacks
-            var postingBack = false, doPostBack = __doPostBack;
-            theForm.addEventListener('submit', function () { postingBack = true; });
-            __doPostBack = function (target, argument) { postingBack = true; doPostBack(target, argument); };
-            window.addEventListener('pagehide', function () { var p = '<%= GetTemporaryFolderPath %>'; if (p && !postingBack) PageMethods.CleanTemporaryFolder(p); });
+            cleanTemporaryFolderOnLeave('<%= GetTemporaryFolderPath %>');
         </script>
     </telerik:RadCodeBlock>
     <h3>Staff documents</h3>
