@@ -136,7 +136,7 @@ namespace ScanToSims.Tests
             // the filed part opens from the search page, which reads it where its DemoUploads row says (the service's folder)
             var site = SearchImportExportTests.LoggedIn();
             string results = site.Post(site.Get("StudentsSearchScreen.aspx"), "searchButton", "searchText", batch);
-            string url = System.Text.RegularExpressions.Regex.Match(site.Post(results, "gridSearchResults", "__EVENTARGUMENT", "Cmd$Extract$0$"), @"window\.open\('/(temp/[^']+\.pdf)'\)").Groups[1].Value;
+            string url = SearchImportExportTests.OpenedUrl(site.Post(results, "gridSearchResults", "__EVENTARGUMENT", "Cmd$Extract$0$"));
             Assert.Equal(File.ReadAllBytes(Directory.GetFiles(Out + "Demo Uploads", batch + "_103_*.pdf").Single()), site.Client.GetByteArrayAsync(url).Result);
             Drop("/inetpub/ftpdmsa/Oki/" + batch + "_multi.pdf", Pdf());
             Assert.Equal(new[] { "101", "102", "103" }, Filed(batch, 3));

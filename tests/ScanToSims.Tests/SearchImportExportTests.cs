@@ -50,8 +50,7 @@ namespace ScanToSims.Tests
                 Assert.Equal(1, Convert.ToInt32(Site.Sql("SELECT COUNT(*) FROM SearchHistory WHERE SearchText=@t AND PersonType=3", "@t", word)));
 
                 string opened = site.Post(results, "gridSearchResults", "__EVENTARGUMENT", "Cmd$Extract$0$");
-                string url = System.Text.RegularExpressions.Regex.Match(opened, @"window\.open\('/(temp/[^']+\.pdf)'\)").Groups[1].Value;
-                Assert.Equal("%PDF-1.4 " + word, site.Client.GetStringAsync(url).Result);
+                Assert.Equal("%PDF-1.4 " + word, site.Client.GetStringAsync(OpenedUrl(opened)).Result);
 
                 string exported = site.Post(results, "btnExport", "gridSearchResults$sel", "0");
                 string zip = System.Text.RegularExpressions.Regex.Match(exported, "window.location.href = \"([^\"]+Searched_Documents.zip)\"").Groups[1].Value;
@@ -148,9 +147,9 @@ namespace ScanToSims.Tests
             }
         }
 
-        static string OpenedUrl(string page)
+        internal static string OpenedUrl(string page)
         {
-            return Regex.Match(page, @"window\.open\('/(temp/[^']+)'\)").Groups[1].Value;
+            return Regex.Match(page, @"window\.open\('/(temp/[^']+\.pdf)'\)").Groups[1].Value;
         }
 
         static string Ctf(string lea, string estab)

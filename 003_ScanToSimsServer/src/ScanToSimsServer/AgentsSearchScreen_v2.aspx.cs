@@ -19,6 +19,11 @@ namespace ScanToSimsServer
         public string tempDocuments = null;
         public static int Index = 0;
 
+        // The people whose documents this page searches: agents here, contacts in ContactsSearchScreen.
+        protected virtual PersonType SearchedType { get { return PersonType.AGENCY; } }
+        protected virtual int SearchHistoryType { get { return 0; } }
+        protected virtual bool CanSeeDocuments(ISimsBridgeInterface plugin) { return plugin.CanSeeAgencyDocuments(); }
+
         public string GetTemporaryFolderPath
         {
             get
@@ -111,7 +116,7 @@ namespace ScanToSimsServer
         protected void searchButton_Click(object sender, EventArgs e)
         {
             LoadData();
-            WebsiteUtils.AddSearchHistory(Session["SIMSUserName"].ToString(), searchText.Text, 0, Session["SIMSDBFriendlyName"].ToString(), Application["connectionString"].ToString());
+            WebsiteUtils.AddSearchHistory(Session["SIMSUserName"].ToString(), searchText.Text, SearchHistoryType, Session["SIMSDBFriendlyName"].ToString(), Application["connectionString"].ToString());
         }
 
         private void LoadData()
@@ -125,11 +130,11 @@ namespace ScanToSimsServer
                 if (tempUserName.Length == 2) //check if SIMS user name stored in session is formatted as Domain\Username else skip
                     new Impersonator(tempUserName[1], tempUserName[0], Session["SIMSPassword"].ToString());
 
-                if (plug.Instance.CanSeeAgencyDocuments())
+                if (CanSeeDocuments(plug.Instance))
                 {
                     if (!string.IsNullOrEmpty(searchText.Text))
                     {
-                        this.gridSearchResults.DataSource = IndexingUtils.PerformSearch(searchText.Text, PersonType.AGENCY, Session["SIMSDBFriendlyName"].ToString());
+                        this.gridSearchResults.DataSource = IndexingUtils.PerformSearch(searchText.Text, SearchedType, Session["SIMSDBFriendlyName"].ToString());
                         this.gridSearchResults.DataBind();
                     }
                 }
@@ -209,7 +214,7 @@ namespace ScanToSimsServer
                 {
                     object DocIndex = gridSearchResults.MasterTableView.DataKeyValues[args.Item.ItemIndex]["DocumentID"];
                     object StudIndex = gridSearchResults.MasterTableView.DataKeyValues[args.Item.ItemIndex]["StudentID"];
-                    string fileName = OpenServerDocument(Convert.ToInt32(DocIndex), Convert.ToInt32(StudIndex), PersonType.AGENCY);
+                    string fileName = OpenServerDocument(Convert.ToInt32(DocIndex), Convert.ToInt32(StudIndex), SearchedType);
                     string script = "window.open('" + tempDocuments.Replace(Server.MapPath("."), "").Replace("\\", "/") + Uri.EscapeDataString(fileName.Substring(tempDocuments.Length)) + "');";
                     ClientScript.RegisterStartupScript(GetType(), "script", script, true);
                 }
