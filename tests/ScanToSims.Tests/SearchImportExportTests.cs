@@ -232,18 +232,18 @@ namespace ScanToSims.Tests
         // Bulk-imports a file for Noah Clarke, searches the Students page for its summary and opens it: the page's answer.
         static string OpenedOnStudentsPage(Site site, string word)
         {
-            Bulk(site, "Noah#Clarke#A801200000103#" + word + "%'.pdf", "rbUPN", word);
+            Bulk(site, "Noah#Clarke#A801200000103#" + word + "%'&.pdf", "rbUPN", word);
             return site.Post(site.Post(site.Get("StudentsSearchScreen.aspx"), "searchButton", "searchText", word), "gridSearchResults", "__EVENTARGUMENT", "Cmd$Extract$0$");
         }
 
         [Fact]
-        public void W16_OverSims_OpensADocumentWhoseFileNameHoldsHashesAndPercents()
+        public void W16_OverSims_OpensADocumentWhoseFileNameHoldsHashesPercentsAndAmpersands()
         {
             string word = Unique("perm");
             SimsBridgeTests.OnSimsSite(site =>
             {
                 string url = OpenedUrl(OpenedOnStudentsPage(site, word));
-                Assert.EndsWith("/Noah%23Clarke%23A801200000103%23" + word + "%25%27.pdf", url);
+                Assert.EndsWith("/Noah%23Clarke%23A801200000103%23" + word + "%25%27%26.pdf", url);
                 Assert.Equal("%PDF-1.4", site.Client.GetStringAsync(url).Result);
             });
         }

@@ -94,6 +94,20 @@ namespace ScanToSims.Tests
             Assert.Equal(tag, Site.Sql("SELECT Summary FROM Batches WHERE BatchID=@b", "@b", code));
         }
 
+        // The grid's row, as the page's script posts it back, makes a ticket with the applicant's status.
+        [Fact]
+        public void W12_OverSims_ApplicantsTicket_CarriesTheApplicationStatus()
+        {
+            SimsBridgeTests.OnSimsSite(sims =>
+            {
+                string html = sims.Get("PreAdmissionSelectionScreen.aspx");
+                string rows = Site.Text(sims.Send("SupplyGridData.asmx/GetPreAdmissionStudents", "{\"startRowIndex\":0,\"maximumRows\":20,\"sortExpression\":[],\"filterExpression\":[],\"customParams\":\"-2;-1;-1;*;-1\"}"));
+                string ruby = Regex.Match(rows, "\\{[^{}]*\"SurName\":\"Nash\"[^{}]*\\}").Value;
+                sims.Post(html, "btnOk", "lblSelectedStudents", "[" + ruby + "]", "lblMode", "Embedded", "txtSummary", tag);
+                Assert.Equal("Applied", Site.Sql("SELECT ApplicationStatus FROM DeviceTickets INNER JOIN Batches ON Batches.BatchID=DeviceTickets.BatchID WHERE Summary=@s", "@s", tag));
+            });
+        }
+
         [Fact]
         public void W13_Staff_MultipleCoverSheets_OneBatchPerSheet_InOnePdf()
         {

@@ -67,7 +67,7 @@
                 <telerik:GridBoundColumn DataField="AdmissionGroup" HeaderText="Admission Group" SortExpression="[4]" />
                 <telerik:GridBoundColumn DataField="DoB" HeaderText="Date of Birth" SortExpression="[5]" />
                 <telerik:GridBoundColumn DataField="HouseGroup" HeaderText="House" SortExpression="[6]" />
-                <telerik:GridBoundColumn DataField="Status" HeaderText="Status" SortExpression="[7]" />
+                <telerik:GridBoundColumn DataField="ApplicationStatus" HeaderText="Status" SortExpression="[7]" />
             </Columns>
         </MasterTableView>
         <ClientSettings>

@@ -22,8 +22,8 @@ namespace ScanToSimsServer
         /// </summary>
         public string DoB { get; set; }
         /// <summary>
-        /// Status is free text; this class places no rule on its values.
+        /// ApplicationStatus is free text; this class places no rule on its values.
         /// </summary>
-        public string Status { get; set; }
+        public string ApplicationStatus { get; set; }
     }
 }

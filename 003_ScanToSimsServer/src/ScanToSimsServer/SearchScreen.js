@@ -3,5 +3,9 @@ function cleanTemporaryFolderOnLeave(path) {
     var postingBack = false, doPostBack = __doPostBack;
     theForm.addEventListener('submit', function () { postingBack = true; });
     __doPostBack = function (target, argument) { postingBack = true; doPostBack(target, argument); };
-    window.addEventListener('pagehide', function () { if (path && !postingBack) PageMethods.CleanTemporaryFolder(path); });
+    // the page method's request as PageMethods sends it, kept alive so that the browser does not cancel it as the page unloads
+    window.addEventListener('pagehide', function () {
+        if (path && !postingBack) fetch(PageMethods.get_path() + '/CleanTemporaryFolder', { method: 'POST', keepalive: true,
+            headers: { 'Content-Type': 'application/json; charset=utf-8' }, body: JSON.stringify({ path: path }) });
+    });
 }

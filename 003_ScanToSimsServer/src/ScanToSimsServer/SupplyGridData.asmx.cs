@@ -1440,7 +1440,7 @@ namespace ScanToSimsServer
                             case "DoB":
                                 str += " ( [" + 5 + "] LIKE '%" + EscapeFilterValue(gridFilterExpression.FieldValue) + "%') ";
                                 break;
-                            case "Status":
+                            case "ApplicationStatus":
                                 str += " ( [" + 7 + "] LIKE '%" + EscapeFilterValue(gridFilterExpression.FieldValue) + "%') ";
                                 break;
                         }
@@ -1478,7 +1478,7 @@ namespace ScanToSimsServer
                     stu.AdmissionGroup = (string)dv[i]["4"].ToString();
                     stu.DoB = (string)dv[i]["5"].ToString();
                     stu.HouseGroup = (string)dv[i]["6"].ToString();
-                    stu.Status = (string)dv[i]["7"].ToString();
+                    stu.ApplicationStatus = (string)dv[i]["7"].ToString();
                     stu.FullName = stu.SurName + ", " + stu.ForeName;
                     objStudent.Add(stu);
                 }
