@@ -37,10 +37,8 @@ namespace ScanToSims.Tests
         {
             const string Key = "ENCRYPTION_KEY_PLACEHOLDER";
             Action restore = AdminPagesTests.KeepParams("DemoMode", "SimsUser", "SimsPass");
-            string ini = Out + "connect.ini", word = "attendance" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            bool madeIni = !File.Exists(ini);
-            if (madeIni)
-                File.WriteAllText(ini, "[SIMSDatabases]\r\nFriendlyName0=Main School\r\nServer0=SIMS01\r\nDatabaseName0=SIMS\r\n");
+            string word = "attendance" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Action removeIni = SimsBridgeTests.ConnectIni(Out);
             object row = Site.Sql("INSERT INTO DBInfoForIndexing (DBFriendlyName,SIMSUsername,SIMSPassword) VALUES ('Main School','simsuser',@p) SELECT SCOPE_IDENTITY()", "@p", Utils.encrypt("simspass", Key));
             var plugins = new GenericPluginServices();
             plugins.FindPlugins(Out + "Dlls/", false);
@@ -74,8 +72,7 @@ namespace ScanToSims.Tests
             {
                 restore();
                 Site.Sql("DELETE FROM DBInfoForIndexing WHERE ID=@id", "@id", row);
-                if (madeIni)
-                    File.Delete(ini);
+                removeIni();
                 File.Delete(scan);
             }
         }

@@ -31,7 +31,7 @@ namespace ScanToSims.Tests
         }
 
         // What the grid asks SupplyGridData.asmx for in the browser.
-        string Grid(string method, string sort = "", string filter = "", string custom = "")
+        internal static string Grid(Site site, string method, string sort = "", string filter = "", string custom = "")
         {
             return Site.Text(site.Send("SupplyGridData.asmx/" + method, "{\"startRowIndex\":0,\"maximumRows\":20,\"sortExpression\":[" + sort +
                 "],\"filterExpression\":[" + filter + "],\"customParams\":\"" + custom + "\"}"));
@@ -53,10 +53,10 @@ namespace ScanToSims.Tests
         {
             string html = site.Get("StudentsSelectionScreen.aspx");
             Assert.Contains("\"method\":\"GetStudents\"", html);
-            string rows = Grid("GetStudents", filter: "{\"FieldName\":\"FullName\",\"FieldValue\":\"T\"}", custom: "Year 8;Any;Any"); // year 8, name starting T
+            string rows = Grid(site, "GetStudents", filter: "{\"FieldName\":\"FullName\",\"FieldValue\":\"T\"}", custom: "Year 8;Any;Any"); // year 8, name starting T
             Assert.Contains("\"Count\":1", rows);
             Assert.Contains("Taylor, Isla", rows);
-            rows = Grid("GetStudents", sort: "{\"FieldName\":\"[1]\",\"SortOrder\":2}");
+            rows = Grid(site, "GetStudents", sort: "{\"FieldName\":\"[1]\",\"SortOrder\":2}");
             Assert.True(rows.IndexOf("Wilson") < rows.IndexOf("Brown"));
 
             html = site.Post(html, "btnOk", "lblSelectedStudents", TwoStudents, "lblMode", "Embedded", "txtSummary", tag);
@@ -76,19 +76,19 @@ namespace ScanToSims.Tests
         public void W11_Students_AdvancedFilters_ListThePluginsFilteredPupils_UntilCleared()
         {
             string html = site.Post(site.Get("StudentsSelectionScreen.aspx"), "hdnbtnRelaodFilters"); // the panel opened: the plug-in's fields
-            Assert.Contains("\"Count\":6", Grid("GetStudents"));
+            Assert.Contains("\"Count\":6", Grid(site, "GetStudents"));
             html = site.Post(html, "btnApplyFilters");
             Assert.Contains("Filter();", html);
-            Assert.Contains("\"Count\":0", Grid("GetStudents")); // the demo plug-in's filtered list is empty
+            Assert.Contains("\"Count\":0", Grid(site, "GetStudents")); // the demo plug-in's filtered list is empty
             site.Post(html, "btnClearFilters");
-            Assert.Contains("\"Count\":6", Grid("GetStudents"));
+            Assert.Contains("\"Count\":6", Grid(site, "GetStudents"));
         }
 
         [Fact]
         public void W12_Applications_MailMergeGivesABatchCode_WithoutASelection()
         {
             string html = site.Get("PreAdmissionSelectionScreen.aspx");
-            Assert.Contains("\"Count\":0", Grid("GetPreAdmissionStudents", custom: "-2;-1;-1;*;-1")); // the demo school has no applicants
+            Assert.Contains("\"Count\":0", Grid(site, "GetPreAdmissionStudents", custom: "-2;-1;-1;*;-1")); // the demo school has no applicants
             html = site.Post(html, "btnOk", "lblSelectedStudents", "[]", "lblMode", "MailMerge", "txtSummary", tag);
             string code = Regex.Match(html, "DisplayCodeandCopy\\('Batch Code generated for mail merge: ','(\\d+)'\\)").Groups[1].Value;
             Assert.Equal(tag, Site.Sql("SELECT Summary FROM Batches WHERE BatchID=@b", "@b", code));
@@ -101,7 +101,7 @@ namespace ScanToSims.Tests
             SimsBridgeTests.OnSimsSite(sims =>
             {
                 string html = sims.Get("PreAdmissionSelectionScreen.aspx");
-                string rows = Site.Text(sims.Send("SupplyGridData.asmx/GetPreAdmissionStudents", "{\"startRowIndex\":0,\"maximumRows\":20,\"sortExpression\":[],\"filterExpression\":[],\"customParams\":\"-2;-1;-1;*;-1\"}"));
+                string rows = Grid(sims, "GetPreAdmissionStudents", custom: "-2;-1;-1;*;-1");
                 string ruby = Regex.Match(rows, "\\{[^{}]*\"SurName\":\"Nash\"[^{}]*\\}").Value;
                 sims.Post(html, "btnOk", "lblSelectedStudents", "[" + ruby + "]", "lblMode", "Embedded", "txtSummary", tag);
                 Assert.Equal("Applied", Site.Sql("SELECT ApplicationStatus FROM DeviceTickets INNER JOIN Batches ON Batches.BatchID=DeviceTickets.BatchID WHERE Summary=@s", "@s", tag));
@@ -112,7 +112,7 @@ namespace ScanToSims.Tests
         public void W13_Staff_MultipleCoverSheets_OneBatchPerSheet_InOnePdf()
         {
             string html = site.Get("StaffSelectionScreen.aspx");
-            Assert.Contains("Hall", Grid("GetStaff", custom: "2")); // a status chosen: GetStaff(2)
+            Assert.Contains("Hall", Grid(site, "GetStaff", custom: "2")); // a status chosen: GetStaff(2)
             string covers = "[{\"PersonID\":\"201\",\"SurName\":\"Green\",\"ForeName\":\"Helen\",\"Covers\":[" +
                 "{\"DocType\":\"Letter\",\"DocStatus\":\"Public\",\"Summary\":\"" + tag + "\",\"Notes\":\"\"}," +
                 "{\"DocType\":\"General Document\",\"DocStatus\":\"Private\",\"Summary\":\"" + tag + "\",\"Notes\":\"\"}]}]";
@@ -125,7 +125,7 @@ namespace ScanToSims.Tests
         public void W14_Contacts_Stickers()
         {
             string html = site.Get("ContactsSelectionScreen.aspx");
-            Assert.Contains("Jones", Grid("GetContacts", filter: "{\"FieldName\":\"SurName\",\"FieldValue\":\"J\"}"));
+            Assert.Contains("Jones", Grid(site, "GetContacts", filter: "{\"FieldName\":\"SurName\",\"FieldValue\":\"J\"}"));
             html = site.Post(html, "btnOk", "lblSelectedPeople", "[{\"PersonID\":\"302\",\"SurName\":\"Jones\",\"ForeName\":\"Sarah\",\"Title\":\"Mrs\"}]",
                 "lblMode", "CoverSheet", "cbStickers", "on", "txtSummary", tag);
             Assert.Equal(tag, Site.Sql("SELECT Summary FROM Batches WHERE BatchID=@b", "@b", OpenedPdf(html)));
@@ -135,7 +135,7 @@ namespace ScanToSims.Tests
         public void W15_Agents_DirectUpload_GoesToDemoUploads_AndTheActionLog()
         {
             string html = site.Get("AgentsSelectionScreen.aspx");
-            Assert.Contains("Patel", Grid("GetAgents"));
+            Assert.Contains("Patel", Grid(site, "GetAgents"));
             site.Upload = Tuple.Create("AsyncUpload1$file", "letter.pdf", Encoding.ASCII.GetBytes("%PDF-1.4 letter\n%%EOF\n"));
             html = site.Post(html, "btnOkUpload", "lblSelectedPeople", "[{\"PersonID\":\"402\",\"SurName\":\"Patel\",\"ForeName\":\"Ravi\",\"Title\":\"Dr\"}]", "txtSummary", tag);
             Assert.Contains("File(s) uploaded to selected agent(s)", html);

@@ -88,7 +88,7 @@ namespace ScanToSims.Tests
             }
         }
 
-        static string NewFolder()
+        internal static string NewFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "service" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);

@@ -41,14 +41,9 @@ namespace ScanToSims.Tests
             return services.AvailablePlugins.Find(Folder + "\\Dlls\\SimsBridge.dll").Instance;
         }
 
-        static string NewFolder()
-        {
-            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
-        }
-
         static string Scan(string name, string text)
         {
-            string path = Path.Combine(NewFolder(), name);
+            string path = Path.Combine(ServiceTests.NewFolder(), name);
             File.WriteAllText(path, text);
             return path;
         }
@@ -103,7 +98,7 @@ namespace ScanToSims.Tests
             SimsDocument application = bridge.GetApplicationsDocuments().Single(d => d.Person.ApplicationID == 502);
             Assert.Equal("Owen, Jacob", application.Person.Name);
 
-            string folder = NewFolder() + Path.DirectorySeparatorChar;
+            string folder = ServiceTests.NewFolder() + Path.DirectorySeparatorChar;
             string name;
             Assert.True(bridge.OpenDocument(104, doc.ID, folder, PersonType.Student, out name));
             Assert.Equal("%PDF-1.4 scan", File.ReadAllText(folder + name));
@@ -119,7 +114,7 @@ namespace ScanToSims.Tests
         {
             ISimsBridgeInterface bridge = LoggedIn.Value;
             bridge.AddDocuments(new[] { 101 }, PersonType.Student, "PERSON", -1, "MED", "", "Asthma plan", SummaryAppendOptions.None, "CON", new[] { Scan("plan.pdf", "plan") });
-            string folder = NewFolder();
+            string folder = ServiceTests.NewFolder();
             List<SimsDocument> exported;
 
             bridge.ExtractAllStudentDocsWithInfo(101, folder, DocumentExportFlags.IncludeSummary, false, out exported);
@@ -149,13 +144,20 @@ namespace ScanToSims.Tests
             Assert.Equal(new[] { 101, 103, 104 }, bridge.GetFilteredStudentList(ids, new List<SelectedFilter> { white, english }, false).Select(p => p.PersonID));
         }
 
+        // A connect.ini naming the stand-in's SIMS database in the program folder given, unless one is there; returns what removes the one made.
+        internal static Action ConnectIni(string folder)
+        {
+            string ini = Path.Combine(folder, "connect.ini");
+            if (File.Exists(ini))
+                return () => { };
+            File.WriteAllText(ini, "[SIMSDatabases]\r\nFriendlyName0=Main School\r\nServer0=SIMS01\r\nDatabaseName0=SIMS\r\n");
+            return () => File.Delete(ini);
+        }
+
         // Signs in on the site outside demo mode as the school's SIMS user (connect.ini beside the site), then runs the job.
         internal static void OnSimsSite(Action<Site> job)
         {
-            string ini = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/WebSite/connect.ini"));
-            bool madeIni = !File.Exists(ini);
-            if (madeIni)
-                File.WriteAllText(ini, "[SIMSDatabases]\r\nFriendlyName0=Main School\r\nServer0=SIMS01\r\nDatabaseName0=SIMS\r\n");
+            Action removeIni = ConnectIni(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../out/WebSite")));
             Action restore = AdminPagesTests.KeepParams("DemoMode");
             Site.Sql("UPDATE Params SET Value='False' WHERE Name='DemoMode'");
             try
@@ -168,14 +170,8 @@ namespace ScanToSims.Tests
             finally
             {
                 restore();
-                if (madeIni)
-                    File.Delete(ini);
+                removeIni();
             }
-        }
-
-        static string Students(Site site, string customParams = "")
-        {
-            return Site.Text(site.Send("SupplyGridData.asmx/GetStudents", "{\"startRowIndex\":0,\"maximumRows\":10,\"sortExpression\":[],\"filterExpression\":[],\"customParams\":\"" + customParams + "\"}"));
         }
 
         [Fact]
@@ -183,7 +179,7 @@ namespace ScanToSims.Tests
         {
             OnSimsSite(site =>
             {
-                string grid = Students(site);
+                string grid = SelectionScreensTests.Grid(site, "GetStudents");
                 Assert.Contains("\"Count\":5", grid);
                 Assert.Contains("\"SurName\":\"Baker\",\"ForeName\":\"Millie\",\"AdmissionNumber\":\"001102\",\"RegistrationGroup\":\"7 Ash\"", grid);
             });
@@ -198,7 +194,7 @@ namespace ScanToSims.Tests
                 string html = site.Post(site.Get("StudentsSelectionScreen.aspx"), "hdnbtnRelaodFilters");
                 html = site.Post(site.Post(html, "ddlField1", "ddlField1", "Ethnicity"), "ddlField1Values", "ddlField1Values", "31");
                 html = site.Post(html, "btnApplyFilters");
-                string grid = Students(site, "Year 8;Any;Any");
+                string grid = SelectionScreensTests.Grid(site, "GetStudents", custom: "Year 8;Any;Any");
                 Assert.Contains("\"Count\":3", grid); // Clarke, Davies, Evans (not the 4 White British pupils)
                 string tag = Guid.NewGuid().ToString("N"), rows = System.Text.RegularExpressions.Regex.Match(grid, "\"Data\":(\\[.*?\\])").Groups[1].Value;
                 site.Post(html, "btnOk", "lblSelectedStudents", rows, "lblMode", "Embedded", "txtSummary", tag);
