@@ -263,7 +263,7 @@ namespace SIMS.Processes
     {
         public static bool DownloadAttachment(Document document, string fullPath, bool flag)
         {
-            File.Copy(DocumentStore.File(document), fullPath, true);
+            File.WriteAllBytes(fullPath, File.ReadAllBytes(DocumentStore.File(document)));
             return true;
         }
     }
