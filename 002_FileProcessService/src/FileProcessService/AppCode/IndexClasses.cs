@@ -16,7 +16,7 @@ namespace FileProcessService.AppCode
         /// This is the key LinkedWords joins on. A word longer than 60 characters does not fit the
         /// column.
         /// </summary>
-        [Column(Storage = "_word_text", DbType = "NVarChar(60)")]
+        [Column(Storage = "_word_text", DbType = "NVarChar(60) NOT NULL", IsPrimaryKey = true, CanBeNull = false)]
         public string word_text
         {
             get;set;
@@ -70,7 +70,7 @@ namespace FileProcessService.AppCode
             get;set;
         }
 
-        [Association(Name = "People_LinkedWord", Storage = "_LinkedWords", OtherKey = "person_id")]
+        [Association(Name = "People_LinkedWord", Storage = "_LinkedWords", OtherKey = "person_id,SIMSDBFriendlyName")]
         public LinkedDocument link
         {
             get;set;
@@ -148,7 +148,7 @@ namespace FileProcessService.AppCode
             get;set;
         }
 
-        [Association(Name = "Document_LinkedWord", Storage = "_LinkedWords", OtherKey = "doc_id")]
+        [Association(Name = "Document_LinkedWord", Storage = "_LinkedWords", OtherKey = "doc_id,SIMSDBFriendlyName")]
         public LinkedDocument link
         {
             get;set;
@@ -199,7 +199,7 @@ namespace FileProcessService.AppCode
         /// Setting Document lets LINQ to SQL take doc_id from the referenced document on submit, so
         /// callers set the object rather than the id.
         /// </summary>
-        [Association(Name = "Document_LinkedWord", Storage = "_doc", ThisKey = "doc_id", OtherKey = "doc_id", IsForeignKey = true)]
+        [Association(Name = "Document_LinkedWord", Storage = "_doc", ThisKey = "doc_id,SIMSDBFriendlyName", OtherKey = "doc_id,SIMSDBFriendlyName", IsForeignKey = true)]
         public Document Document
         {
             get { return this._doc.Entity; }
@@ -281,7 +281,7 @@ namespace FileProcessService.AppCode
             set;
         }
 
-        [Association(Name = "Document_LinkedWord", Storage = "_doc", ThisKey = "doc_id", OtherKey = "doc_id", IsForeignKey = true)]
+        [Association(Name = "Document_LinkedWord", Storage = "_doc", ThisKey = "doc_id,SIMSDBFriendlyName", OtherKey = "doc_id,SIMSDBFriendlyName", IsForeignKey = true)]
         public Document Document
         {
             get { return this._doc.Entity; }
@@ -305,7 +305,7 @@ namespace FileProcessService.AppCode
         /// <summary>
         /// Setting People supplies person_id from the referenced person on submit.
         /// </summary>
-        [Association(Name = "People_LinkedWord", Storage = "_people", ThisKey = "person_id", OtherKey = "person_id", IsForeignKey = true)]
+        [Association(Name = "People_LinkedWord", Storage = "_people", ThisKey = "person_id,SIMSDBFriendlyName", OtherKey = "person_id,SIMSDBFriendlyName", IsForeignKey = true)]
         public People People
         {
             get { return this._people.Entity; }
