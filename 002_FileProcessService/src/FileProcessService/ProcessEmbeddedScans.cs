@@ -55,6 +55,10 @@ namespace FileProcessService
                     if ((DateTime.Now - started).TotalMinutes > 5) // or some large value that makes sense -- in this case five Minutes
                     {
                         ServiceUtils.DebugLog(true, "File locked for more than 5 mins: " + fullPath);
+                        lock (pFile)
+                        {
+                            pFile.Remove(fullPath);
+                        }
                         return;
                     }
 
@@ -90,6 +94,14 @@ namespace FileProcessService
             catch (System.Exception e)
             {
                 ServiceUtils.ErrorLog("ProcessEmbeddedScans.ThreadTask : " + e.Message);
+                List<string> pending = proFiles as List<string>;
+                if (pending != null)
+                {
+                    lock (pending)
+                    {
+                        pending.Remove(fullPath);
+                    }
+                }
                 try
                 {
                     ServiceUtils.ErrorLog("ProcessEmbeddedScans.ThreadTask (INNER) : " + ServiceUtils.GetaAllMessages(e));
