@@ -79,7 +79,7 @@ namespace FileProcessService
                 {
                     multiPageFile = false;
                 }
-                // The bitmap is opened only to read its bit depth.
+                // The bitmap is opened to read its bit depth and, for a multi-page file, its page count.
                 Bitmap bitmap = new Bitmap(firstFile);
                 if (System.Drawing.Image.GetPixelFormatSize(bitmap.PixelFormat) == 1)
                 {
@@ -89,6 +89,11 @@ namespace FileProcessService
                 {
                     scanColourMode = 1;
                 }
+                if (multiPageFile)
+                {
+                    noPages = bitmap.GetFrameCount(FrameDimension.Page);
+                }
+                bitmap.Dispose();
             }
             catch (Exception ex)
             {
@@ -427,6 +432,7 @@ namespace FileProcessService
             if (!string.IsNullOrEmpty(error))
             {
                 ServiceUtils.ErrorLog("ScanDocument:CreatePDF " + error);
+                throw new Exception(error);
             }
             
             return fileLocations;
@@ -467,7 +473,7 @@ namespace FileProcessService
         /// <summary>
         /// Copies pages into numbered part files, starting a new file at each one-based page in
         /// splitList. Each entry records the range of pages it holds, using one-based source page
-        /// numbers. The source PDF is deleted afterwards, even if splitting failed.
+        /// numbers. The source PDF is deleted afterwards if splitting succeeded.
         /// </summary>
         private ArrayList SplitPdfByPages(PdfReader reader, string sourcePdf, List<int> splitList, bool deleteSeperationPage, ArrayList fileLocations, string keywords)
         {
@@ -565,6 +571,7 @@ namespace FileProcessService
             catch (Exception ex)
             {
                 ServiceUtils.ErrorLog("ScanDocument:SplitPdfByPages " + ex.Message);
+                throw;
             }
 
             try
@@ -659,7 +666,7 @@ namespace FileProcessService
         /// <param name="fileName">The file name of the TIFF. If this value is set to null, the file name of the original scanned TIFF with the '.tif' file name extension will be used.</param>
         public FileDetails CreateTIFF(string directory, string fileName)
         {
-            if(!fileName.EndsWith(".tif") && !fileName.EndsWith(".tiff"))
+            if(!string.IsNullOrEmpty(fileName) && !fileName.EndsWith(".tif") && !fileName.EndsWith(".tiff"))
             {
                 fileName += ".tif";
             }
@@ -732,12 +739,14 @@ namespace FileProcessService
                         if (splitParameters != null )
                         {
                             bool newfile = false;
+                            bool countSplit = false;
                             // pageNo counts the pages written to the current file. Reaching the
                             // limit starts a new file before this page; for example, with a limit
                             // of 3, pages 0-2 go to the first file and 3-5 to the second.
                             if (splitParameters.PageCountSplit > 0 && pageNo == splitParameters.PageCountSplit)
                             {
                                 newfile = true;
+                                countSplit = true;
                             }
                             if (!newfile && splitParameters.OcrResults != null && splitParameters.OcrZoneParameters.Length > 0)
                             {
@@ -817,7 +826,7 @@ namespace FileProcessService
                                     tiffProper = null;
                                 }
 
-                                if (splitParameters.DeleteSeparatorPages)
+                                if (splitParameters.DeleteSeparatorPages && !countSplit)
                                 {
                                     startPage++;
                                     // A removed separator still advances currentPage, so later
@@ -1260,14 +1269,14 @@ namespace FileProcessService
                 ArrayList list = new ArrayList();
                 for (int j = 0; j < results.Length; j++)
                 {
-                    if ((results[j].Type & ImagingInterface.BarcodeType.OneDimensional) != 0
+                    if ((results[j].Type & types) != 0 && ((results[j].Type & ImagingInterface.BarcodeType.OneDimensional) != 0
                         || (results[j].Type & ImagingInterface.BarcodeType.OneDimensionalUPC) != 0
                         || (results[j].Type & ImagingInterface.BarcodeType.OneDimensionalGS1_128) != 0
                         || (results[j].Type & ImagingInterface.BarcodeType.PDF417) != 0
                         || (results[j].Type & ImagingInterface.BarcodeType.CodeEAN) != 0
                         || (results[j].Type & ImagingInterface.BarcodeType.QRCode) != 0
                         || (results[j].Type & ImagingInterface.BarcodeType.DataMatrix) != 0
-                        || (results[j].Type & ImagingInterface.BarcodeType.Code25) != 0)
+                        || (results[j].Type & ImagingInterface.BarcodeType.Code25) != 0))
                     {
                         list.Add(results[j]);
                     }
