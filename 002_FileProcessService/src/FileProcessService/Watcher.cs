@@ -13,6 +13,7 @@ namespace FileProcessService
     {
         public string subDirectory = "";
         System.Timers.Timer processTimer;
+        private readonly object jpgLock = new object();
         public Watcher(string directory)
         {
             subDirectory = directory;
@@ -24,6 +25,8 @@ namespace FileProcessService
 
         public void StartWatch()
         {
+            while (FileProcessService.IsServiceRunning == true)
+            {
             try
             {
                 var lastFileScan = DateTime.Now.AddSeconds(-2);
@@ -79,8 +82,8 @@ namespace FileProcessService
             }
             catch (Exception ex)
             {
-                // Any exception ends the while loop, so this watcher stops scanning until
-                // StartWatch is called again.
+                // Any exception ends the current pass. The outer loop waits and then scans
+                // the folder again while the service is running.
                 ServiceUtils.ErrorLog("Watcher.StartWatch : " + ex.Message);
                 try
                 {
@@ -89,6 +92,8 @@ namespace FileProcessService
                 catch
                 {
                 }
+            }
+            Thread.Sleep(2000);
             }
         }
        
@@ -127,6 +132,8 @@ namespace FileProcessService
                     // The first JPEG opens a batch window of ScanPeriod seconds (30 by default,
                     // read from the database). JPEGs arriving before the timer fires join the same
                     // batch.
+                    lock (jpgLock)
+                    {
                     if (processTimer == null)
                     {
                         string connectionString = ConfigurationManager.ConnectionStrings["ScanToSIMSConnectionString"].ConnectionString;
@@ -144,6 +151,7 @@ namespace FileProcessService
                     if (!imageFilesJpg.Contains(fullPath))
                     {
                         imageFilesJpg.Add(fullPath);
+                    }
                     }
                 }
                 else if (fullPath.EndsWith(".tif", StringComparison.OrdinalIgnoreCase) || fullPath.EndsWith(".tiff", StringComparison.OrdinalIgnoreCase))
@@ -258,7 +266,9 @@ namespace FileProcessService
         {
             try
             {
-                if (imageFilesJpg.Count > 0)
+                lock (jpgLock)
+                {
+                if (sender == processTimer && imageFilesJpg.Count > 0)
                 {
                     imageFilesJpg.Sort();
 
@@ -283,6 +293,7 @@ namespace FileProcessService
                     // list it keeps firing.
                     processTimer.Stop();
                     processTimer = null;
+                }
                 }
             }
             catch (Exception ex)
