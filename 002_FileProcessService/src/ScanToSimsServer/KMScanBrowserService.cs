@@ -17,6 +17,8 @@ namespace ScanToSimsServer
 
         private ScanBrowserServer STABrowserServer = null;
 
+        private static readonly object renameLock = new object();
+
         public KMScanBrowserService()
         {
 
@@ -136,8 +138,14 @@ namespace ScanToSimsServer
                     }
                 }
 
+                lock (renameLock)
+                {
                 foreach (FileInfo file in files)
                 {
+                    if (!File.Exists(file.FullName))
+                    {
+                        continue;
+                    }
                     jobId = Path.GetFileNameWithoutExtension(file.Name);
                     //Send kmcf info as filename
                     string filename = GetScanFileName(ftpPath + jobId + "_2.kmcf");
@@ -151,6 +159,10 @@ namespace ScanToSimsServer
                     string processDir = Path.GetFullPath(ftpPath + "Process").TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
                     foreach (FileInfo x in ftpsubfiles)
                     {
+                        if (x.Name.Length > jobId.Length && char.IsLetterOrDigit(x.Name, jobId.Length))
+                        {
+                            continue;
+                        }
                         if (x.Name.EndsWith(".end", StringComparison.OrdinalIgnoreCase) || x.Name.EndsWith("_1.kmcf", StringComparison.OrdinalIgnoreCase) || x.Name.EndsWith("_2.kmcf", StringComparison.OrdinalIgnoreCase))
                         {
                             File.Delete(x.FullName);
@@ -166,6 +178,7 @@ namespace ScanToSimsServer
                             File.Move(x.FullName, targetPath);
                         }
                     }
+                }
                 }
             }
             catch (Exception ex)
