@@ -234,6 +234,7 @@ namespace ScanToSimsServer
                 List<string> personIDs = new List<string>();
                 List<string> personNames = new List<string>();
                 List<List<BatchInfo>> info = new List<List<BatchInfo>>();
+                string lastBatchID = "";
                 string selectedItems = this.lblMultipleCoversheets.Value;
                 JavaScriptSerializer ser = new JavaScriptSerializer();
                 List<OtherPerson> selPeople = ser.Deserialize<List<OtherPerson>>(selectedItems);
@@ -247,7 +248,13 @@ namespace ScanToSimsServer
                         string t = bi.DocType;
                         if (!string.IsNullOrEmpty(t))
                         {
-                            bi.BatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
+                            string newBatchID;
+                            do
+                            {
+                                newBatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
+                            } while (newBatchID == lastBatchID);
+                            lastBatchID = newBatchID;
+                            bi.BatchID = newBatchID;
                             bi.DocType = this.cmbDocType.Items.FindByText(t).Value;
                             bi.DocStatus = bi.DocStatus.Replace("&nbsp;", "");
                             try
@@ -332,6 +339,7 @@ namespace ScanToSimsServer
             catch (Exception ex)
             {
                 WebsiteUtils.ErrorLog("AgentsSelectionScreen:GenerateCoverSheets - " + ex.Message);
+                throw;
             }
 
             return pdfFile;
@@ -364,6 +372,7 @@ namespace ScanToSimsServer
             catch (Exception ex)
             {
                 WebsiteUtils.ErrorLog("AgentsSelectionScreen:GenerateMultipleCoverSheets - " + ex.Message);
+                throw;
             }
 
             return coverID;
@@ -522,6 +531,7 @@ namespace ScanToSimsServer
                     list.Add(log);
                 }
 
+                Directory.Delete(uploadFolder, true);
                 WebsiteUtils.LogActions(list, this.Application["connectionString"].ToString());
                 this.gridOthers.SelectedIndexes.Clear();
                 this.txtNotes.Text = "";
