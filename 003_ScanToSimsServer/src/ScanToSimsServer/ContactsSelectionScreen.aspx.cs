@@ -215,6 +215,7 @@ namespace ScanToSimsServer
                 List<string> personIDs = new List<string>();
                 List<string> personNames = new List<string>();
                 List<List<BatchInfo>> selectedItems = new List<List<BatchInfo>>();
+                string lastBatchID = "";
                 string strPeople = lblMultipleCoversheets.Value;
 
                 var jsonSerialiser = new JavaScriptSerializer();
@@ -230,7 +231,13 @@ namespace ScanToSimsServer
                         string docType = batch.DocType;
                         if (!string.IsNullOrEmpty(docType))
                         {
-                            batch.BatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
+                            string newBatchID;
+                            do
+                            {
+                                newBatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
+                            } while (newBatchID == lastBatchID);
+                            lastBatchID = newBatchID;
+                            batch.BatchID = newBatchID;
                             batch.DocType = cmbDocType.Items.FindByText(docType).Value;
                             batch.DocStatus = batch.DocStatus.Replace("&nbsp;", "");
 
@@ -322,6 +329,7 @@ namespace ScanToSimsServer
             catch (Exception ex)
             {
                 WebsiteUtils.ErrorLog("ContactsSelectionScreen:GenerateCoverSheets - " + ex.Message);
+                throw;
             }
             return fileName;
         }
@@ -354,6 +362,7 @@ namespace ScanToSimsServer
             catch (Exception ex)
             {
                 WebsiteUtils.ErrorLog("ContactsSelectionScreen:GenerateMultipleCoverSheets - " + ex.Message);
+                throw;
             }
             return fileName;
         }
@@ -453,7 +462,9 @@ namespace ScanToSimsServer
                 {
                     Directory.CreateDirectory(TempDir);
                 }
-                string FullFileName = TempDir + filename;
+                string UploadDir = TempDir + Guid.NewGuid().ToString("N") + "\\";
+                Directory.CreateDirectory(UploadDir);
+                string FullFileName = UploadDir + filename;
                 e.File.SaveAs(FullFileName);
 
 
@@ -492,6 +503,9 @@ namespace ScanToSimsServer
                     log.SIMSDBFriendlyName = Session["SIMSDBFriendlyName"].ToString();
                     addedDocs.Add(log);
                 }
+
+                System.IO.File.Delete(FullFileName);
+                Directory.Delete(UploadDir);
 
                 WebsiteUtils.LogActions(addedDocs, Application["connectionString"].ToString());
 
