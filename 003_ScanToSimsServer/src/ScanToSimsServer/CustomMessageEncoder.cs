@@ -288,10 +288,9 @@ namespace ScanToSimsServer
             }
             catch (Exception exc)
             {
-                Console.WriteLine("ReaderQuotas.MaxStringContentLength is not enough.");
+                Console.WriteLine("Failed to deserialize the service reply.");
                 Console.WriteLine("\n{0}", exc.Message);
-                Console.ReadLine();
-                System.Environment.Exit(0);
+                throw;
             }
             return retVal;
         }
