@@ -60,6 +60,8 @@ namespace ScanToSimsServer
 
         protected void btnSave_Click(object sender, EventArgs e)
         {
+            if (!bool.Parse(Session["Active"].ToString()))
+                return;
             SqlConnection conn = new SqlConnection(Application["connectionString"].ToString());
             try
             {
@@ -87,9 +89,12 @@ namespace ScanToSimsServer
                     cmd.ExecuteNonQuery();
                     Application["MailUser"] = txtMailUser.Text;
 
-                    cmd.Parameters["@Name"].Value = "MailPassword";
-                    cmd.Parameters["@Value"].Value = DRADANOR.Common.Utils.encrypt(txtMailPassword.Text, "ENCRYPTION_KEY_PLACEHOLDER");
-                    cmd.ExecuteNonQuery();
+                    if (!string.IsNullOrEmpty(txtMailPassword.Text))
+                    {
+                        cmd.Parameters["@Name"].Value = "MailPassword";
+                        cmd.Parameters["@Value"].Value = DRADANOR.Common.Utils.encrypt(txtMailPassword.Text, "ENCRYPTION_KEY_PLACEHOLDER");
+                        cmd.ExecuteNonQuery();
+                    }
                     cmd.Parameters["@Name"].Value = "MailServerUseSSL";
                     cmd.Parameters["@Value"].Value = cbMailSSL.Checked.ToString();
                     cmd.ExecuteNonQuery();
@@ -120,12 +125,16 @@ namespace ScanToSimsServer
             }
         }
 
-        [WebMethod]       // for pageMethods
+        [WebMethod(EnableSession = true)]       // for pageMethods
         public static string TestEmailSettings(string DestEmailAddress)
         {
             string creationRetMsg = "Message sent successfully";
             try
             {
+                if (!bool.Parse(System.Web.HttpContext.Current.Session["Active"].ToString()))
+                {
+                    return "Not authorized";
+                }
                 string connectionString = System.Web.HttpContext.Current.Application["connectionString"].ToString();
 
                 string MailServerName = DRADANOR.Common.Utils.GetParam("MailServer", "", connectionString);
