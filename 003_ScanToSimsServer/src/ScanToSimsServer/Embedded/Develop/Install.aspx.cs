@@ -116,9 +116,9 @@ namespace ScanToSimsServer.Embedded.Develop
                     else
                         this.ShowMessageBox("Registration failed: " + outError);
 
-                    mcmFacade.Logout();
-
                     this.GetApplicationList(mcmFacade);
+
+                    mcmFacade.Logout();
                 }
                 else
                     this.ShowMessageBox("Please Fill All Details");
@@ -302,7 +302,7 @@ namespace ScanToSimsServer.Embedded.Develop
                     int appNo = ((ApplicationInfoCollection)Session["ApplicationList"])[selectedAppIndex].No;
 
                     if (appNo != 10)
-                        Response.Redirect("/Install/Info.aspx?IP=" + ipAddress + "&Pass=" + password + "&AppNo=" + appNo);
+                        Response.Redirect("/Install/Info.aspx?IP=" + HttpUtility.UrlEncode(ipAddress) + "&Pass=" + HttpUtility.UrlEncode(password) + "&AppNo=" + appNo);
 
                     else
                         this.ShowMessageBox("Please select the Print Release application and try again");
