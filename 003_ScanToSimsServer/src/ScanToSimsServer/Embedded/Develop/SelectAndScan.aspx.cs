@@ -138,16 +138,18 @@ namespace ScanToSimsServer.Embedded.Develop
 
                     try
                     {
-                        Session["BatchID"] = Request.Params["Batch"];
+                        string requestedBatchID = Request.Params["Batch"];
+                        Session["BatchID"] = "";
 
-                        if (!string.IsNullOrEmpty(Session["BatchID"].ToString()))
+                        if (!string.IsNullOrEmpty(requestedBatchID))
                         {
                             List<Batch> AvailableBatches = (List<Batch>)Session["Batches"];
 
                             foreach (Batch TempB in AvailableBatches)
                             {
-                                if (TempB.BatchID == Session["BatchID"].ToString())
+                                if (TempB.BatchID == requestedBatchID)
                                 {
+                                    Session["BatchID"] = TempB.BatchID;
                                     Session["DoubleSided"] = TempB.DoubleSided;
                                     Session["MultipleDocsPerPerson"] = TempB.MultipleDocsPerPerson;
                                     sameDocumentToAll = TempB.SameDocumentToAll;
