@@ -3,6 +3,7 @@ using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Security;
 using System.Web;
@@ -33,6 +34,9 @@ namespace ScanToSimsServer.Embedded.HP
         protected System.Web.UI.WebControls.TextBox txtURL;
         protected System.Web.UI.WebControls.Button btnRegister;
 
+        private static readonly ConcurrentDictionary<string, bool> DeviceHosts =
+            new ConcurrentDictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+
         /// <summary>
         /// Returns true only for this circumstance as we are using self sign certificate.
         /// This is used to fix - The underlying connection was closed: 
@@ -42,11 +46,13 @@ namespace ScanToSimsServer.Embedded.HP
         /// <param name="certificate">object param</param>
         /// <param name="chain">object param</param>
         /// <param name="sslPolicyErrors">object param</param>
-        /// <returns>True Result</returns>
+        /// <returns>Validation Result</returns>
         public static bool RemoteCertificateValidate(
             object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {            
-            return true;
+            if (sslPolicyErrors == SslPolicyErrors.None) return true;
+            HttpWebRequest request = sender as HttpWebRequest;
+            return request != null && DeviceHosts.ContainsKey(request.RequestUri.Host);
         }
 
         protected void Page_Load(object sender, EventArgs e)
@@ -98,6 +104,7 @@ namespace ScanToSimsServer.Embedded.HP
                     topLevelButtonRecord.requestedPosition = 1;
 
                     //Set the Icon
+                    DeviceHosts[ipAddress] = true;
                     OXPdDiscoveryTree oxpdDiscoveryTree = DiscoveryTreeTranslator.GetOXPdDiscoveryTree(ipAddress);
                     IUIConfigurationProxy uiConfigurationProxy = new UIConfigurationProxyFactory().CreateProxy(oxpdDiscoveryTree, ipAddress, password);
                     try
@@ -221,6 +228,7 @@ namespace ScanToSimsServer.Embedded.HP
                 {
                     string id = appList.SelectedValue;
 
+                    DeviceHosts[ipAddress] = true;
                     OXPdDiscoveryTree oxpdDiscoveryTree = DiscoveryTreeTranslator.GetOXPdDiscoveryTree(ipAddress);
                     IUIConfigurationProxy uiConfigurationProxy = new UIConfigurationProxyFactory().CreateProxy(oxpdDiscoveryTree, ipAddress, password);
                     uiConfigurationProxy.UnregisterTopLevelButton(id);
@@ -251,6 +259,7 @@ namespace ScanToSimsServer.Embedded.HP
 
                 if (!String.IsNullOrEmpty(ipAddress) && !String.IsNullOrEmpty(password))
                 {
+                    DeviceHosts[ipAddress] = true;
                     OXPdDiscoveryTree oxpdDiscoveryTree = DiscoveryTreeTranslator.GetOXPdDiscoveryTree(ipAddress);
                     IUIConfigurationProxy uiConfigurationProxy = new UIConfigurationProxyFactory().CreateProxy(oxpdDiscoveryTree, ipAddress, password);
 
