@@ -295,7 +295,7 @@ namespace ScanToSimsServer.Embedded.HP
 				if (!string.IsNullOrEmpty(scanResult))
 				{
 					string script = "<script language=javascript>\n";
-                    script += "window.onload=init;\n function init(){alert('" + scanResult + "');}\n";
+                    script += "window.onload=init;\n function init(){alert('" + System.Web.HttpUtility.JavaScriptStringEncode(scanResult) + "');}\n";
 					script += "</script>";
 					Response.Write(script);
 				}
@@ -701,7 +701,7 @@ namespace ScanToSimsServer.Embedded.HP
                 if (!string.IsNullOrEmpty(scanResult))
                 {
                     string script = "<script language=javascript>\n";
-                    script += "window.onload=init;\n function init(){alert('" + scanResult + "');}\n";
+                    script += "window.onload=init;\n function init(){alert('" + System.Web.HttpUtility.JavaScriptStringEncode(scanResult) + "');}\n";
                     script += "</script>";
                     Response.Write(script);
                 }
