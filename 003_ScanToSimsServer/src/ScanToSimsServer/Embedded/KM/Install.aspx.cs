@@ -124,9 +124,9 @@ namespace ScanToSimsServer.Embedded.KM
                     {
                         ShowMessageBox("Registration failed: " + errorMsg);
                     }
-                    mcmFacade.Logout();
-
                     GetApplicationList(mcmFacade);
+
+                    mcmFacade.Logout();
                 }
                 else
                 {
@@ -186,6 +186,7 @@ namespace ScanToSimsServer.Embedded.KM
                             }
                         }
                     }
+                    mcmFacade.Logout();
                 }
                 else
                 {
@@ -194,6 +195,13 @@ namespace ScanToSimsServer.Embedded.KM
             }
             catch (Exception ex)
             {
+                try
+                {
+                    Common.AdminLogout(txtIpAddress.Text);
+                }
+                catch
+                {
+                }
                 ShowMessageBox(ex.Message);
             }
         }
@@ -216,6 +224,8 @@ namespace ScanToSimsServer.Embedded.KM
                     KONICAMINOLTA.OpenAPISDK.SequenceSetupLibrary.MainControlManagerFacade mcmFacade = Common.CreateSetupManager(config, true);
 
                     GetApplicationList(mcmFacade);
+
+                    mcmFacade.Logout();
                 }
                 else
                 {
@@ -327,7 +337,7 @@ namespace ScanToSimsServer.Embedded.KM
                     if (appNo != 10)
                     {
                         Response.Redirect("/Install/Info.aspx?IP=" + ipAddr 
-                            + "&Pass=" + adminPass + "&AppNo=" + appNo.ToString());
+                            + "&Pass=" + HttpUtility.UrlEncode(adminPass) + "&AppNo=" + appNo.ToString());
                     }
                     else
                     {
