@@ -134,6 +134,7 @@ namespace ScanToSimsServer.Embedded.KM
                 else if (_command.Equals("BatchSelected", StringComparison.OrdinalIgnoreCase))
                 {
                     bool SameDocToAll = false;
+                    bool batchFound = false;
                     int mode = 0;
                     try
                     {
@@ -151,12 +152,17 @@ namespace ScanToSimsServer.Embedded.KM
                                     SameDocToAll = batch.SameDocumentToAll;
                                     mode = batch.Mode;
                                     Session["SelectedBatch"] = batch;
+                                    batchFound = true;
                                 }
                             }
                         }
                     }
                     catch (Exception)
                     {
+                    }
+                    if (!batchFound)
+                    {
+                        Session["BatchID"] = "";
                     }
                     Session["NumberOfDocs"] = 1;
 
@@ -196,7 +202,7 @@ namespace ScanToSimsServer.Embedded.KM
                 }
                 else if (_command == "Scanning")
                 {
-                    string[] itemSplit = Request.Headers["User-Agent"].ToString().Split("OAP=".ToCharArray());
+                    string[] itemSplit = Request.Headers["User-Agent"].ToString().Split(new string[] { "OAP=" }, StringSplitOptions.None);
                     string sessionTemp = itemSplit[itemSplit.Length - 1].Trim(')');
 
                     string scanResult = Scan((List<DeviceTicket>)Session["DeviceTickets"], int.Parse(Session["Counter"].ToString()), int.Parse(Session["NumberOfDocs"].ToString()), false, sessionTemp);
@@ -226,7 +232,7 @@ namespace ScanToSimsServer.Embedded.KM
                 }
                 else if (_command == "MailMergeScan")
                 {
-                    string[] itemSplit = Request.Headers["User-Agent"].ToString().Split("OAP=".ToCharArray());
+                    string[] itemSplit = Request.Headers["User-Agent"].ToString().Split(new string[] { "OAP=" }, StringSplitOptions.None);
                     string sessionTemp = itemSplit[itemSplit.Length - 1].Trim(')');
 
                     //scan one doc
@@ -346,6 +352,7 @@ namespace ScanToSimsServer.Embedded.KM
 
                 //progress bar
                 Response.Write("<div class='MainPanel'><div class='LeftPanel'></div>" + deviceTicketPagingBox + "<div class='ContentPanel'><div class='arrow_box' style='left:" + progressLeftPosition.ToString() + "px'>" + message + "</div><br /><table class='table1'><tr><td class='tableCentre'> <div km_sound='km_input_confirmation_sound' class='arrow_left' " + onClickPrevious + "></div> </td><td class='tableCentre'><div class='BarFill' style='width:" + progressWidth.ToString() + "px'></div> <div class='Box' style='left:'></div><div class='BarContent' style='width:" + emptyBarWidth.ToString() + "px'></div><div class='BarShadow' ></div> </td><td><div km_sound='km_input_confirmation_sound' class='arrow_right' " + onClickNext + " > </td></tr></table></div></div>");
+                string[] ticketSplitMarker = new string[] { "OAP=" };
 
 
                 string sessionTemp;
@@ -445,7 +452,7 @@ namespace ScanToSimsServer.Embedded.KM
                     }
                 }
                 string sessionTemp;
-                string[] itemSplit = Request.Headers["User-Agent"].ToString().Split("OAP=".ToCharArray());
+                string[] itemSplit = Request.Headers["User-Agent"].ToString().Split(new string[] { "OAP=" }, StringSplitOptions.None);
                 sessionTemp = itemSplit[itemSplit.Length - 1].Trim(')');
 
                 KMScanBrowserServiceWeb.serviceInstance.ChangeStartKeyforScanning(Request.UserHostAddress, sessionTemp, false);
@@ -625,6 +632,7 @@ namespace ScanToSimsServer.Embedded.KM
 
 
                 Response.Write(deviceTicketPagingBox + "<div class='MainPanel'><div class='LeftPanel'></div><div class='ContentPanel'><table class='table1'><tr><td class='tableCentre'><div km_sound='km_input_confirmation_sound' class='BatchButton'><div class='ButtonContent' onclick=\"window.location='./SelectAndScan.aspx?Action=" + command + "&BatchID=" + HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(batch.BatchID))) + "'\" > Scan</div><div class='ButtonShadow'></div></div> </td><td class='tableCentre'> <div km_sound='km_input_confirmation_sound' class='BatchButton'><div class='ButtonContent' " + onClickNext + " > " + transferNextString + "</div><div class='ButtonShadow'></div></div> </td></tr></table></div></div>");
+                string[] mailMergeSplitMarker = new string[] { "OAP=" };
 
                 string sessionTemp;
                 string[] itemSplit = Request.Headers["User-Agent"].ToString().Split("OAP=".ToCharArray());
