@@ -179,18 +179,20 @@ namespace ScanToSimsServer.Embedded.Oki
                     int iniBatchMode = 0;
        
                     // If the id is missing or not in the stored list, the error is swallowed.
-                    // BatchID keeps the request value, and SelectedBatch and the side options keep
+                    // BatchID is left empty, and SelectedBatch and the side options keep
                     // their earlier values.
                     try
                     {
-                        Session["BatchID"] = Request.Params["Batch"];
+                        string requestedBatch = Request.Params["Batch"];
+                        Session["BatchID"] = "";
 
-                        if (!string.IsNullOrEmpty(Session["BatchID"].ToString()))
+                        if (!string.IsNullOrEmpty(requestedBatch))
                         {
                             foreach (Batch selBatch in (List<Batch>)Session["Batches"])
                             {
-                                if (selBatch.BatchID == Session["BatchID"].ToString())
+                                if (selBatch.BatchID == requestedBatch)
                                 {
+                                    Session["BatchID"] = selBatch.BatchID;
                                     Session["DoubleSided"] = selBatch.DoubleSided;
                                     Session["MultipleDocsPerPerson"] = selBatch.MultipleDocsPerPerson;
                                     sameDocumentToAll = selBatch.SameDocumentToAll;
