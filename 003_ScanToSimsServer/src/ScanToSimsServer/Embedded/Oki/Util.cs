@@ -61,7 +61,7 @@ namespace ScanToSimsServer.Embedded.Oki
                              new XElement("ApplicationURL", appURL),
                              new XElement("LockConfiguration", isLocked)));
 
-                    File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + "\\DeviceInfo.xml", root.ToString());
+                    File.WriteAllText(filePath, root.ToString());
                 }
                 catch { }
             }
@@ -183,7 +183,7 @@ namespace ScanToSimsServer.Embedded.Oki
             List<DeviceRegistrationInfo> deviceInfoList = new List<DeviceRegistrationInfo>();
             try
             {
-                XElement root = XElement.Load(AppDomain.CurrentDomain.BaseDirectory + "\\DeviceInfo.xml");
+                XElement root = XElement.Load(filePath);
                 foreach (XElement device in root.Elements("Device"))
                 {
                     ipAddress = device.Attribute("IpAddress").Value;
@@ -211,7 +211,7 @@ namespace ScanToSimsServer.Embedded.Oki
             isLocked = "";
             try
             {
-                XElement root = XElement.Load(AppDomain.CurrentDomain.BaseDirectory + "\\DeviceInfo.xml");
+                XElement root = XElement.Load(filePath);
                 IEnumerable<XElement> devices =
                       from dev in root.Elements("Device")
                       where (string)dev.Attribute("IpAddress") == ipAddress
