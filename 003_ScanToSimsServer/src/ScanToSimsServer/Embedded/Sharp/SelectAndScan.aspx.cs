@@ -993,7 +993,7 @@ namespace ScanToSimsServer.Embedded.Sharp
 
                     //Scan panel     
                     Response.Write("<li>" +
-                    "<input id=\"btnScan\" type='button'" + " onclick=\"./SelectAndScan.aspx?Action=Scan&Ticket=" + Counter.ToString() + "\" value=\"Scan\"/>");
+                    "<input id=\"btnScan\" type='button'" + " onclick=\"./SelectAndScan.aspx?Action=" + command + "&BatchID=" + EncodeUrlParam(batch.BatchID) + "\" value=\"Scan\"/>");
 
                     Response.Write("<input id=\"btnNext\" type='button'" + " onclick=\"./SelectAndScan.aspx?Action=BatchSelection\" value=\"Finish\"/>");
 
