@@ -17,7 +17,7 @@ namespace ScanToSimsServer
             {
                 if (!bool.Parse(Session["Active"].ToString()))
                 {
-                    Response.Redirect("AdminLogin.aspx", false);
+                    Response.Redirect("AdminLogin.aspx", true);
                 }
                 else
                 {
@@ -89,6 +89,10 @@ namespace ScanToSimsServer
                         
                     }
                 }
+            }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
@@ -398,13 +402,17 @@ namespace ScanToSimsServer
             }
         }
 
-        [WebMethod]
+        [WebMethod(EnableSession = true)]
         public static bool DeleteAllBatches()
         {
             bool success = false;
             
             try
             {
+                if (!bool.Parse(System.Web.HttpContext.Current.Session["Active"].ToString()))
+                {
+                    return success;
+                }
                
                 SqlConnection conn2 = new SqlConnection(System.Web.HttpContext.Current.Application["connectionString"].ToString());
                 using (conn2)
