@@ -64,7 +64,7 @@ namespace ScanToSimsServer
             {
                 if (!(Boolean.Parse(Session["Active"].ToString())))
                 {
-                    Response.Redirect("AdminLogin.aspx", false);
+                    Response.Redirect("AdminLogin.aspx", true);
                 }
                 else if (!IsPostBack)
                 {
@@ -142,6 +142,10 @@ namespace ScanToSimsServer
                     {
                     }
                 }
+            }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
