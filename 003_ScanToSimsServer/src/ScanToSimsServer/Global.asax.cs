@@ -358,7 +358,7 @@ namespace ScanToSimsServer
                 strUrl = "http://" + sIP + "/MfpWebServices/MFPCoreWS.asmx";
             }
 
-            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, sslPolicyErrors) => true;          
+            ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None || (sender as HttpWebRequest)?.RequestUri.Host == new Uri(strUrl).Host;          
 
             return strUrl;
         }
