@@ -219,8 +219,8 @@ namespace ScanToSimsServer
                         SIMSDBFriendlyName = dbFriendlyName
                     };
                     link.Document = newDoc;
-                    // The database name is set on the link only here. When an existing document is
-                    // reused, the name on the link is not set in this method.
+                    // The database name is set on the link here, and also when an existing document
+                    // is reused.
                     link.SIMSDBFriendlyName = dbFriendlyName;
 
                     db.Documents.InsertOnSubmit(newDoc);
@@ -231,6 +231,7 @@ namespace ScanToSimsServer
                     if (link != null)
                     {
                         link.Document = existingDoc;  // Document already exists, but link with the links table
+                        link.SIMSDBFriendlyName = dbFriendlyName;
                     }
                 }
             }
@@ -242,8 +243,8 @@ namespace ScanToSimsServer
 
         /// <summary>
         /// Slashes, hyphens and backslashes become spaces, so "A-B" gives two words. Other
-        /// punctuation is dropped without a space, so "it's" becomes "its". Splitting only on
-        /// single spaces leaves empty entries where spaces are doubled, and the caller skips these.
+        /// punctuation is dropped without a space, so "it's" becomes "its". Splitting on single
+        /// whitespace characters leaves empty entries where they are doubled, and the caller skips these.
         /// </summary>
         private static string[] SentenceToSearchWords(string sentence)
         {
@@ -259,7 +260,7 @@ namespace ScanToSimsServer
 
                 // Example: "Report / report" gives "report", "", "report". After lowercasing and
                 // Distinct this becomes "report" and "".
-                string[] words = cleanSentence.ToLower().Split(' ').Distinct().ToArray();
+                string[] words = cleanSentence.ToLower().Split((char[])null).Distinct().ToArray();
 
                 return words;
             }
