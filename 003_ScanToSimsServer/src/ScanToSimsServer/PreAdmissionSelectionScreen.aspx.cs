@@ -246,7 +246,10 @@ namespace ScanToSimsServer
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
                 List<SimsStudent> ss = serializer.Deserialize<List<SimsStudent>>(selectedStudents);
 
-                ss.Sort((x, y) => string.Compare(x.FullName, y.FullName));
+                if (ss != null)
+                {
+                    ss.Sort((x, y) => string.Compare(x.FullName, y.FullName));
+                }
 
 
                 if ((ss != null && ss.Count > 0) || lblMode.Value.Equals("MailMerge", StringComparison.OrdinalIgnoreCase))
@@ -333,6 +336,7 @@ namespace ScanToSimsServer
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
 
                 List<SimsStudent> ss = serializer.Deserialize<List<SimsStudent>>(multipleCoverSheetString);
+                string lastBatchID = "";
 
                 foreach (SimsStudent s in ss)
                 {
@@ -346,7 +350,13 @@ namespace ScanToSimsServer
 
                         if (!string.IsNullOrEmpty(docType))
                         {
-                            batchInfo.BatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
+                            string newBatchID;
+                            do
+                            {
+                                newBatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
+                            } while (newBatchID == lastBatchID);
+                            lastBatchID = newBatchID;
+                            batchInfo.BatchID = newBatchID;
                             batchInfo.DocType = cmbDocType.Items.FindByText(docType).Value;
                             batchInfo.DocStatus = batchInfo.DocStatus.Replace("&nbsp;", "").Trim();
                             try
@@ -439,6 +449,7 @@ namespace ScanToSimsServer
             catch (Exception ex)
             {
                 WebsiteUtils.ErrorLog("StudentsSelectionScreen:GenerateCoverSheets - " + ex.Message + Environment.NewLine + ex.InnerException);
+                throw;
             }
 
             return fileName;
@@ -478,6 +489,7 @@ namespace ScanToSimsServer
             catch (Exception ex)
             {
                 WebsiteUtils.ErrorLog("StudentsSelectionScreen:GenerateMultipleCoverSheets - " + ex.Message);
+                throw;
             }
 
             return fileName;
@@ -974,7 +986,9 @@ namespace ScanToSimsServer
                 {
                     Directory.CreateDirectory(path);
                 }
-                string tempFile = path + fileName;
+                string uploadDir = path + Guid.NewGuid().ToString("N") + "\\";
+                Directory.CreateDirectory(uploadDir);
+                string tempFile = uploadDir + fileName;
                 e.File.SaveAs(tempFile);
 
                 List<ActionLog> actionLogs = new List<ActionLog>();
@@ -1020,6 +1034,7 @@ namespace ScanToSimsServer
                 }
 
 
+                Directory.Delete(uploadDir, true);
                 WebsiteUtils.LogActions(actionLogs, Application["connectionString"].ToString());
 
 
