@@ -245,6 +245,7 @@ namespace ScanToSimsServer
                 List<string> personIDs = new List<string>();
                 List<string> personNames = new List<string>();
                 List<List<BatchInfo>> coverSheets = new List<List<BatchInfo>>();
+                string lastBatchID = "";
 
                 string selectedItemsJson = lblMultipleCoversheets.Value;
                 JavaScriptSerializer serializer = new JavaScriptSerializer();
@@ -259,7 +260,13 @@ namespace ScanToSimsServer
 
                         if (!string.IsNullOrEmpty(docType))
                         {
-                            cover.BatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
+                            string newBatchID;
+                            do
+                            {
+                                newBatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
+                            } while (newBatchID == lastBatchID);
+                            lastBatchID = newBatchID;
+                            cover.BatchID = newBatchID;
                           
                             cover.DocType = cmbDocType.Items.FindByText(docType).Value;
                             cover.DocStatus = cover.DocStatus.Replace("&nbsp;", "");
@@ -349,6 +356,7 @@ namespace ScanToSimsServer
             catch (Exception Ex)
             {
                 WebsiteUtils.ErrorLog("StaffSelectionScreen:GenerateCoverSheets - " + Ex.Message);
+                throw;
             }
 
             return path;
@@ -379,6 +387,7 @@ namespace ScanToSimsServer
             catch (Exception Ex)
             {
                 WebsiteUtils.ErrorLog("StaffSelectionScreen:GenerateMultipleCoverSheets - " + Ex.Message);
+                throw;
             }
 
             return batchID;
@@ -474,7 +483,9 @@ namespace ScanToSimsServer
                 string fileName = Path.GetFileName(e.File.FileName);
                 string saveLocation = Server.MapPath("~/temp/");
                 if (!Directory.Exists(saveLocation)) Directory.CreateDirectory(saveLocation);
-                string file = saveLocation + fileName;
+                string uploadDir = saveLocation + Guid.NewGuid().ToString("N") + "\\";
+                Directory.CreateDirectory(uploadDir);
+                string file = uploadDir + fileName;
                 e.File.SaveAs(file);
 
                 List<ActionLog> Actions = new List<ActionLog>();
@@ -521,6 +532,7 @@ namespace ScanToSimsServer
                     Actions.Add(aL);
                 }
 
+                Directory.Delete(uploadDir, true);
                 WebsiteUtils.LogActions(Actions, Application["connectionString"].ToString());
 
                 // Save and reset
