@@ -418,11 +418,13 @@ namespace ScanToSimsServer
 
         protected void BulkImport_FileUploaded(object sender, FileUploadedEventArgs e)
         {
+            string uploadDir = null;
             try
             {
                 string FileName = Path.GetFileName(e.File.FileName);
                 //Path to save uploaded files
-                tmpFolder = Server.MapPath("~/temp/");
+                tmpFolder = Path.Combine(Server.MapPath("~/temp/"), Guid.NewGuid().ToString().Replace("-", "")) + "\\";
+                uploadDir = tmpFolder;
                 if (!Directory.Exists(tmpFolder))
                 {
                     Directory.CreateDirectory(tmpFolder);
@@ -447,6 +449,13 @@ namespace ScanToSimsServer
             catch (Exception ex)
             {
                 WebsiteUtils.ErrorLog("StudentsImportScreen:Bulk Import - " + ex.Message); 
+            }
+            finally
+            {
+                if (uploadDir != null && Directory.Exists(uploadDir))
+                {
+                    Directory.Delete(uploadDir, true);
+                }
             }
         }
 
@@ -648,7 +657,13 @@ namespace ScanToSimsServer
                 using (ZipFile zip = ZipFile.Read(fileName))
                 {
                     //This should work and will lose any files in the root of the zip
-                    zip.ExtractAll(extractionDir);
+                    foreach (ZipEntry entry in zip)
+                    {
+                        if (IsInsideFolder(extractionDir, Path.GetFullPath(Path.Combine(extractionDir, entry.FileName))))
+                        {
+                            entry.Extract(extractionDir);
+                        }
+                    }
                 }
 
                 //This works for zip files with sub folders
@@ -686,9 +701,10 @@ namespace ScanToSimsServer
             {
                 string separator = cmbSeparator.SelectedValue;
                 string fieldvalue = "";
-                if (directoryPath.Contains(separator))
+                string folderName = Path.GetFileName(directoryPath);
+                if (folderName.Contains(separator))
                 {
-                    fieldvalue = directoryPath.Split(new string[] { separator }, StringSplitOptions.None)[int.Parse(cmbFieldValue.SelectedValue)].Trim();
+                    fieldvalue = folderName.Split(new string[] { separator }, StringSplitOptions.None)[int.Parse(cmbFieldValue.SelectedValue)].Trim();
                 }
 
                 bool FileIDisUPN = rbUPN.Checked;
