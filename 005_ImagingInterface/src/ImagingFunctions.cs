@@ -533,12 +533,12 @@ namespace ImagingInterface
                 List<string> newFiles = new List<string>();
                 string path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) +
                               "\\Contoso\\Callisto Managed Scan\\Temp\\OcrAreas\\";
-                // Inputs are copied to the temp folder first; File.Copy throws if a file of that
-                // name is already there.
+                // Inputs are copied to the temp folder first, replacing any file of that name
+                // already there.
                 foreach (string copyFile in files)
                 {
                     string file = path + Path.GetFileName(copyFile);
-                    File.Copy(copyFile, file);
+                    File.Copy(copyFile, file, true);
                     newFiles.Add(file);
                 }
 
@@ -566,7 +566,9 @@ namespace ImagingInterface
                                     }
 
                                     // If the zone fell outside the page, newFile is null and the
-                                    // OCR call fails.
+                                    // zone is skipped.
+                                    if (newFile == null)
+                                        continue;
                                     var value = PerformTesseractOcr(newFile, frame);
                                     try
                                     {
@@ -975,7 +977,7 @@ namespace ImagingInterface
                             // top left at its own size unless enlarging is allowed.
                             if ((imageWidthInMM < newWidth) && (imageHeightInMM < newHeight) && !allowEnlarging)
                             {
-                                localGraphic.DrawImage(destination.Image, 0, 0);
+                                localGraphic.DrawImage(destination.Image, 0, 0, destination.Width, destination.Height);
                                 destination.Dispose();
                                 destination = null;
                                 destination = new gmseBitmap(localBitmap, 1);
