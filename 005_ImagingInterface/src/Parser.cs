@@ -97,7 +97,7 @@ namespace ImagingInterface
                                         // hence " x_wconf". Trimming and dropping the eight
                                         // characters "x_wconf " turns " x_wconf 93" into 93.
                                         // Without that field, Confidence keeps its default.
-                                        if (bb[1].StartsWith(" x_wconf"))
+                                        if (bb.Length > 1 && bb[1].StartsWith(" x_wconf"))
                                         {
                                             string strConf = bb[1].Trim().Remove(0, 8);
                                             b.Confidence = Convert.ToInt32(strConf);
