@@ -840,9 +840,16 @@ namespace SimsBridge
                 IIDEntity contactEntity = new ContactSummary(sc.ContactPerson);
                 EditContact scContact = new EditContact();
                 scContact.Populate(contactEntity);
-                // Only the contact's first relationship is used for priority, whichever pupil it
-                // belongs to.
-                StudentRelationshipExt studRelation = (StudentRelationshipExt)scContact.Contact.Relationships.Value[0];
+                // The contact's relationship to this pupil gives the priority.
+                StudentRelationshipExt studRelation = null;
+                for (int i = 0; i < scContact.Contact.Relationships.Value.Count; i++)
+                {
+                    StudentRelationshipExt rel = (StudentRelationshipExt)scContact.Contact.Relationships.Value[i];
+                    if (rel.Student.PersonID == personId)
+                        studRelation = rel;
+                }
+                if (studRelation == null)
+                    continue;
 
                 if (sc.Correspondence == true)
                 {
@@ -1578,18 +1585,22 @@ namespace SimsBridge
             try
             {
                 IIDEntity studentEntity = new Person(personId);
-                EditEmployee beEditStudentInformation = new EditEmployee();
+                EditAgent beEditStudentInformation = new EditAgent();
                 beEditStudentInformation.Load(studentEntity.ID, System.DateTime.Now);
-                DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(beEditStudentInformation.Employee.ID, "PERSON");
+                DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(beEditStudentInformation.Agent.ID, "PERSON");
                 ManageEntityDocuments mDoc = new ManageEntityDocuments(linkedDoc);
                 Documents linkdocs = mDoc.Entity.Documents;
 
                 SimsBridgeInterface.PersonBase tempPB = new SimsBridgeInterface.PersonBase();
                 tempPB.ID = personId;
-                if (beEditStudentInformation.Employee.Title != null)
-                    tempPB.Name = beEditStudentInformation.Employee.Title.ToString() + " " + beEditStudentInformation.Employee.LegalSurname.Trim();
-                else
-                    tempPB.Name = " " + beEditStudentInformation.Employee.LegalSurname.Trim();
+                tempPB.Name = " ";
+                BrowseAgent beBrowseAgents = new BrowseAgent();
+                beBrowseAgents.Browse(Cache.WildcardAny, Cache.WildcardAny, "", Cache.WildcardAny, new Agency(), false, DateTime.Now);
+                foreach (AgentSummary agen in beBrowseAgents.Agents)
+                {
+                    if (agen.ID == personId)
+                        tempPB.Name = agen.Title?.ToString() + " " + agen.LegalSurname.Trim();
+                }
                 tempPB.Type = PersonType.Agent.ToString();
 
                 //Collecting the doc data.
@@ -1699,16 +1710,16 @@ namespace SimsBridge
             try
             {
                 IIDEntity studentEntity = new Person(personId);
-                EditEmployee beEditStudentInformation = new EditEmployee();
-                beEditStudentInformation.Load(studentEntity.ID, System.DateTime.Now);
-                DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(beEditStudentInformation.Employee.ID, "PERSON");
+                EditContact beEditStudentInformation = new EditContact();
+                beEditStudentInformation.Populate(studentEntity);
+                DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(beEditStudentInformation.Contact.ID, "PERSON");
                 ManageEntityDocuments mDoc = new ManageEntityDocuments(linkedDoc);
                 Documents linkdocs = mDoc.Entity.Documents;
 
                 SimsBridgeInterface.PersonBase tempPB = new SimsBridgeInterface.PersonBase();
                 tempPB.ID = personId;
-                if (beEditStudentInformation.Employee != null && beEditStudentInformation.Employee.Title != null && !string.IsNullOrEmpty(beEditStudentInformation.Employee.Title.ToString()))
-                    tempPB.Name = beEditStudentInformation.Employee.Title.ToString() + " " + beEditStudentInformation.Employee.LegalSurname.Trim();
+                if (beEditStudentInformation.Contact != null && beEditStudentInformation.Contact.Title != null && !string.IsNullOrEmpty(beEditStudentInformation.Contact.Title.ToString()))
+                    tempPB.Name = beEditStudentInformation.Contact.Title.ToString() + " " + beEditStudentInformation.Contact.Surname.Trim();
                 else
                     tempPB.Name = DateTime.Now.ToShortDateString();
                 tempPB.Type = PersonType.Contact.ToString();
@@ -1773,11 +1784,11 @@ namespace SimsBridge
                 {
                     IIDEntity currentPerson = new Person(agen.ID);
 
-                    EditEmployee empData = new EditEmployee();
+                    EditAgent empData = new EditAgent();
                     empData.Load(currentPerson.ID, System.DateTime.Now);
 
                     //Initialise the document manager for this Agent.
-                    DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(empData.Employee.ID, "PERSON");
+                    DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(empData.Agent.ID, "PERSON");
                     ManageEntityDocuments docMan = new ManageEntityDocuments(linkedDoc);
                     Documents linkdocs = docMan.Entity.Documents;
 
@@ -1848,11 +1859,11 @@ namespace SimsBridge
                 {
                     IIDEntity currentPerson = new Person(cons.ID);
 
-                    EditEmployee empData = new EditEmployee();
-                    empData.Load(currentPerson.ID, System.DateTime.Now);
+                    EditContact empData = new EditContact();
+                    empData.Populate(currentPerson);
 
                     //Initialise the document manager for this contact.
-                    DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(empData.Employee.ID, "PERSON");
+                    DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(empData.Contact.ID, "PERSON");
                     ManageEntityDocuments docMan = new ManageEntityDocuments(linkedDoc);
                     Documents linkdocs = docMan.Entity.Documents;
 
@@ -2017,9 +2028,9 @@ namespace SimsBridge
                         bool personStatusExists = false;
 
                         // The first PersonBase created for a pupil is kept in statusRes, and later
-                        // statuses are appended to it as comma-separated text. Documents added
-                        // under a later status point at that shared object, so they see the
-                        // combined statuses.
+                        // statuses are appended to it as comma-separated text. Documents are
+                        // collected only the first time a pupil is met and point at that shared
+                        // object, so they see the combined statuses.
                         foreach (SimsBridgeInterface.PersonBase pbs in statusRes)
                         {
                             if (pbs.ID == stu.ID)
@@ -2040,6 +2051,10 @@ namespace SimsBridge
                         if (!personStatusExists)
                         {
                             statusRes.Add(per);
+                        }
+                        else
+                        {
+                            continue;
                         }
 
 
@@ -3197,17 +3212,18 @@ namespace SimsBridge
             {
                 IIDEntity studentEntity = new Person(studentID);
                 EditStudentInformation beEditStudentInformation = new EditStudentInformation();
-                beEditStudentInformation.Load(studentEntity, System.DateTime.Now);
+                if (personType == PersonType.Student)
+                    beEditStudentInformation.Load(studentEntity, System.DateTime.Now);
                 DocumentLinkedEntity linkedDoc;
                 if (personType == PersonType.Applicants)
                 {
                     // Applicant documents are reached through the application id with "APPLN". The
-                    // student record is still loaded above for every person type.
+                    // student record is loaded above only for students.
                     linkedDoc = new DocumentLinkedEntity(studentID, "APPLN");
                 }
                 else
                 {
-                    linkedDoc = new DocumentLinkedEntity(beEditStudentInformation.Student.ID, "PERSON");
+                    linkedDoc = new DocumentLinkedEntity(personType == PersonType.Student ? beEditStudentInformation.Student.ID : studentID, "PERSON");
                 }
 
 
