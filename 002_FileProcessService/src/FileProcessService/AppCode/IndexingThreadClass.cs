@@ -402,6 +402,7 @@ namespace FileProcessService.AppCode
                     if (link != null)
                     {
                         link.Document = dbDoucment;
+                        link.SIMSDBFriendlyName = dbFriendlyName;
                     }
                 }
             }
@@ -440,7 +441,7 @@ namespace FileProcessService.AppCode
                 string lowerCased = stripped.ToLower();
 
                 //split the string into smaller word strings
-                string[] splitWords = lowerCased.Split(' ');
+                string[] splitWords = lowerCased.Split((char[])null);
 
                 //filter out duplicates by using distinct & Array
                 return ((from s in splitWords
