@@ -18,7 +18,7 @@ namespace ScanToSimsServer
             {
                 if (!bool.Parse(Session["Active"].ToString()))
                 {
-                    Response.Redirect("AdminLogin.aspx",false);
+                    Response.Redirect("AdminLogin.aspx",true);
                     return;
                 }
 
@@ -26,6 +26,10 @@ namespace ScanToSimsServer
                 {
                     tbSimsUser.Text = DRADANOR.Common.Utils.GetParam("SimsUser","",Application["connectionString"].ToString());
                 }
+            }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
             }
             catch (Exception ex)
             {

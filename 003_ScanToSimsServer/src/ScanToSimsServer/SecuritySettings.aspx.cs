@@ -20,11 +20,10 @@ namespace ScanToSimsServer
                 object active = Session["Active"];
                 bool isActive;
 
-                // A missing or non-boolean Active session value counts as logged out. Passing
-                // false to Redirect keeps the request running instead of aborting the thread.
+                // A missing or non-boolean Active session value counts as logged out.
                 if (active == null || !bool.TryParse(active.ToString(), out isActive) || !isActive)
                 {
-                    Response.Redirect("AdminLogin.aspx", false);
+                    Response.Redirect("AdminLogin.aspx", true);
                 }
                 else
                 {
@@ -36,6 +35,10 @@ namespace ScanToSimsServer
                         cbEnableSecurity.Checked = bool.Parse(Application["EnableDeviceSecurity"].ToString());
                     }
                 }
+            }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
