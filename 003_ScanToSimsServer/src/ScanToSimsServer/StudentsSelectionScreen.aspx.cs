@@ -415,6 +415,7 @@ namespace ScanToSimsServer
                 List<string> personNames = new List<string>();
 
                 List<List<BatchInfo>> selectedCovers = new List<List<BatchInfo>>();
+                string lastBatchID = "";
                 
 
                 String coverSheetsString = lblMultipleCoversheets.Value;
@@ -433,7 +434,13 @@ namespace ScanToSimsServer
 
                         if (!String.IsNullOrEmpty(defaultDocType))
                         {
-                            b.BatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
+                            string newBatchID;
+                            do
+                            {
+                                newBatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
+                            } while (newBatchID == lastBatchID);
+                            lastBatchID = newBatchID;
+                            b.BatchID = newBatchID;
                             b.DocType = cmbDocType.Items.FindByText(defaultDocType).Value;
                             
                             b.DocStatus = b.DocStatus.Replace("&nbsp;", "").Trim();
@@ -538,6 +545,7 @@ namespace ScanToSimsServer
             catch(Exception ex)
             {
                 WebsiteUtils.ErrorLog("StudentsSelectionScreen:GenerateCoverSheets - " + ex.Message + System.Environment.NewLine + ex.InnerException);
+                throw;
             }
 
             return outFile;
@@ -577,6 +585,7 @@ namespace ScanToSimsServer
             catch (Exception ex)
             {
                 WebsiteUtils.ErrorLog("StudentsSelectionScreen:GenerateMultipleCoverSheets - " + ex.Message);
+                throw;
             }
 
             return outFile;
@@ -1152,7 +1161,9 @@ namespace ScanToSimsServer
                         Directory.CreateDirectory(savePath);
                     }
 
-                    string saveLocation = savePath + fileName;
+                    string uploadDir = savePath + Guid.NewGuid().ToString("N") + "\\";
+                    Directory.CreateDirectory(uploadDir);
+                    string saveLocation = uploadDir + fileName;
                     e.File.SaveAs(saveLocation);
 
                     List<ActionLog> aList = new List<ActionLog>();
@@ -1208,6 +1219,7 @@ namespace ScanToSimsServer
 
                     }
 
+                    Directory.Delete(uploadDir, true);
                     WebsiteUtils.LogActions(aList, Application["connectionString"].ToString());
 
                     Telerik.Web.UI.RadAsyncUpload ru = (Telerik.Web.UI.RadAsyncUpload)sender;
