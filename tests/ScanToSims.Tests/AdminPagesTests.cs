@@ -186,12 +186,14 @@ namespace ScanToSims.Tests
             try
             {
                 int port = ((IPEndPoint)smtp.LocalEndpoint).Port;
+                Utils.SetParam("MailPassword", "stored", Site.ConnectionString);
                 string saved = site.Post(site.Get("EmailSettings.aspx"), "btnSave", "txtMailServer", "127.0.0.1", "txtMailPort", port.ToString(),
                     "txtMailUser", "", "cbMailSSL", null, "txtFromAddress", "scanner@school.example", "txtFreeText", "From the office");
                 Assert.Contains("radalert('Email settings saved successfully", saved);
                 Assert.Equal("127.0.0.1", Param("MailServer"));
                 Assert.Equal(port.ToString(), Param("MailServerPort"));
                 Assert.Equal("From the office", Param("AdditionalEmailText"));
+                Assert.Equal("stored", Param("MailPassword")); // no password typed: the stored one stays
 
                 // what the test window's Send button calls
                 string answer = Site.Text(site.Send("EmailSettings.aspx/TestEmailSettings", "{\"DestEmailAddress\":\"office@school.example\"}"));

@@ -50,10 +50,10 @@ namespace ScanToSims.Tests
                 Utils.SetParam("DemoMode", "False", Site.ConnectionString);
                 Utils.SetParam("SimsUser", "simsuser", Site.ConnectionString);
                 Utils.SetParam("SimsPass", Utils.encrypt("simspass", Key), Site.ConnectionString);
-                bridge.AddDocuments(new[] { 103 }, PersonType.Student, "PERSON", -1, "LET", "Autumn/term", "Attendance " + word, SummaryAppendOptions.None, "PUB", new[] { scan });
+                bridge.AddDocuments(new[] { 103 }, PersonType.Student, "PERSON", -1, "LET", "Autumn/term\r\nreview", "Attendance " + word, SummaryAppendOptions.None, "PUB", new[] { scan });
                 var first = bridge.GetSpecificUserDocs(103, PersonType.Student).Single(d => d.Summary.EndsWith(word)).ID;
                 RunServiceAt("23:50:00", first);
-                Assert.Equal(3, Convert.ToInt32(Site.Sql("SELECT COUNT(*) FROM LinkedWords l INNER JOIN Words w ON w.word_id=l.word_id WHERE w.word_text IN (@w,'autumn','term') AND l.doc_id=@id AND l.SIMSDBFriendlyName='Main School'", "@w", word, "@id", first)));
+                Assert.Equal(4, Convert.ToInt32(Site.Sql("SELECT COUNT(*) FROM LinkedWords l INNER JOIN Words w ON w.word_id=l.word_id WHERE w.word_text IN (@w,'autumn','term','review') AND l.doc_id=@id AND l.SIMSDBFriendlyName='Main School'", "@w", word, "@id", first)));
 
                 bridge.AddDocuments(new[] { 102 }, PersonType.Student, "PERSON", -1, "REP", "", "Report " + word, SummaryAppendOptions.None, "PUB", new[] { scan });
                 var second = bridge.GetSpecificUserDocs(102, PersonType.Student).Single(d => d.Summary.EndsWith(word)).ID;
