@@ -1584,10 +1584,10 @@ namespace SimsBridge
         {
             try
             {
-                IIDEntity studentEntity = new Person(personId);
-                EditAgent beEditStudentInformation = new EditAgent();
-                beEditStudentInformation.Load(studentEntity.ID, System.DateTime.Now);
-                DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(beEditStudentInformation.Agent.ID, "PERSON");
+                IIDEntity personEntity = new Person(personId);
+                EditAgent beEditAgent = new EditAgent();
+                beEditAgent.Load(personEntity.ID, System.DateTime.Now);
+                DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(beEditAgent.Agent.ID, "PERSON");
                 ManageEntityDocuments mDoc = new ManageEntityDocuments(linkedDoc);
                 Documents linkdocs = mDoc.Entity.Documents;
 
@@ -1649,19 +1649,19 @@ namespace SimsBridge
         {
             try
             {
-                IIDEntity studentEntity = new Person(personId);
-                EditEmployee beEditStudentInformation = new EditEmployee();
-                beEditStudentInformation.Load(studentEntity.ID, System.DateTime.Now);
-                DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(beEditStudentInformation.Employee.ID, "PERSON");
+                IIDEntity personEntity = new Person(personId);
+                EditEmployee beEditEmployee = new EditEmployee();
+                beEditEmployee.Load(personEntity.ID, System.DateTime.Now);
+                DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(beEditEmployee.Employee.ID, "PERSON");
                 ManageEntityDocuments mDoc = new ManageEntityDocuments(linkedDoc);
                 Documents linkdocs = mDoc.Entity.Documents;
 
                 SimsBridgeInterface.PersonBase tempPB = new SimsBridgeInterface.PersonBase();
                 tempPB.ID = personId;
-                if (beEditStudentInformation.Employee.Title != null)
-                    tempPB.Name = beEditStudentInformation.Employee.Title.ToString() + " " + beEditStudentInformation.Employee.LegalSurname.Trim();
+                if (beEditEmployee.Employee.Title != null)
+                    tempPB.Name = beEditEmployee.Employee.Title.ToString() + " " + beEditEmployee.Employee.LegalSurname.Trim();
                 else
-                    tempPB.Name = " " + beEditStudentInformation.Employee.LegalSurname.Trim();
+                    tempPB.Name = " " + beEditEmployee.Employee.LegalSurname.Trim();
                 tempPB.Type = PersonType.Staff.ToString();
 
                 //Collecting the doc data.
@@ -1709,17 +1709,17 @@ namespace SimsBridge
         {
             try
             {
-                IIDEntity studentEntity = new Person(personId);
-                EditContact beEditStudentInformation = new EditContact();
-                beEditStudentInformation.Populate(studentEntity);
-                DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(beEditStudentInformation.Contact.ID, "PERSON");
+                IIDEntity personEntity = new Person(personId);
+                EditContact beEditContact = new EditContact();
+                beEditContact.Populate(personEntity);
+                DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(beEditContact.Contact.ID, "PERSON");
                 ManageEntityDocuments mDoc = new ManageEntityDocuments(linkedDoc);
                 Documents linkdocs = mDoc.Entity.Documents;
 
                 SimsBridgeInterface.PersonBase tempPB = new SimsBridgeInterface.PersonBase();
                 tempPB.ID = personId;
-                if (beEditStudentInformation.Contact != null && beEditStudentInformation.Contact.Title != null && !string.IsNullOrEmpty(beEditStudentInformation.Contact.Title.ToString()))
-                    tempPB.Name = beEditStudentInformation.Contact.Title.ToString() + " " + beEditStudentInformation.Contact.Surname.Trim();
+                if (beEditContact.Contact != null && beEditContact.Contact.Title != null && !string.IsNullOrEmpty(beEditContact.Contact.Title.ToString()))
+                    tempPB.Name = beEditContact.Contact.Title.ToString() + " " + beEditContact.Contact.Surname.Trim();
                 else
                     tempPB.Name = DateTime.Now.ToShortDateString();
                 tempPB.Type = PersonType.Contact.ToString();
@@ -1784,11 +1784,11 @@ namespace SimsBridge
                 {
                     IIDEntity currentPerson = new Person(agen.ID);
 
-                    EditAgent empData = new EditAgent();
-                    empData.Load(currentPerson.ID, System.DateTime.Now);
+                    EditAgent agentData = new EditAgent();
+                    agentData.Load(currentPerson.ID, System.DateTime.Now);
 
                     //Initialise the document manager for this Agent.
-                    DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(empData.Agent.ID, "PERSON");
+                    DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(agentData.Agent.ID, "PERSON");
                     ManageEntityDocuments docMan = new ManageEntityDocuments(linkedDoc);
                     Documents linkdocs = docMan.Entity.Documents;
 
@@ -1859,11 +1859,11 @@ namespace SimsBridge
                 {
                     IIDEntity currentPerson = new Person(cons.ID);
 
-                    EditContact empData = new EditContact();
-                    empData.Populate(currentPerson);
+                    EditContact contactData = new EditContact();
+                    contactData.Populate(currentPerson);
 
                     //Initialise the document manager for this contact.
-                    DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(empData.Contact.ID, "PERSON");
+                    DocumentLinkedEntity linkedDoc = new DocumentLinkedEntity(contactData.Contact.ID, "PERSON");
                     ManageEntityDocuments docMan = new ManageEntityDocuments(linkedDoc);
                     Documents linkdocs = docMan.Entity.Documents;
 
