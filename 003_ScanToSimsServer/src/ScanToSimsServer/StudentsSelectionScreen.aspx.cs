@@ -1150,8 +1150,8 @@ namespace ScanToSimsServer
                     string notes = this.txtNotes.Text;
                     string docStatus = this.cmbDocStatus.SelectedValue;
                     string docType = this.cmbDocType.SelectedValue;
-                    string dunno = "PERSON";
-                    int dunnotoo = -1;
+                    string docCategory = "PERSON";
+                    int subCategory = -1;
                     SimsBridgeInterface.PersonType pt = SimsBridgeInterface.PersonType.Student;
 
                     string fileName = Path.GetFileName(e.File.FileName);
@@ -1192,7 +1192,7 @@ namespace ScanToSimsServer
                         }
                         else
                         {
-                            plug.Instance.AddDocuments(new int[] { studentID }, pt, dunno, dunnotoo, docType, notes, summary, SummaryAppendOptions.Default, docStatus, new string[] { saveLocation });
+                            plug.Instance.AddDocuments(new int[] { studentID }, pt, docCategory, subCategory, docType, notes, summary, SummaryAppendOptions.Default, docStatus, new string[] { saveLocation });
 
                             IndexingUtils.IndexAddedDocument(plug, studentID, pt, notes, summary, Session["SIMSDBFriendlyName"].ToString());
                         }
