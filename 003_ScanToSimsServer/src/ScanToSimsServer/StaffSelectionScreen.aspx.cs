@@ -517,7 +517,7 @@ namespace ScanToSimsServer
 
                     ActionLog aL = new ActionLog();
                     aL.ActionDate = DateTime.Now;
-                    aL.ActionType = 2;
+                    aL.ActionType = (int)ScanToSIMSEnums.ActionType.UPLOAD;
                     aL.DocumentName = fileName;
                     aL.DocumentStatus = docStatus;
                     aL.DocumentType = docType;

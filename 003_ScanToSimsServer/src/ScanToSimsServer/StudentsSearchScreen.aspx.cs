@@ -1371,7 +1371,7 @@ namespace ScanToSimsServer
                             ActionLog curLog= new ActionLog();
 
                             curLog.ActionDate = DateTime.Now;
-                            curLog.ActionType = 1;
+                            curLog.ActionType = (int)ScanToSIMSEnums.ActionType.Delete;
                             curLog.DocumentName = item.GetDataKeyValue("AttachmentName").ToString();
                             curLog.DocumentStatus = item.GetDataKeyValue("DocumentStatus").ToString().Trim();
                             curLog.DocumentType = item.GetDataKeyValue("DocumentType").ToString().Trim();
