@@ -248,13 +248,7 @@ namespace ScanToSimsServer
                         string t = bi.DocType;
                         if (!string.IsNullOrEmpty(t))
                         {
-                            string newBatchID;
-                            do
-                            {
-                                newBatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
-                            } while (newBatchID == lastBatchID);
-                            lastBatchID = newBatchID;
-                            bi.BatchID = newBatchID;
+                            lastBatchID = bi.BatchID = WebsiteUtils.NewBatchID(lastBatchID);
                             bi.DocType = this.cmbDocType.Items.FindByText(t).Value;
                             bi.DocStatus = bi.DocStatus.Replace("&nbsp;", "");
                             try

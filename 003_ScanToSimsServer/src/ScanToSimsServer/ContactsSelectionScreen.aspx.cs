@@ -231,13 +231,7 @@ namespace ScanToSimsServer
                         string docType = batch.DocType;
                         if (!string.IsNullOrEmpty(docType))
                         {
-                            string newBatchID;
-                            do
-                            {
-                                newBatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
-                            } while (newBatchID == lastBatchID);
-                            lastBatchID = newBatchID;
-                            batch.BatchID = newBatchID;
+                            lastBatchID = batch.BatchID = WebsiteUtils.NewBatchID(lastBatchID);
                             batch.DocType = cmbDocType.Items.FindByText(docType).Value;
                             batch.DocStatus = batch.DocStatus.Replace("&nbsp;", "");
 

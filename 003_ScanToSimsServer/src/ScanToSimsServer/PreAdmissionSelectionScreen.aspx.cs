@@ -350,13 +350,7 @@ namespace ScanToSimsServer
 
                         if (!string.IsNullOrEmpty(docType))
                         {
-                            string newBatchID;
-                            do
-                            {
-                                newBatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
-                            } while (newBatchID == lastBatchID);
-                            lastBatchID = newBatchID;
-                            batchInfo.BatchID = newBatchID;
+                            lastBatchID = batchInfo.BatchID = WebsiteUtils.NewBatchID(lastBatchID);
                             batchInfo.DocType = cmbDocType.Items.FindByText(docType).Value;
                             batchInfo.DocStatus = batchInfo.DocStatus.Replace("&nbsp;", "").Trim();
                             try

@@ -260,13 +260,7 @@ namespace ScanToSimsServer
 
                         if (!string.IsNullOrEmpty(docType))
                         {
-                            string newBatchID;
-                            do
-                            {
-                                newBatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
-                            } while (newBatchID == lastBatchID);
-                            lastBatchID = newBatchID;
-                            cover.BatchID = newBatchID;
+                            lastBatchID = cover.BatchID = WebsiteUtils.NewBatchID(lastBatchID);
                           
                             cover.DocType = cmbDocType.Items.FindByText(docType).Value;
                             cover.DocStatus = cover.DocStatus.Replace("&nbsp;", "");

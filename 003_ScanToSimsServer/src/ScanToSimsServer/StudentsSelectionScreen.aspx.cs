@@ -434,13 +434,7 @@ namespace ScanToSimsServer
 
                         if (!String.IsNullOrEmpty(defaultDocType))
                         {
-                            string newBatchID;
-                            do
-                            {
-                                newBatchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
-                            } while (newBatchID == lastBatchID);
-                            lastBatchID = newBatchID;
-                            b.BatchID = newBatchID;
+                            lastBatchID = b.BatchID = WebsiteUtils.NewBatchID(lastBatchID);
                             b.DocType = cmbDocType.Items.FindByText(defaultDocType).Value;
                             
                             b.DocStatus = b.DocStatus.Replace("&nbsp;", "").Trim();

@@ -170,6 +170,20 @@ namespace ScanToSimsServer
 
     #region Public Methods
 
+    /// <summary>
+    /// A batch id from the clock (to the millisecond) that differs from the previous one, so that
+    /// covers made in one loop within the same millisecond get ids of their own.
+    /// </summary>
+    public static string NewBatchID(string previousBatchID)
+    {
+      string batchID;
+      do
+      {
+        batchID = DateTime.Now.ToString("ddMMyyHHmmssfff");
+      } while (batchID == previousBatchID);
+      return batchID;
+    }
+
     public static void SaveBatchInfo(string batchID, string username, string password,
       string summary, string notes, string docType, string docStatus, string docName, int personType,
       bool DoubleSided, bool MultipleDocsPerPerson, bool sameDocumentToAll, int mode, bool isPrivate, string simsDBServer
