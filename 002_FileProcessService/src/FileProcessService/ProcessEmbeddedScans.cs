@@ -29,10 +29,9 @@ namespace FileProcessService
         /// </summary>
         public void ThreadTask(Object proFiles)
         {
+            List<string> pFile = (List<string>)proFiles;
             try
             {
-                List<string> pFile = (List<string>)proFiles;
-
                 FileInfo file = new FileInfo(fullPath);
                 DateTime started = DateTime.Now;
                 while (Watcher.IsFileLocked(file))
@@ -94,13 +93,9 @@ namespace FileProcessService
             catch (System.Exception e)
             {
                 ServiceUtils.ErrorLog("ProcessEmbeddedScans.ThreadTask : " + e.Message);
-                List<string> pending = proFiles as List<string>;
-                if (pending != null)
+                lock (pFile)
                 {
-                    lock (pending)
-                    {
-                        pending.Remove(fullPath);
-                    }
+                    pFile.Remove(fullPath);
                 }
                 try
                 {
