@@ -51,6 +51,9 @@ namespace ScanToSims.Tests
         [Fact]
         public void W11_Students_FilteredAndSorted_GiveTicketsAndCoverSheets_AndAnEmptySelectionMakesNoBatch()
         {
+            // logged out, the page is only the redirect to the login page
+            using (var stranger = new System.Net.Http.HttpClient(new System.Net.Http.HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = new Uri(Site.Root) })
+                Assert.DoesNotContain("__VIEWSTATE", stranger.GetAsync("StudentsSelectionScreen.aspx").Result.Content.ReadAsStringAsync().Result);
             string html = site.Get("StudentsSelectionScreen.aspx");
             Assert.Contains("\"method\":\"GetStudents\"", html);
             string rows = Grid(site, "GetStudents", filter: "{\"FieldName\":\"FullName\",\"FieldValue\":\"T\"}", custom: "Year 8;Any;Any"); // year 8, name starting T

@@ -200,8 +200,12 @@ namespace ScanToSimsServer
                 else
                 {
                     //forward to login page
-                    Response.Redirect("Login.aspx", false);
+                    Response.Redirect("Login.aspx", true);
                 }
+            }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
