@@ -182,6 +182,11 @@ namespace ScanToSims.Tests
                 string grid = SelectionScreensTests.Grid(site, "GetStudents");
                 Assert.Contains("\"Count\":5", grid);
                 Assert.Contains("\"SurName\":\"Baker\",\"ForeName\":\"Millie\",\"AdmissionNumber\":\"001102\",\"RegistrationGroup\":\"7 Ash\"", grid);
+                // a second user at the same address, listing the leavers, leaves the first one's list as it was
+                var other = new Site();
+                other.Post(other.Get("Login.aspx"), "Button1", "tb7676", "simsuser", "tb8877", "simspass");
+                Assert.Contains("\"Count\":1", SelectionScreensTests.Grid(other, "GetStudents", custom: "Status:Leavers"));
+                Assert.Contains("\"Count\":5", SelectionScreensTests.Grid(site, "GetStudents"));
             });
         }
 

@@ -168,14 +168,14 @@ namespace ScanToSimsServer
 
                 Application.Lock();
                 
-                (Application["Plugins"] as System.Collections.Concurrent.ConcurrentDictionary<string, GenericPluginMasterInterfaceNamespace.Types.AvailablePlugin>)[Request.UserHostAddress] = theOne;
+                (Application["Plugins"] as System.Collections.Concurrent.ConcurrentDictionary<string, GenericPluginMasterInterfaceNamespace.Types.AvailablePlugin>)[Session.SessionID] = theOne;
 
                 // reset caches on new login just in case
                 System.Data.DataTable dtTable = new System.Data.DataTable();
-                (Application["StudentsTables"] as System.Collections.Concurrent.ConcurrentDictionary<string, System.Data.DataTable>).TryRemove(Request.UserHostAddress, out dtTable);
-                (Application["StaffTables"] as System.Collections.Concurrent.ConcurrentDictionary<string, System.Data.DataTable>).TryRemove(Request.UserHostAddress, out dtTable);
-                (Application["ContactsTables"] as System.Collections.Concurrent.ConcurrentDictionary<string, System.Data.DataTable>).TryRemove(Request.UserHostAddress, out dtTable);
-                (Application["AgentsTables"] as System.Collections.Concurrent.ConcurrentDictionary<string, System.Data.DataTable>).TryRemove(Request.UserHostAddress, out dtTable);
+                (Application["StudentsTables"] as System.Collections.Concurrent.ConcurrentDictionary<string, System.Data.DataTable>).TryRemove(Session.SessionID, out dtTable);
+                (Application["StaffTables"] as System.Collections.Concurrent.ConcurrentDictionary<string, System.Data.DataTable>).TryRemove(Session.SessionID, out dtTable);
+                (Application["ContactsTables"] as System.Collections.Concurrent.ConcurrentDictionary<string, System.Data.DataTable>).TryRemove(Session.SessionID, out dtTable);
+                (Application["AgentsTables"] as System.Collections.Concurrent.ConcurrentDictionary<string, System.Data.DataTable>).TryRemove(Session.SessionID, out dtTable);
 
                 Application.UnLock();
 

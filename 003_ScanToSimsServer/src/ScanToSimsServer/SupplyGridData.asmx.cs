@@ -46,7 +46,7 @@ namespace ScanToSimsServer
             {
 
              
-                string ip = Context.Request.UserHostAddress;
+                string sessionID = Session.SessionID;
  
                 string[] simsUserName = Session["SIMSUserName"].ToString().Split('\\');
 
@@ -68,14 +68,14 @@ namespace ScanToSimsServer
 
                 //if this DataTable doesn't exist in the Application, create it
 
-                if (dtTemps.TryGetValue(ip,out dt) == false)
+                if (dtTemps.TryGetValue(sessionID,out dt) == false)
                 {
-                    Plugins.TryGetValue(ip, out dmss);
+                    Plugins.TryGetValue(sessionID, out dmss);
                     dt = dmss.Instance.GetPupils("Current");
                     //store this DataTable in the Application instance
                     Application.Lock();
 
-                    dtTemps[ip] = dt;
+                    dtTemps[sessionID] = dt;
                     Application.UnLock();
                 }
 
@@ -92,11 +92,11 @@ namespace ScanToSimsServer
                             customParams2 = null;
                         }
 
-                        Plugins.TryGetValue(ip, out dmss);
+                        Plugins.TryGetValue(sessionID, out dmss);
                         dt = dmss.Instance.GetPupils(customParams2);
 
                         Application.Lock();
-                        dtTemps[ip] = dt;
+                        dtTemps[sessionID] = dt;
                         Application.UnLock();
                     }
                     else
@@ -194,7 +194,7 @@ namespace ScanToSimsServer
                 if ((bool)Session["ApplyAdvancedFilter"])
                 {
                     List<SelectedFilter> Sf = (List<SelectedFilter>)Session["SelectedFilters"];
-                    Plugins.TryGetValue(ip, out dmss);
+                    Plugins.TryGetValue(sessionID, out dmss);
                     List<int> PupilIds = dv.ToTable().AsEnumerable().Select(p => Int32.Parse(p.Field<string>("0"))).ToList();
                     bool hasChanged = true;
                     if (Session["PupilIDs"] != null)
@@ -289,7 +289,7 @@ namespace ScanToSimsServer
             try
             {
 
-                string ip = Context.Request.UserHostAddress;
+                string sessionID = Session.SessionID;
 
                 string[] simsUserName = Session["SIMSUserName"].ToString().Split('\\');
 
@@ -310,20 +310,20 @@ namespace ScanToSimsServer
                 AvailablePlugin dmss = new AvailablePlugin();
                 if (customParams.Length > 0)
                 {
-                    Plugins.TryGetValue(ip, out dmss);
+                    Plugins.TryGetValue(sessionID, out dmss);
                     dt = dmss.Instance.GetStaff(Convert.ToInt32(customParams));
                     Application.Lock();
-                    dtTemps[ip] = dt;
+                    dtTemps[sessionID] = dt;
                     Application.UnLock();
                 }
                 else
                 {
-                    if (dtTemps.TryGetValue(ip, out dt) == false)
+                    if (dtTemps.TryGetValue(sessionID, out dt) == false)
                     {
-                        Plugins.TryGetValue(ip, out dmss);
+                        Plugins.TryGetValue(sessionID, out dmss);
                         dt = dmss.Instance.GetStaff();
                         Application.Lock();
-                        dtTemps[ip] = dt;
+                        dtTemps[sessionID] = dt;
                         Application.UnLock();
                     }
                 }
@@ -419,7 +419,7 @@ namespace ScanToSimsServer
             try
             {
 
-                string ip = Context.Request.UserHostAddress;
+                string sessionID = Session.SessionID;
 
                 string[] simsUserName = Session["SIMSUserName"].ToString().Split('\\');
 
@@ -440,13 +440,13 @@ namespace ScanToSimsServer
                 AvailablePlugin dmss = new AvailablePlugin();
                 //if this DataTable doesn't exist in the Application, create it
 
-                if (dtTemps.TryGetValue(ip, out dt) == false)
+                if (dtTemps.TryGetValue(sessionID, out dt) == false)
                 {
-                    Plugins.TryGetValue(ip, out dmss);
+                    Plugins.TryGetValue(sessionID, out dmss);
                     dt = dmss.Instance.GetContacts();
                     //store this DataTable in the Application instance
                     Application.Lock();
-                    dtTemps[ip] = dt;
+                    dtTemps[sessionID] = dt;
                     Application.UnLock();
                 }
 
@@ -539,7 +539,7 @@ namespace ScanToSimsServer
             {
 
 
-                string ip = Context.Request.UserHostAddress;
+                string sessionID = Session.SessionID;
  
                 string[] simsUserName = Session["SIMSUserName"].ToString().Split('\\');
 
@@ -560,13 +560,13 @@ namespace ScanToSimsServer
                 AvailablePlugin dmss = new AvailablePlugin();
                 //if this DataTable doesn't exist in the Application, create it
 
-                if (dtTemps.TryGetValue(ip, out dt) == false)
+                if (dtTemps.TryGetValue(sessionID, out dt) == false)
                 {
-                    Plugins.TryGetValue(ip, out dmss);
+                    Plugins.TryGetValue(sessionID, out dmss);
                     dt = dmss.Instance.GetAgents();
                     //store this DataTable in the Application instance
                     Application.Lock();
-                    dtTemps[ip] = dt;
+                    dtTemps[sessionID] = dt;
                     Application.UnLock();
                 }
 
@@ -1373,7 +1373,7 @@ namespace ScanToSimsServer
             try
             {
 
-                string ip = Context.Request.UserHostAddress;
+                string sessionID = Session.SessionID;
 
                 string[] simsUserName = Session["SIMSUserName"].ToString().Split('\\');
 
@@ -1410,7 +1410,7 @@ namespace ScanToSimsServer
                     unclassifiedOption = int.Parse(tmpSplit[4]);
                 }
 
-                Plugins.TryGetValue(ip, out dmss);
+                Plugins.TryGetValue(sessionID, out dmss);
 
                 dv = dmss.Instance.GetPreAdmissionStudents("", "", periodIndex, schoolFlag, archiveFlag,
                                         firstNameOrder, unclassifiedOption, false).DefaultView;
