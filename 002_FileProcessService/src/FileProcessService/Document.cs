@@ -290,9 +290,9 @@ namespace FileProcessService
         }
 
         /// <summary>
-        /// Children are matched on doc_id alone.
+        /// Children are matched on doc_id and SIMSDBFriendlyName.
         /// </summary>
-        [global::System.Data.Linq.Mapping.AssociationAttribute(Name="Document_LinkedDocument", Storage="_LinkedDocuments", ThisKey="doc_id", OtherKey="doc_id")]
+        [global::System.Data.Linq.Mapping.AssociationAttribute(Name="Document_LinkedDocument", Storage="_LinkedDocuments", ThisKey="doc_id,SIMSDBFriendlyName", OtherKey="doc_id,SIMSDBFriendlyName")]
         public EntitySet<LinkedDocument> LinkedDocuments
         {
             get
@@ -305,7 +305,7 @@ namespace FileProcessService
             }
         }
 
-        [global::System.Data.Linq.Mapping.AssociationAttribute(Name="Document_LinkedWord", Storage="_LinkedWords", ThisKey="doc_id", OtherKey="doc_id")]
+        [global::System.Data.Linq.Mapping.AssociationAttribute(Name="Document_LinkedWord", Storage="_LinkedWords", ThisKey="doc_id,SIMSDBFriendlyName", OtherKey="doc_id,SIMSDBFriendlyName")]
         public EntitySet<LinkedWord> LinkedWords
         {
             get
