@@ -72,12 +72,13 @@ namespace ScanToSims.Tests
         public void D1_KonicaMinolta_LogsInWithThePin_AndSendsEachTicketsScanToTheDevice()
         {
             var site = new Site();
-            site.Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (KM OpenAPI Browser; AppleWebKit) (OAP=12345)");
+            site.Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (KM OpenAPI Browser; AppleWebKit) (OAP=PA55)");
             SetParam("KMFTP", "127.0.0.1");
             string batch = ScanBatch(site, "Embedded/KM");
             string[] jobs = Device("KM 127.0.0.1.txt", batch);
             Assert.Equal(2, jobs.Length);
-            Assert.Contains("StartScanJob SessionID=12345 FtpAddress=127.0.0.1 FtpPort=2714 FtpFolder=KM FileType=PDF Duplex=True", jobs[0]);
+            Assert.Contains("StartKeyControl SessionID=PA55 Enable=True", File.ReadAllText(Path.Combine(Out, "WebSite/App_Data/Devices/KM 127.0.0.1.txt")));
+            Assert.Contains("StartScanJob SessionID=PA55 FtpAddress=127.0.0.1 FtpPort=2714 FtpFolder=KM FileType=PDF Duplex=True", jobs[0]);
             Assert.Contains("DMSAFILENAME=" + batch + "_1001_", jobs[0]);
             Assert.Contains("DMSAFILENAME=" + batch + "_1002_", jobs[1]);
             Install(site, "KM", "DRADANOR");
@@ -87,11 +88,12 @@ namespace ScanToSims.Tests
         public void D2_Develop_LogsInWithThePin_AndSendsEachTicketsScanToTheDevice()
         {
             var site = new Site();
-            site.Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (KM OpenAPI Browser; AppleWebKit) (OAP=12345)");
+            site.Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (KM OpenAPI Browser; AppleWebKit) (OAP=OPA7)");
             SetParam("DevelopFTP", "127.0.0.1");
             string batch = ScanBatch(site, "Embedded/Develop");
             string[] jobs = Device("KM 127.0.0.1.txt", batch);
-            Assert.Contains("FtpAddress=127.0.0.1 FtpPort=2714 FtpFolder=Develop", jobs[0]);
+            Assert.Contains("StartKeyControl SessionID=OPA7 Enable=True", File.ReadAllText(Path.Combine(Out, "WebSite/App_Data/Devices/KM 127.0.0.1.txt")));
+            Assert.Contains("SessionID=OPA7 FtpAddress=127.0.0.1 FtpPort=2714 FtpFolder=Develop", jobs[0]);
             Assert.Contains("DMSAFILENAME=" + batch + "_1002_", jobs[1]);
             Install(site, "Develop", "DRADANOR");
         }

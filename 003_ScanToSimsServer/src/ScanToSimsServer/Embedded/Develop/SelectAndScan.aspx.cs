@@ -193,7 +193,7 @@ namespace ScanToSimsServer.Embedded.Develop
                 }
                 else if (tempPage == "Scanning")
                 {
-                    string[] browserArray = Request.Headers["User-Agent"].ToString().Split("OAP=".ToCharArray());
+                    string[] browserArray = Request.Headers["User-Agent"].ToString().Split(new string[] { "OAP=" }, StringSplitOptions.None);
                     string sessionID = browserArray[browserArray.Length - 1].Trim(new char[] { ')' });
 
 
@@ -229,7 +229,7 @@ namespace ScanToSimsServer.Embedded.Develop
                 }
                 else if (tempPage == "MailMergeScan")
                 {
-                    string[] browserArray = Request.Headers["User-Agent"].ToString().Split("OAP=".ToCharArray());
+                    string[] browserArray = Request.Headers["User-Agent"].ToString().Split(new string[] { "OAP=" }, StringSplitOptions.None);
                     string sessionID = browserArray[browserArray.Length - 1].Trim(new char[] { ')' });
 
 
@@ -350,7 +350,7 @@ namespace ScanToSimsServer.Embedded.Develop
                 Response.Write("<div class='MainPanel'><div class='LeftPanel'></div>" + verticalNoLabelSpace + "<div class='ContentPanel'><div class='arrow_box' style='left:" + fillerPosition.ToString() + "px'>" + progressLabel + "</div><br /><table class='table1'><tr><td class='tableCentre'> <div km_sound='km_input_confirmation_sound' class='arrow_left' " + leftEvent + "></div> </td><td class='tableCentre'><div class='BarFill' style='width:" + percentProgress.ToString() + "px'></div> <div class='Box' style='left:'></div><div class='BarContent' style='width:" + percentRemaining.ToString() + "px'></div><div class='BarShadow' ></div> </td><td><div km_sound='km_input_confirmation_sound' class='arrow_right' " + rightEvent + " > </td></tr></table></div></div>");
 
 
-                string[] browserArray = Request.Headers["User-Agent"].ToString().Split("OAP=".ToCharArray());
+                string[] browserArray = Request.Headers["User-Agent"].ToString().Split(new string[] { "OAP=" }, StringSplitOptions.None);
                 string sessionID = browserArray[browserArray.Length - 1].Trim(new char[] { ')' });
 
                 KMScanBrowserServiceWeb.serviceInstance.ChangeStartKeyforScanning(Request.UserHostAddress, sessionID, true);
@@ -456,7 +456,7 @@ namespace ScanToSimsServer.Embedded.Develop
 
 
 
-                string[] browserArray = Request.Headers["User-Agent"].ToString().Split("OAP=".ToCharArray());
+                string[] browserArray = Request.Headers["User-Agent"].ToString().Split(new string[] { "OAP=" }, StringSplitOptions.None);
                 string sessionID = browserArray[browserArray.Length - 1].Trim(new char[] { ')' });
 
                 KMScanBrowserServiceWeb.serviceInstance.ChangeStartKeyforScanning(Request.UserHostAddress, sessionID, false);
@@ -629,7 +629,7 @@ namespace ScanToSimsServer.Embedded.Develop
           
               
 
-                string[] browserArray = Request.Headers["User-Agent"].ToString().Split("OAP=".ToCharArray());
+                string[] browserArray = Request.Headers["User-Agent"].ToString().Split(new string[] { "OAP=" }, StringSplitOptions.None);
                 string sessionID = browserArray[browserArray.Length - 1].Trim(new char[] { ')' });
 
                 KMScanBrowserServiceWeb.serviceInstance.ChangeStartKeyforScanning(Request.UserHostAddress, sessionID, true);

@@ -356,7 +356,7 @@ namespace ScanToSimsServer.Embedded.KM
 
 
                 string sessionTemp;
-                string[] itemSplit = Request.Headers["User-Agent"].ToString().Split("OAP=".ToCharArray());
+                string[] itemSplit = Request.Headers["User-Agent"].ToString().Split(ticketSplitMarker, StringSplitOptions.None);
                 sessionTemp = itemSplit[itemSplit.Length - 1].Trim(')');
 
                 KMScanBrowserServiceWeb.serviceInstance.ChangeStartKeyforScanning(Request.UserHostAddress, sessionTemp, true);
@@ -635,7 +635,7 @@ namespace ScanToSimsServer.Embedded.KM
                 string[] mailMergeSplitMarker = new string[] { "OAP=" };
 
                 string sessionTemp;
-                string[] itemSplit = Request.Headers["User-Agent"].ToString().Split("OAP=".ToCharArray());
+                string[] itemSplit = Request.Headers["User-Agent"].ToString().Split(mailMergeSplitMarker, StringSplitOptions.None);
                 sessionTemp = itemSplit[itemSplit.Length - 1].Trim(')');
 
                 KMScanBrowserServiceWeb.serviceInstance.ChangeStartKeyforScanning(Request.UserHostAddress, sessionTemp, true);
