@@ -14,8 +14,9 @@ namespace ScanToSimsServer.Embedded.Kodak
 {
     public class KodakScanBrowserServiceWeb
     {
-        public static string IpAddress = "";
-        private static string DeviceWebService = "";
+        [ThreadStatic]
+        public static string IpAddress;
+        private string DeviceWebService = "";
         private static string Port = "80";
 
         public static KodakScanBrowserServiceWeb serviceInstance = new KodakScanBrowserServiceWeb();
