@@ -297,7 +297,6 @@ namespace ScanToSimsServer
         try
         {
           File.Copy(filePath, runtimePath + @"\connect.ini", true);
-          copySuccess = true;
         }
         catch (Exception ex)
         {
