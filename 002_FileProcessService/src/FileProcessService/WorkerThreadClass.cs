@@ -232,6 +232,8 @@ namespace FileProcessService
                   }
                   catch
                   {
+                    // demo mode has no SIMS to look the numbers up in
+                    if (!demoMode) throw;
                   }
                 }
                 if (studentIDs[0].PageIndex != 0)
@@ -783,6 +785,8 @@ namespace FileProcessService
                 }
                 catch
                 {
+                  // demo mode has no SIMS to look the numbers up in
+                  if (!demoMode) throw;
                 }
                 if (studentIDs[0].PageIndex != 0)
                 {
