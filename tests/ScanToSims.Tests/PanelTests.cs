@@ -23,18 +23,18 @@ namespace ScanToSims.Tests
             Site.Sql("UPDATE Params SET Value=@Value WHERE Name=@Name IF @@ROWCOUNT=0 INSERT INTO Params (Name,Value,Description) VALUES (@Name,@Value,'')", "@Name", name, "@Value", value);
         }
 
-        // Device security with the PIN 4321, as SecuritySettings saves it; an embedded-mode, double-sided batch of two pupils,
+        // Device security with the PIN 4321, as SecuritySettings saves it; an embedded-mode batch of two pupils (double-sided unless asked),
         // as the selection screens save it (SaveBatchInfo, SaveDeviceTickets). Drives the panel at <folder>/SelectAndScan.aspx:
         // a wrong PIN, the right one, the batch, a pupil's ticket, a scan of each ticket (with scanQuery added). Returns the batch ID.
-        static string ScanBatch(Site site, string folder, string scanQuery = "")
+        static string ScanBatch(Site site, string folder, string scanQuery = "", bool doubleSided = true)
         {
             SetParam("EnableDeviceSecurity", "True");
             SetParam("DeviceSecurityPIN", Utils.encrypt("4321", "ENCRYPTION_KEY_PLACEHOLDER"));
             SetParam("DeviceSecurityPINMode", "1");
             string batch = DateTime.Now.ToString("ddMMyyHHmmssf");
             Site.Sql("INSERT INTO Batches(BatchID,UserName,Password,Summary,Notes,DocumentType,DocumentStatus,DocumentName,PersonType,ActionDate,DoubleSided,MultipleDocsPerPerson,SameDocumentToAll,Mode,IsPrivate,SIMSDBServer,SIMSDBName,SIMSDBFriendlyName)"
-                + " VALUES(@BatchID,'demo','',@Summary,'','1','1','Report',3,@ActionDate,1,0,0,0,0,'','','DMSASIMSDBDefault')",
-                "@BatchID", batch, "@Summary", "Reports " + batch, "@ActionDate", DateTime.Now);
+                + " VALUES(@BatchID,'demo','',@Summary,'','1','1','Report',3,@ActionDate,@DoubleSided,0,0,0,0,'','','DMSASIMSDBDefault')",
+                "@BatchID", batch, "@Summary", "Reports " + batch, "@ActionDate", DateTime.Now, "@DoubleSided", doubleSided);
             foreach (var p in new[] { new[] { "1001", "Adams, Amy" }, new[] { "1002", "Brown, Ben" } })
                 Site.Sql("INSERT INTO DeviceTickets(BatchID,PersonID,Name,RegGroup,YearGroup,Forename,Surname,IntakeGroup,ApplicationStatus) VALUES(@BatchID,@PersonID,@Name,'7A','Year 7','','','','')",
                     "@BatchID", batch, "@PersonID", p[0], "@Name", p[1]);
@@ -160,6 +160,12 @@ namespace ScanToSims.Tests
             Array.ForEach(scans, File.Delete); // not left for the service tests' runs
             Assert.Equal(2, scans.Length);
             Assert.Contains("InputSource=ADFDuplex Color=Monochrome Resolution=200", File.ReadAllLines(Path.Combine(Out, "WebSite/App_Data/Devices/Oki 127.0.0.1.txt")).Last());
+            // single-sided, with the feeder button off: the glass
+            var glass = new Site();
+            glass.Client.DefaultRequestHeaders.Add("User-Agent", "Mozilla/5.0 (OKI MFP; AppleWebKit)");
+            batch = ScanBatch(glass, "Embedded/Oki", "&Batch=0&AutoFeed=false", false);
+            Array.ForEach(Directory.GetFiles("/inetpub/ftpdmsa/Oki", batch + "_*"), File.Delete);
+            Assert.Contains("InputSource=Platen", File.ReadAllLines(Path.Combine(Out, "WebSite/App_Data/Devices/Oki 127.0.0.1.txt")).Last());
         }
 
         [Fact]

@@ -98,7 +98,7 @@ namespace ScanToSimsServer
 
                         if (configuration != null)
                         {
-                            if (configuration.ADF.ADFFront != null)
+                            if (configuration.ADF?.ADFFront != null)
                             {
                                 var ADFResolution = configuration.ADF.ADFFront.ADFResolutions.Widths.Width; ;
                                 // Index 1 of the width list is taken as the maximum resolution. A
@@ -106,7 +106,7 @@ namespace ScanToSimsServer
                                 // reports Unknown error.
                                 MaxResolutionSupp = ADFResolution[1].Value;
                             }
-                            else if (configuration.ADF.ADFBack != null)
+                            else if (configuration.ADF?.ADFBack != null)
                             {
                                 var ADFResolution = configuration.ADF.ADFBack.ADFResolutions.Widths.Width; ;
                                 MaxResolutionSupp = ADFResolution[1].Value;
@@ -305,7 +305,7 @@ namespace ScanToSimsServer
                 // check if to scan image in double side
                 if (bool.Parse(IsDoubleSided))
                 {
-                    if (configuration.ADF.ADFSupportsDuplex.Value.Equals(true))
+                    if (configuration.ADF != null && configuration.ADF.ADFSupportsDuplex.Value.Equals(true))
                     {
                         scanJobTicketCreator.InputSource = "ADFDuplex";
                         validateScanTicketCreator.InputSource = "ADFDuplex";
@@ -324,8 +324,8 @@ namespace ScanToSimsServer
                     }
                 }
 
-                // set inputsource to ADFFront or Platen
-                else if (configuration.ADF != null)
+                // set inputsource to ADFFront, when the feeder is asked for and there is one, or Platen
+                else if (AutoFeed && configuration.ADF != null)
                 {
                     scanJobTicketCreator.Color = colorMode;
                     validateScanTicketCreator.Color = colorMode;
@@ -668,23 +668,25 @@ namespace ScanToSimsServer
                     {
                         sheetcounter += 1;
 
-                        // Single-image formats save each page to the same filePath, so with
-                        // several pages only the last one survives. The image is disposed at once
-                        // so that the finally block does not dispose it a second time.
+                        // Single-image formats save each page to its own file: the first to filePath,
+                        // the later ones with the page number added (_002, _003...), so that they
+                        // sort in page order. The image is disposed at once so that the finally
+                        // block does not dispose it a second time.
+                        string pagePath = sheetcounter == 1 ? filePath : Path.ChangeExtension(filePath, null) + "_" + sheetcounter.ToString("000") + Path.GetExtension(filePath);
                         multiPageImage = (Image)imageJPEG.ConvertFrom(response_.ScanData.Value);
                         switch (format)
                         {
                             case "jfif":
-                                multiPageImage.Save(filePath, ImageFormat.Jpeg);
+                                multiPageImage.Save(pagePath, ImageFormat.Jpeg);
                                 break;
                             case "dib":
-                                multiPageImage.Save(filePath, ImageFormat.Bmp);
+                                multiPageImage.Save(pagePath, ImageFormat.Bmp);
                                 break;
                             case "png":
-                                multiPageImage.Save(filePath, ImageFormat.Png);
+                                multiPageImage.Save(pagePath, ImageFormat.Png);
                                 break;
                             default:
-                                multiPageImage.Save(filePath, ImageFormat.Tiff);
+                                multiPageImage.Save(pagePath, ImageFormat.Tiff);
                                 break;
                         }
 
