@@ -147,7 +147,7 @@ namespace FileProcessService
             catch (Exception ex)
             {
             }
-            return new OcrZoneResults();
+            return new OcrZoneResults { Results = new OcrElement[0] };
         }
 
 
