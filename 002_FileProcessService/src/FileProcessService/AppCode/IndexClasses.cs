@@ -23,7 +23,7 @@ namespace FileProcessService.AppCode
         }
 
         [Association(Name = "Word_LinkedWord", Storage = "_LinkedWords", OtherKey = "word_text")]
-        public LinkedWord link
+        public EntitySet<LinkedWord> link
         {
             get;set;
         }
@@ -71,7 +71,7 @@ namespace FileProcessService.AppCode
         }
 
         [Association(Name = "People_LinkedWord", Storage = "_LinkedWords", OtherKey = "person_id,SIMSDBFriendlyName")]
-        public LinkedDocument link
+        public EntitySet<LinkedDocument> link
         {
             get;set;
         }
@@ -149,7 +149,7 @@ namespace FileProcessService.AppCode
         }
 
         [Association(Name = "Document_LinkedWord", Storage = "_LinkedWords", OtherKey = "doc_id,SIMSDBFriendlyName")]
-        public LinkedDocument link
+        public EntitySet<LinkedDocument> link
         {
             get;set;
         }
