@@ -389,6 +389,14 @@ namespace ScanToSimsServer
               // find out if there is a redirect
               string data = File.ReadAllText(simsPath + "\\connect.ini");
 
+              // the web site's folder sits beside the service's, as in UpdateSIMSVersionIIS
+              string webSitePath = Path.GetDirectoryName(installedPath);
+              if (webSitePath.EndsWith("Service", StringComparison.OrdinalIgnoreCase)
+                  || webSitePath.EndsWith("Service\\", StringComparison.OrdinalIgnoreCase))
+              {
+                webSitePath = Path.GetDirectoryName(webSitePath);
+              }
+
               string iniSimsPath = null;
               int redirectIndex = data.IndexOf("Redirect=", StringComparison.CurrentCultureIgnoreCase);
               if (redirectIndex != -1)
@@ -422,7 +430,7 @@ namespace ScanToSimsServer
                 }
                 try
                 {
-                  File.Copy(iniSimsPath, installedPath + "\\WebSite\\connect.ini", true);
+                  File.Copy(iniSimsPath, webSitePath + "\\WebSite\\connect.ini", true);
                 }
                 catch (Exception err)
                 {
@@ -444,7 +452,7 @@ namespace ScanToSimsServer
                 }
                 try
                 {
-                  File.Copy(iniSimsPath, installedPath + "\\WebSite\\connect.ini", true);
+                  File.Copy(iniSimsPath, webSitePath + "\\WebSite\\connect.ini", true);
                 }
                 catch (Exception err)
                 {
