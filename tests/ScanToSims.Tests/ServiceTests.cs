@@ -42,6 +42,15 @@ namespace ScanToSims.Tests
                 return thread.Join(milliseconds);
             }
 
+            // Stops the service's own tick and waits for one under way, so that the test's tick runs alone.
+            public void StopTimer()
+            {
+                var timer = (System.Threading.Timer)typeof(global::FileProcessService.FileProcessService).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(service);
+                using (var done = new ManualResetEvent(false))
+                    if (timer.Dispose(done))
+                        done.WaitOne();
+            }
+
             public bool IsServiceRunning { get { return global::FileProcessService.FileProcessService.IsServiceRunning; } }
 
             public bool FtpSiteExists { get { return global::FileProcessService.FtpSite.Exists("DMSAFTP"); } }
@@ -241,6 +250,7 @@ namespace ScanToSims.Tests
 
                     // The restart time is this minute and the last restart long ago: the tick stamps
                     // LastServiceRestart and calls RestartService, whose "cmd /C net stop/start" has no cmd here.
+                    service.Run.StopTimer();
                     if (DateTime.Now.Second > 50)
                         Thread.Sleep((61 - DateTime.Now.Second) * 1000);
                     DateTime since = DateTime.Now.AddSeconds(-1);
