@@ -169,6 +169,15 @@ namespace ScanToSimsServer
         protected void Session_End(Object sender, EventArgs e)
         {
             ResetSessionData();
+
+            // the plug-in and grid tables that Login keeps under the session's id go with the session
+            AvailablePlugin plugin;
+            ((ConcurrentDictionary<string, AvailablePlugin>)Application["Plugins"]).TryRemove(Session.SessionID, out plugin);
+            DataTable table;
+            foreach (string tables in new[] { "StudentsTables", "StaffTables", "ContactsTables", "AgentsTables" })
+            {
+                ((ConcurrentDictionary<string, DataTable>)Application[tables]).TryRemove(Session.SessionID, out table);
+            }
         }
 
         protected void Application_End(Object sender, EventArgs e)
