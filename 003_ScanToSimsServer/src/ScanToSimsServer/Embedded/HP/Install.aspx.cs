@@ -34,7 +34,7 @@ namespace ScanToSimsServer.Embedded.HP
         protected System.Web.UI.WebControls.TextBox txtURL;
         protected System.Web.UI.WebControls.Button btnRegister;
 
-        private static readonly ConcurrentDictionary<string, bool> DeviceHosts =
+        internal static readonly ConcurrentDictionary<string, bool> DeviceHosts =
             new ConcurrentDictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>

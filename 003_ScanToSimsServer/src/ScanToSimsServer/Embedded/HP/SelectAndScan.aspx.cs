@@ -21,9 +21,6 @@ namespace ScanToSimsServer.Embedded.HP
 {
 	public class SelectAndScan : System.Web.UI.Page
 	{
-		private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, bool> DeviceHosts =
-			new System.Collections.Concurrent.ConcurrentDictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
-
 		#region Page_Load
 		protected void Page_Load(object sender, EventArgs e)
 		{
@@ -386,7 +383,7 @@ namespace ScanToSimsServer.Embedded.HP
 
 				
 				string printerAddress = Request.UserHostAddress;
-				DeviceHosts[printerAddress] = true;
+				Install.DeviceHosts[printerAddress] = true;
 				OXPd.Domain.ServiceDiscovery.OXPdDiscoveryTree aResource = OXPd.Domain.ServiceDiscovery.DiscoveryTreeTranslator.GetOXPdDiscoveryTree(printerAddress);
 				
 				if (aResource == null)
@@ -516,9 +513,7 @@ namespace ScanToSimsServer.Embedded.HP
                                                     X509Chain chain,
                                                     SslPolicyErrors sslPolicyErrors)
         {
-            if (sslPolicyErrors == SslPolicyErrors.None) return true;
-            HttpWebRequest request = sender as HttpWebRequest;
-            return request != null && DeviceHosts.ContainsKey(request.RequestUri.Host);
+            return Install.RemoteCertificateValidate(sender, certificate, chain, sslPolicyErrors);
         }
 
         private void ShowBatchSelection(List<Batch> Batches)
