@@ -140,7 +140,8 @@ namespace ScanToSims.Tests
             Assert.Equal(File.ReadAllBytes(Directory.GetFiles(Out + "Demo Uploads", batch + "_103_*.pdf").Single()), site.Client.GetByteArrayAsync(url).Result);
             Drop("/inetpub/ftpdmsa/Oki/" + batch + "_multi.pdf", Pdf());
             Assert.Equal(new[] { "101", "102", "103" }, Filed(batch, 3));
-            Assert.Equal(0, Count("SELECT COUNT(*) FROM DeviceTickets WHERE BatchID = @P AND Completed IS NULL", batch));
+            // the job is saved Completed before its tickets are marked
+            Assert.True(SpinWait.SpinUntil(() => Count("SELECT COUNT(*) FROM DeviceTickets WHERE BatchID = @P AND Completed IS NULL", batch) == 0, 10000), "tickets of " + batch);
         }
 
         [Fact]
