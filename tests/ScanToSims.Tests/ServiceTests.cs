@@ -42,13 +42,10 @@ namespace ScanToSims.Tests
                 return thread.Join(milliseconds);
             }
 
-            // Stops the service's own tick and waits for one under way, so that the test's tick runs alone.
+            // Stops the service's own tick; Mono does not wait for one already under way, which may still take the restart.
             public void StopTimer()
             {
-                var timer = (System.Threading.Timer)typeof(global::FileProcessService.FileProcessService).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(service);
-                using (var done = new ManualResetEvent(false))
-                    if (timer.Dispose(done))
-                        done.WaitOne();
+                ((System.Threading.Timer)typeof(global::FileProcessService.FileProcessService).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(service)).Dispose();
             }
 
             public bool IsServiceRunning { get { return global::FileProcessService.FileProcessService.IsServiceRunning; } }
@@ -248,7 +245,7 @@ namespace ScanToSims.Tests
                     service.Run.ConnectIniChanged(folder);
                     Assert.Equal(File.ReadAllText(Path.Combine(folder, "connect.ini")), File.ReadAllText(copy));
 
-                    // The restart time is this minute and the last restart long ago: the tick stamps
+                    // The restart time is this minute and the last restart long ago: the tick (the test's, or the service's own if one is still under way) stamps
                     // LastServiceRestart and calls RestartService, whose "cmd /C net stop/start" has no cmd here.
                     service.Run.StopTimer();
                     if (DateTime.Now.Second > 50)
@@ -259,8 +256,8 @@ namespace ScanToSims.Tests
                     Utils.SetParam("LastServiceRestart", DateTime.MinValue.ToString(), ConnectionString);
                     service.Run.Call("TimerTick", new object[] { null });
 
+                    Assert.True(SpinWait.SpinUntil(() => ErrorsSince(since).Any(m => m.StartsWith("RestartService : ")), 10000), string.Join("; ", ErrorsSince(since)));
                     Assert.True(DateTime.Parse(Utils.GetParam("LastServiceRestart", "", ConnectionString)) >= since.AddSeconds(-1));
-                    Assert.Contains(ErrorsSince(since), m => m.StartsWith("RestartService : "));
                 }
             }
             finally
