@@ -42,6 +42,12 @@ namespace ScanToSims.Tests
                 return thread.Join(milliseconds);
             }
 
+            // Stops the service's own tick; Mono does not wait for one already under way, which may still take the restart.
+            public void StopTimer()
+            {
+                ((System.Threading.Timer)typeof(global::FileProcessService.FileProcessService).GetField("timer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(service)).Dispose();
+            }
+
             public bool IsServiceRunning { get { return global::FileProcessService.FileProcessService.IsServiceRunning; } }
 
             public bool FtpSiteExists { get { return global::FileProcessService.FtpSite.Exists("DMSAFTP"); } }
@@ -239,8 +245,9 @@ namespace ScanToSims.Tests
                     service.Run.ConnectIniChanged(folder);
                     Assert.Equal(File.ReadAllText(Path.Combine(folder, "connect.ini")), File.ReadAllText(copy));
 
-                    // The restart time is this minute and the last restart long ago: the tick (the test's, or one of the service's own) stamps
+                    // The restart time is this minute and the last restart long ago: the tick (the test's, or the service's own if one is still under way) stamps
                     // LastServiceRestart and calls RestartService, whose "cmd /C net stop/start" has no cmd here.
+                    service.Run.StopTimer();
                     if (DateTime.Now.Second > 50)
                         Thread.Sleep((61 - DateTime.Now.Second) * 1000);
                     DateTime since = DateTime.Now.AddSeconds(-1);
